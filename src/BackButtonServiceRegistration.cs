@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Registers BackButtonService with the service locator.
+/// </summary>
+public class BackButtonServiceRegistration : GenericMBServiceRegistration<BackButtonService>
+{}
