@@ -1,0 +1,67 @@
+// Stand-in for the Unity engine's Resources: text files under the Resources folder beside the build become
+// TextAssets; art that isn't there is a blank placeholder asset.
+using System;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		internal static string Folder
+		{
+			get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
+		}
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return (T)Load(path, typeof(T));
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			string dir = System.IO.Path.Combine(Folder, System.IO.Path.GetDirectoryName(path) ?? "");
+			string file = Directory.Exists(dir)
+				? Directory.GetFiles(dir, System.IO.Path.GetFileName(path) + ".*").FirstOrDefault()
+				: null;
+			if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+				return new TextAsset(File.ReadAllText(file)) { name = System.IO.Path.GetFileName(path) };
+			if (systemTypeInstance == typeof(TextAsset))
+				return null;
+			Type type = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture) ? typeof(Texture2D) : systemTypeInstance;
+			return SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path), true);
+		}
+
+		public static void UnloadAsset(Object assetToUnload)
+		{
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation();
+		}
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; private set; }
+
+		TextAsset() : this("")
+		{
+		}
+
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
+	}
+}
