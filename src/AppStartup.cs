@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts the app once: one object, kept across scenes, that carries the service loader and the
-/// service registrations. Screens opened without the boot scene call Init themselves.
+/// Starts the app once: one object, kept across scenes, made from the "Services" prefab that carries
+/// the service loader and the service registrations. Screens opened without the boot scene call Init
+/// themselves.
 /// </summary>
 public class AppStartup : MonoBehaviour
 {
@@ -20,7 +21,9 @@ public class AppStartup : MonoBehaviour
 	{
 		APP_STARTED = true;
 		Debug.Log("AppStartup.Init");
-		GameObject services = new GameObject("Services");
+		GameObject services = (GameObject)Instantiate(Resources.Load("Services", typeof(GameObject)));
+		services.name = "Services";
 		DontDestroyOnLoad(services);
+		services.SetActive(true);
 	}
 }

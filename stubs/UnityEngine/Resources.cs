@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Resources: text files under the Resources folder beside the build become
-// TextAssets; art that isn't there is a blank placeholder asset.
+// TextAssets, prefabs come from the "prefabs" part of Scenes.json, and art that isn't there is a blank placeholder.
 using System;
 using System.IO;
 using System.Linq;
@@ -33,6 +33,11 @@ namespace UnityEngine
 				return new TextAsset(File.ReadAllText(file)) { name = System.IO.Path.GetFileName(path) };
 			if (systemTypeInstance == typeof(TextAsset))
 				return null;
+			GameObject prefab = SceneBuilder.Prefab(path);
+			if (prefab != null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)))
+				return prefab;
+			if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
+				return prefab.GetComponent(systemTypeInstance);
 			Type type = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture) ? typeof(Texture2D) : systemTypeInstance;
 			return SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path), true);
 		}

@@ -15,6 +15,7 @@ namespace UnityEngine
 	{
 		const int PlaceholderDepth = 3;
 		static JObject s_scenes;
+		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		sealed class ObjectConverter : JsonConverter
 		{
@@ -54,11 +55,32 @@ namespace UnityEngine
 			return type.IsAssignableFrom(typeof(GameObject)) ? (Object)go : go.GetComponent(type);
 		}
 
+		static JObject Scenes
+		{
+			get
+			{
+				if (s_scenes == null)
+					s_scenes = JObject.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes.json")));
+				return s_scenes;
+			}
+		}
+
+		/// <summary>A prefab of the "prefabs" part of Scenes.json, as Resources.Load finds it; null if there is none.</summary>
+		internal static GameObject Prefab(string name)
+		{
+			GameObject prefab;
+			if (!s_prefabs.TryGetValue(name, out prefab) || !prefab)
+			{
+				JObject def = Scenes["prefabs"]?[name] as JObject;
+				prefab = def == null ? null : BuildObject(def, null, true, 0);
+				s_prefabs[name] = prefab;
+			}
+			return prefab;
+		}
+
 		internal static void Build(int scene)
 		{
-			if (s_scenes == null)
-				s_scenes = JObject.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes.json")));
-			JArray roots = s_scenes[scene.ToString()] as JArray;
+			JArray roots = Scenes[scene.ToString()] as JArray;
 			if (roots == null)
 			{
 				Debug.LogError("Scene " + scene + " is not in Scenes.json");
