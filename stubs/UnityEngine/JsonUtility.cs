@@ -54,5 +54,10 @@ namespace UnityEngine
 		{
 			return JsonConvert.DeserializeObject(json, type, s_settings);
 		}
+
+		public static void FromJsonOverwrite(string json, object objectToOverwrite)
+		{
+			JsonConvert.PopulateObject(json, objectToOverwrite, s_settings);
+		}
 	}
 }
