@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using RALRENOR.Framework;
+using UnityEngine;
+using Xunit;
+
+public class PlatformServicesTests
+{
+	class Loader : ServiceLoader
+	{
+		protected override void DoSetFactoryServiceRegistrations()
+		{
+			new FactoryServiceRegistration<IGameCenterPlayStoreService, AndroidGameCenterPlayStoreService>()
+				.SetRegistrationGroup(-400)
+				.SetServiceRegistration(this);
+			new FactoryServiceRegistration<FlurryService, AndroidIOSFlurryService>()
+				.SetServiceRegistration(this);
+		}
+	}
+
+	static void StartServices()
+	{
+		Boot.Scene(0);
+		new GameObject("services").AddComponent<Loader>();
+	}
+
+	static string Log(Action action)
+	{
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void AdsStartAfterThreePlaysThenShowEverySecondRequestAndNeverForPremiumUsers()
+	{
+		Boot.Scene(0);
+		PugAdManager ads = new PugAdManager();
+		ads.InitService(ServiceLocator.Get);
+		List<bool> shown = new List<bool>();
+		for (int play = 0; play < 3; play++)
+		{
+			shown.Add(ads.ShowAd_PlayButton());
+			ads.RecordPlay();
+		}
+		for (int request = 0; request < 4; request++)
+		{
+			shown.Add(ads.ShowAd_PlayButton());
+		}
+		Assert.Equal(new[] { false, false, false, true, false, true, false }, shown);
+
+		ads.isPremiumUser = true;
+		PugAdManager nextLaunch = new PugAdManager();
+		nextLaunch.InitService(ServiceLocator.Get);
+		Assert.Equal(new[] { false, false }, new[] { nextLaunch.ShowAd_ExitTally(), nextLaunch.ShowAd_ExitTally() });
+	}
+
+	[Fact]
+	public void AuthenticateSignsInAndLoadsAchievementsAndReportedProgressComesBack()
+	{
+		StartServices();
+		IGameCenterPlayStoreService gameCenter = ServiceLocator.Get.GetService<IGameCenterPlayStoreService>();
+		bool signedIn = false;
+		int loads = 0;
+		gameCenter.AchievementDataUpdatedEvent += () => loads++;
+		gameCenter.Init();
+		gameCenter.Authenticate(success => signedIn = success);
+		Assert.True(signedIn && gameCenter.IsAuthenticated);
+		Assert.Equal(1, loads);
+
+		gameCenter.SetAchievementProgress("TOTAL_GAMES_1", 100d);
+		Assert.Equal(2, loads);
+		Assert.True(gameCenter.HasAchievementData("TOTAL_GAMES_1"));
+		Assert.Equal(100d, gameCenter.GetAchievementProgress("TOTAL_GAMES_1"));
+	}
+
+	[Fact]
+	public void LogEventReachesFlurryWithItsParameters()
+	{
+		StartServices();
+		Dictionary<string, string> parameters = new Dictionary<string, string> { { "Distance", "120" }, { "Coins", "7" } };
+		string log = Log(() => ServiceLocator.Get.GetService<FlurryService>().LogEvent("GameEnd", parameters));
+		Assert.Contains("Flurry: event GameEnd {Distance=120, Coins=7}", log);
+	}
+}
