@@ -24,6 +24,17 @@ public class AppStartup : MonoBehaviour
 		GameObject services = (GameObject)Instantiate(Resources.Load("Services", typeof(GameObject)));
 		services.name = "Services";
 		DontDestroyOnLoad(services);
+
+		// Services the screens fetch that the loader doesn't register. The catalogue comes first:
+		// the save service's upgrade reads it while the save service initializes.
+		ServiceLoader loader = services.GetComponent<ServiceLoader>();
+		new FactoryServiceRegistration<ItemDataService, ItemDataService>()
+			.SetRegistrationGroup(-600)
+				.SetServiceRegistration(loader);
+		new FactoryServiceRegistration<InventoryService, InventoryService>()
+			.SetServiceRegistration(loader);
+		new FactoryServiceRegistration<MusicService, MusicService>()
+			.SetServiceRegistration(loader);
 		services.SetActive(true);
 	}
 }

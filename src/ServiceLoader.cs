@@ -30,12 +30,12 @@ public abstract class ServiceLoader : MonoBehaviour
 		List<object> services = m_registrations.Select(r => r.CreateService(this, locator)).ToList();
 		foreach (ServiceRegistration registration in ordered)
 		{
-			AutoInitService service = services[m_registrations.IndexOf(registration)] as AutoInitService;
-			if (service != null)
+			object service = services[m_registrations.IndexOf(registration)];
+			if (service is AutoInitService)
 			{
-				service.InitService(locator);
-				Debug.Log("Service initialized: " + service.GetType().Name);
+				((AutoInitService)service).InitService(locator);
 			}
+			Debug.Log("Service ready: " + service.GetType().Name);
 		}
 	}
 }

@@ -42,6 +42,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Set(null);
 			Application.persistentDataPath = persistentDataPath;
+			System.IO.Directory.CreateDirectory(persistentDataPath);
 			PlayerPrefs.Load();
 			LoadScene(scene);
 		}

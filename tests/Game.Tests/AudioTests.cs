@@ -37,22 +37,6 @@ public class AudioTests
 		return UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).ToArray();
 	}
 
-	static string Log(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void PlaySoundPlaysTheClipTheTableMapsToTheId()
 	{
@@ -64,10 +48,10 @@ public class AudioTests
 	[Fact]
 	public void TheStartWarnsOfAMissingEntryAndPlayingItLogsAnError()
 	{
-		string log = Log(() => StartServices());
+		string log = Boot.Log(() => StartServices());
 		Assert.Contains("Warning: ", log);
 		Assert.Contains("missing a define for value - CAT_SPAWN", log);
-		log = Log(() => ServiceLocator.Get.GetService<AudioService>().PlaySound(AudioSingletonEnum.CAT_SPAWN));
+		log = Boot.Log(() => ServiceLocator.Get.GetService<AudioService>().PlaySound(AudioSingletonEnum.CAT_SPAWN));
 		Assert.StartsWith("Error: ", log);
 		Assert.Contains("Did not find resource with id - CAT_SPAWN", log);
 		Assert.Empty(Playing());

@@ -19,4 +19,21 @@ static class Boot
 		Engine.Boot(scene, dataPath);
 		return dataPath;
 	}
+
+	/// <summary>What the program logs while the action runs.</summary>
+	public static string Log(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return log.ToString();
+	}
 }
