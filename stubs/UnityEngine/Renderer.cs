@@ -1,14 +1,50 @@
 // Stand-in for the Unity engine's renderers and materials: they keep their state and draw nothing.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public class Renderer : Component
 	{
 		Material m_sharedMaterial;
+		Material[] m_moreMaterials = new Material[0];
 		bool m_instanced;
 
 		public bool enabled { get; set; } = true;
+
+		/// <summary>The box around what the renderer would draw, in its own space; whatever fills its mesh sets it.</summary>
+		public Bounds localBounds { get; set; }
+
+		/// <summary>The local box placed by the transform, as a world-space box.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 a = transform.TransformPoint(localBounds.min);
+				Vector3 b = transform.TransformPoint(localBounds.max);
+				Vector3 lo = new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
+				Vector3 hi = new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
+				return new Bounds((lo + hi) * 0.5f, hi - lo);
+			}
+		}
+
+		/// <summary>Every material of the renderer, sharedMaterial first.</summary>
+		public Material[] sharedMaterials
+		{
+			get
+			{
+				List<Material> all = new List<Material>();
+				if (m_sharedMaterial != null)
+					all.Add(m_sharedMaterial);
+				all.AddRange(m_moreMaterials);
+				return all.ToArray();
+			}
+			set
+			{
+				sharedMaterial = value.Length > 0 ? value[0] : null;
+				m_moreMaterials = value.Skip(1).ToArray();
+			}
+		}
 
 		public Material sharedMaterial
 		{
