@@ -30,6 +30,12 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; }
 		}
+
+		/// <summary>The world-space box of a unit mesh centred on the object and scaled with it.</summary>
+		public Bounds bounds
+		{
+			get { return new Bounds(transform.position, transform.lossyScale); }
+		}
 	}
 
 	public class Material : Object
@@ -55,6 +61,34 @@ namespace UnityEngine
 		{
 			get { return (Color)m_properties["_Color"]; }
 			set { m_properties["_Color"] = value; }
+		}
+
+		public Texture mainTexture
+		{
+			get { return GetTexture("_MainTex"); }
+			set { SetTexture("_MainTex", value); }
+		}
+
+		public void SetTexture(string propertyName, Texture texture)
+		{
+			m_properties[propertyName] = texture;
+		}
+
+		public Texture GetTexture(string propertyName)
+		{
+			object value;
+			return m_properties.TryGetValue(propertyName, out value) ? value as Texture : null;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			m_properties[propertyName] = value;
+		}
+
+		public float GetFloat(string propertyName)
+		{
+			object value;
+			return m_properties.TryGetValue(propertyName, out value) && value is float ? (float)value : 0f;
 		}
 	}
 

@@ -104,6 +104,7 @@ namespace UnityEngine
 			if (parent != null)
 				go.transform.SetParent(parent, false);
 			go.m_activeSelf = (bool?)def["active"] ?? true;
+			go.tag = (string)def["tag"] ?? go.tag;
 			if (def["position"] != null)
 				go.transform.localPosition = def["position"].ToObject<Vector3>(s_serializer);
 			JObject components = def["components"] as JObject ?? new JObject();

@@ -89,6 +89,12 @@ namespace UnityEngine
 			set { localRotation = m_parent == null ? value : Inverse(m_parent.rotation) * value; }
 		}
 
+		/// <summary>The scale in world space: the local scales multiplied up the parents.</summary>
+		public Vector3 lossyScale
+		{
+			get { return m_parent == null ? localScale : Scale(m_parent.lossyScale, localScale); }
+		}
+
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
