@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Easing curves in Penner's form: start value, change, elapsed time, duration. Once elapsed time
+/// reaches the duration the end value (start + change) is returned.
+/// </summary>
+public static class Interpolate
+{
+	public static float EaseOutQuad(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		elapsedTime /= duration;
+		return -distance * elapsedTime * (elapsedTime - 2) + start;
+	}
+
+	public static float EaseOutSine(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * Mathf.Sin(elapsedTime / duration * (Mathf.PI / 2)) + start;
+	}
+}
