@@ -20,7 +20,7 @@ public class TerrainTests
 
 		public World()
 		{
-			Engine.Boot(-1, Path.Combine(Path.GetTempPath(), "world-tests-" + Guid.NewGuid().ToString("N")));
+			Empty();
 			GameObject camera = new GameObject("Camera") { tag = "MainCamera" };
 			camera.AddComponent<Camera>().orthographicSize = 768;
 			camera.transform.position = new Vector3(1024, 384, -100);
@@ -60,6 +60,14 @@ public class TerrainTests
 		{
 			return UnityEngine.Object.FindObjectsOfType<TerrainTile>().ToList();
 		}
+	}
+
+	/// <summary>
+	/// Starts the engine afresh with no scene (-1 is none), on a new data folder.
+	/// </summary>
+	static void Empty()
+	{
+		Engine.Boot(-1, Path.Combine(Path.GetTempPath(), "world-tests-" + Guid.NewGuid().ToString("N")));
 	}
 
 	static string Captured(Action action)
@@ -257,7 +265,7 @@ public class TerrainTests
 	[Fact]
 	public void InGameTileImportTestPasses()
 	{
-		Engine.Boot(-1, Path.GetTempPath());
+		Empty();
 		string log = Captured(() =>
 		{
 			new GameObject("runner").AddComponent<TileImporterTestRunner>();
@@ -271,7 +279,7 @@ public class TerrainTests
 	[Fact]
 	public void DebugOverlayShowsTheLastThreeNamesNewestFirst()
 	{
-		Engine.Boot(-1, Path.GetTempPath());
+		Empty();
 		TerrainDebugDisplay display = new GameObject("debug").AddComponent<TerrainDebugDisplay>();
 		display.m_debugText = display.gameObject.AddComponent<SpriteText>();
 		foreach (string name in new[] { "a", "b", "", "c", "d" })
