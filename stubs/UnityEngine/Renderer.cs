@@ -12,8 +12,8 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 
-		/// <summary>The box around what the renderer would draw, in its own space; whatever fills its mesh sets it.</summary>
-		public Bounds localBounds { get; set; }
+		/// <summary>The box around what the renderer would draw, in its own space: a unit mesh unless whatever fills it sets it.</summary>
+		public Bounds localBounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 
 		/// <summary>The local box placed by the transform, as a world-space box.</summary>
 		public Bounds bounds
@@ -66,6 +66,7 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; }
 		}
+
 	}
 
 	public class Material : Object
@@ -91,6 +92,34 @@ namespace UnityEngine
 		{
 			get { return (Color)m_properties["_Color"]; }
 			set { m_properties["_Color"] = value; }
+		}
+
+		public Texture mainTexture
+		{
+			get { return GetTexture("_MainTex"); }
+			set { SetTexture("_MainTex", value); }
+		}
+
+		public void SetTexture(string propertyName, Texture texture)
+		{
+			m_properties[propertyName] = texture;
+		}
+
+		public Texture GetTexture(string propertyName)
+		{
+			object value;
+			return m_properties.TryGetValue(propertyName, out value) ? value as Texture : null;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			m_properties[propertyName] = value;
+		}
+
+		public float GetFloat(string propertyName)
+		{
+			object value;
+			return m_properties.TryGetValue(propertyName, out value) && value is float ? (float)value : 0f;
 		}
 	}
 
