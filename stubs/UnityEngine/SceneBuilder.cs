@@ -154,7 +154,15 @@ namespace UnityEngine
 		static void Fill(object target, JObject values, int depth)
 		{
 			if (Engine.IsEngineType(target.GetType()))
+			{
+				// The engine's own components take the values the data gives, through their properties.
+				foreach (JProperty given in values == null ? new JProperty[0] : values.Properties())
+				{
+					PropertyInfo p = target.GetType().GetProperty(given.Name);
+					p.SetValue(target, given.Value.ToObject(p.PropertyType, s_serializer));
+				}
 				return;
+			}
 			foreach (FieldInfo f in SerializedFields(target.GetType()))
 			{
 				JToken value = values == null ? null : values[f.Name];
