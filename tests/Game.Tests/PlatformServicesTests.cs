@@ -25,22 +25,6 @@ public class PlatformServicesTests
 		new GameObject("services").AddComponent<Loader>();
 	}
 
-	static string Log(Action action)
-	{
-		TextWriter stdout = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void AdsStartAfterThreePlaysThenShowEverySecondRequestAndNeverForPremiumUsers()
 	{
@@ -89,7 +73,7 @@ public class PlatformServicesTests
 	{
 		StartServices();
 		Dictionary<string, string> parameters = new Dictionary<string, string> { { "Distance", "120" }, { "Coins", "7" } };
-		string log = Log(() => ServiceLocator.Get.GetService<FlurryService>().LogEvent("GameEnd", parameters));
+		string log = Boot.Log(() => ServiceLocator.Get.GetService<FlurryService>().LogEvent("GameEnd", parameters));
 		Assert.Contains("Flurry: event GameEnd {Distance=120, Coins=7}", log);
 	}
 }

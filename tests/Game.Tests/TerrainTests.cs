@@ -70,22 +70,6 @@ public class TerrainTests
 		Engine.Boot(-1, Path.Combine(Path.GetTempPath(), "world-tests-" + Guid.NewGuid().ToString("N")));
 	}
 
-	static string Captured(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void BlocksStreamFromTheMapsAndTilesComeAndGoWithTheCamera()
 	{
@@ -138,7 +122,7 @@ public class TerrainTests
 		File.WriteAllText(file, "{\"height\":4,\"width\":1,\"properties\":{\"difficulty\":\"nightmare\",\"start\":\"none\",\"finish\":\"(1, 0)(2, 3) \"},"
 			+ "\"layers\":[{\"name\":\"ground\",\"columns\":[{\"s\":[{\"t\":0,\"e\":4}]}]}]}");
 		GroundPanel[] unknown = null;
-		string log = Captured(() => unknown = TileImporter.LoadGroundPanel("TestUnknownDifficulty"));
+		string log = Boot.Log(() => unknown = TileImporter.LoadGroundPanel("TestUnknownDifficulty"));
 		File.Delete(file);
 		Assert.Contains("Error: ", log);
 		Assert.Contains("nightmare", log);
@@ -266,7 +250,7 @@ public class TerrainTests
 	public void InGameTileImportTestPasses()
 	{
 		Empty();
-		string log = Captured(() =>
+		string log = Boot.Log(() =>
 		{
 			new GameObject("runner").AddComponent<TileImporterTestRunner>();
 			Engine.Run(3);
