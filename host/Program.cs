@@ -38,14 +38,16 @@ static class Program
 				key.keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				return Engine.Run(1, key);
 			case "click":
-				GameObject control = GameObject.Find(arg);
-				if (control == null || control.GetComponent<IUIObject>() == null)
+				// The control on the named object, or else the first one under it.
+				GameObject found = GameObject.Find(arg);
+				IUIObject control = found == null ? null : found.GetComponentInChildren<IUIObject>();
+				if (control == null)
 				{
 					Console.WriteLine("no control named " + arg);
 					return true;
 				}
 				POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-				control.GetComponent<IUIObject>().OnInput(ref tap);
+				control.OnInput(ref tap);
 				return Engine.Run(1);
 			case "tap":
 				return Engine.Run(1, Mouse(Center)) && Engine.Run(1);

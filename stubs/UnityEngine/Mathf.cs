@@ -19,6 +19,11 @@ namespace UnityEngine
 			return (float)Math.Cos(f);
 		}
 
+		public static float Pow(float f, float p)
+		{
+			return (float)Math.Pow(f, p);
+		}
+
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);

@@ -75,6 +75,11 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 
+		/// <summary>A blank material asset, as Resources gives for art that isn't there.</summary>
+		Material() : this((Shader)null)
+		{
+		}
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's scene and prefab files: builds a scene from Scenes.json beside the build, and
-// fills every serialized reference the data leaves out with a blank placeholder.
+// fills every serialized reference the data leaves out with a blank placeholder. A reference is a resource name, a
+// scene object's path ("/Root/Child"), or inside an inline or prefab definition a part of that object ("." itself,
+// "./Child"), which its clones then have as their own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +17,7 @@ namespace UnityEngine
 	{
 		const int PlaceholderDepth = 3;
 		static JObject s_scenes;
+		static GameObject s_building;
 		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		sealed class ObjectConverter : JsonConverter
@@ -32,6 +35,11 @@ namespace UnityEngine
 				if (token.Type != JTokenType.String)
 					return null;
 				string path = (string)token;
+				if (path == "." || path.StartsWith("./"))
+				{
+					Transform part = path == "." ? s_building.transform : s_building.transform.Find(path.Substring(2));
+					return part == null ? null : Pick(part.gameObject, objectType);
+				}
 				if (!path.StartsWith("/"))
 					return Resources.Load(path, objectType);
 				GameObject found = Engine.SceneObjects().FirstOrDefault(go => go.transform.Path() == path);
@@ -127,8 +135,11 @@ namespace UnityEngine
 			Engine.Loading = true;
 			List<KeyValuePair<Component, JObject>> pending = new List<KeyValuePair<Component, JObject>>();
 			GameObject go = Create(def, parent, pending);
+			GameObject wasBuilding = s_building;
+			s_building = go;
 			foreach (KeyValuePair<Component, JObject> entry in pending)
 				Fill(entry.Key, entry.Value, depth + 1);
+			s_building = wasBuilding;
 			Engine.CreatingAssets = wasAssets;
 			Engine.Loading = wasLoading;
 			return go;
