@@ -24,4 +24,22 @@ public static class Interpolate
 		}
 		return distance * Mathf.Sin(elapsedTime / duration * (Mathf.PI / 2)) + start;
 	}
+
+	public static float EaseInOutExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		if (elapsedTime <= 0)
+		{
+			return start;
+		}
+		elapsedTime /= duration / 2;
+		if (elapsedTime < 1)
+		{
+			return distance / 2 * Mathf.Pow(2, 10 * (elapsedTime - 1)) + start;
+		}
+		return distance / 2 * (-Mathf.Pow(2, -10 * (elapsedTime - 1)) + 2) + start;
+	}
 }
