@@ -1,5 +1,6 @@
 // The example that does the engine's part and no more: boots scene 0, steps frames at 60 a second, turns the
-// lines typed on standard input into input, and prints the log. It ends at end of input or when the game quits.
+// lines typed on standard input into input, and prints the log; "show NAME" prints what would be drawn or heard
+// of an object and the objects under it. It ends at end of input or when the game quits.
 using System;
 using System.IO;
 using UnityEngine;
@@ -47,6 +48,13 @@ static class Program
 				POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
 				control.GetComponent<IUIObject>().OnInput(ref tap);
 				return Engine.Run(1);
+			case "show":
+				GameObject shown = GameObject.Find(arg);
+				if (shown == null)
+					Console.WriteLine("no object named " + arg);
+				else
+					Show(shown.transform, "");
+				return true;
 			case "tap":
 				return Engine.Run(1, Mouse(Center)) && Engine.Run(1);
 			case "swipe":
@@ -56,6 +64,34 @@ static class Program
 				Console.WriteLine("unknown command: " + string.Join(" ", words));
 				return true;
 		}
+	}
+
+	/// <summary>What the screen would show of an object and the active objects under it: texts, controls, art, sound.</summary>
+	static void Show(Transform t, string indent)
+	{
+		Vector3 p = t.position;
+		if (!t.gameObject.activeInHierarchy)
+		{
+			Console.WriteLine(indent + t.gameObject.name + " (inactive)");
+			return;
+		}
+		string line = indent + t.gameObject.name + " at (" + p.x + ", " + p.y + ", " + p.z + ")";
+		foreach (Component c in t.GetComponents<Component>())
+		{
+			if (c is SpriteText text)
+				line += " | text \"" + text.Text.Replace("\n", "\\n") + "\"" + (text.GetComponent<Renderer>().enabled ? "" : " (hidden)");
+			else if (c is UIButton3D button)
+				line += " | button " + (button.controlIsEnabled ? "enabled" : "disabled");
+			else if (c is Renderer art && c.GetComponent<SpriteText>() == null)
+				line += " | art " + (art.enabled ? "shown" : "hidden") + (art.sharedMaterial == null ? "" : " alpha " + art.sharedMaterial.color.a);
+			else if (c is AudioSource sound && sound.isPlaying)
+				line += " | plays " + sound.clip.name + (sound.loop ? " (looping)" : "");
+			else if (c is Animation animation && animation.isPlaying)
+				line += " | animates";
+		}
+		Console.WriteLine(line);
+		foreach (Transform child in t)
+			Show(child, indent + "  ");
 	}
 
 	static InputState Mouse(Vector3 position)

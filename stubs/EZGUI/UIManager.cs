@@ -1,7 +1,7 @@
 // Stand-in for EZ GUI's UIManager: the one object that hands pointer input to the controls. It keeps its UI
-// cameras (the main camera when none are set, as EZ GUI does) and records the fake touches that a controller
-// sends; with no ray casting here, nothing is pressed by them, and the host taps a control through its
-// IUIObject.OnInput.
+// cameras (the main camera when none are set, as EZ GUI does); a controller's fake touch presses the control
+// whose collider is under the point, through the first UI camera, and lifting it there taps the control. The host
+// taps a control through its IUIObject.OnInput.
 using UnityEngine;
 
 public class UIManager : MonoBehaviour
@@ -10,8 +10,7 @@ public class UIManager : MonoBehaviour
 
 	public EZCameraSettings[] uiCameras = new EZCameraSettings[0];
 
-	Vector3 m_fakeTouchPosition;
-	bool m_fakeTouchDown;
+	IUIObject m_fakePressed;
 
 	public static UIManager instance
 	{
@@ -33,14 +32,35 @@ public class UIManager : MonoBehaviour
 	/// <summary>A controller's button went down with its cursor at this screen point.</summary>
 	public void FakeKeyboardTouchBegan(Vector3 position)
 	{
-		m_fakeTouchPosition = position;
-		m_fakeTouchDown = true;
+		m_fakePressed = ControlAt(position);
+		Send(m_fakePressed, POINTER_INFO.INPUT_EVENT.PRESS);
 	}
 
 	/// <summary>A controller's button came up with its cursor at this screen point.</summary>
 	public void FakeKeyboardTouchEnded(Vector3 position)
 	{
-		m_fakeTouchPosition = position;
-		m_fakeTouchDown = false;
+		IUIObject control = ControlAt(position);
+		Send(m_fakePressed, POINTER_INFO.INPUT_EVENT.RELEASE);
+		if (control != null && control == m_fakePressed)
+			Send(control, POINTER_INFO.INPUT_EVENT.TAP);
+		m_fakePressed = null;
+	}
+
+	/// <summary>The control whose collider is nearest under the screen point, or null.</summary>
+	IUIObject ControlAt(Vector3 position)
+	{
+		Ray ray = uiCameras[0].camera.ScreenPointToRay(position);
+		RaycastHit hit;
+		if (!Physics.Raycast(ray.origin, ray.direction, out hit, float.MaxValue, ~0))
+			return null;
+		return hit.collider.GetComponent<IUIObject>();
+	}
+
+	static void Send(IUIObject control, POINTER_INFO.INPUT_EVENT evt)
+	{
+		if (control == null || (control is Object live && !live))
+			return;
+		POINTER_INFO ptr = new POINTER_INFO { evt = evt };
+		control.OnInput(ref ptr);
 	}
 }

@@ -105,6 +105,7 @@ namespace UnityEngine
 					DestroyNow(go);
 			s_objects.RemoveAll(go => go.m_destroyed);
 			SceneManagement.SceneManager.s_current = scene;
+			Debug.Log("Engine: loads scene " + scene);
 			SceneBuilder.Build(scene);
 		}
 

@@ -38,6 +38,22 @@ namespace UnityEngine
 			return found;
 		}
 
+		/// <summary>Every enabled collider that the ray meets.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray)
+		{
+			System.Collections.Generic.List<RaycastHit> hits = new System.Collections.Generic.List<RaycastHit>();
+			foreach (GameObject go in Engine.SceneObjects().Where(g => g.activeInHierarchy))
+			{
+				foreach (Collider c in go.GetComponents<Collider>())
+				{
+					float distance;
+					if (c.enabled && Enter(c.bounds, ray.origin, ray.direction, out distance))
+						hits.Add(new RaycastHit { collider = c, point = ray.origin + ray.direction * distance, distance = distance });
+				}
+			}
+			return hits.ToArray();
+		}
+
 		/// <summary>Slab test: the distance along the ray at which it enters the box (0 if it starts inside).</summary>
 		static bool Enter(Bounds box, Vector3 origin, Vector3 dir, out float distance)
 		{

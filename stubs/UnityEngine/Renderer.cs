@@ -75,6 +75,11 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 
+		/// <summary>A blank white material, the placeholder for one that isn't here.</summary>
+		Material() : this((Shader)null)
+		{
+		}
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;

@@ -15,6 +15,8 @@ namespace UnityEngine
 	{
 		const int PlaceholderDepth = 3;
 		static JObject s_scenes;
+		/// <summary>The component whose values are being set; "./path" values are found under its object.</summary>
+		static Component s_filling;
 		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		sealed class ObjectConverter : JsonConverter
@@ -32,6 +34,12 @@ namespace UnityEngine
 				if (token.Type != JTokenType.String)
 					return null;
 				string path = (string)token;
+				if (path.StartsWith("./"))
+				{
+					// A part of the object being filled, so that a prefab's own parts are cloned with it.
+					Transform part = s_filling.transform.Find(path.Substring(2));
+					return part == null ? null : Pick(part.gameObject, objectType);
+				}
 				if (!path.StartsWith("/"))
 					return Resources.Load(path, objectType);
 				GameObject found = Engine.SceneObjects().FirstOrDefault(go => go.transform.Path() == path);
@@ -167,7 +175,12 @@ namespace UnityEngine
 			{
 				JToken value = values == null ? null : values[f.Name];
 				if (value != null)
+				{
+					Component outer = s_filling;
+					s_filling = target as Component ?? outer;
 					f.SetValue(target, value.ToObject(f.FieldType, s_serializer));
+					s_filling = outer;
+				}
 				else if (f.GetValue(target) == null || (f.GetValue(target) is Object o && !o))
 					f.SetValue(target, Blank(f.FieldType, f.Name, target as Component, depth));
 			}
