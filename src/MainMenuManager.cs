@@ -562,7 +562,7 @@ public class MainMenuManager : Manager
     void KillPug(){
         if (m_titlePugInstance != null)
         {
-            GameObject.Destroy(m_titlePugInstance);
+            GameObject.Destroy(m_titlePugInstance.gameObject);
             m_titlePugInstance = null;
         }
     }
