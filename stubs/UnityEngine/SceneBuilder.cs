@@ -17,7 +17,8 @@ namespace UnityEngine
 	{
 		const int PlaceholderDepth = 3;
 		static JObject s_scenes;
-		static GameObject s_building;
+		/// <summary>The component whose values are being set; "." and "./path" values are found at its object.</summary>
+		static Component s_filling;
 		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		sealed class ObjectConverter : JsonConverter
@@ -37,7 +38,8 @@ namespace UnityEngine
 				string path = (string)token;
 				if (path == "." || path.StartsWith("./"))
 				{
-					Transform part = path == "." ? s_building.transform : s_building.transform.Find(path.Substring(2));
+					// A part of the object being filled, so that a prefab's own parts are cloned with it.
+					Transform part = path == "." ? s_filling.transform : s_filling.transform.Find(path.Substring(2));
 					return part == null ? null : Pick(part.gameObject, objectType);
 				}
 				if (!path.StartsWith("/"))
@@ -135,11 +137,8 @@ namespace UnityEngine
 			Engine.Loading = true;
 			List<KeyValuePair<Component, JObject>> pending = new List<KeyValuePair<Component, JObject>>();
 			GameObject go = Create(def, parent, pending);
-			GameObject wasBuilding = s_building;
-			s_building = go;
 			foreach (KeyValuePair<Component, JObject> entry in pending)
 				Fill(entry.Key, entry.Value, depth + 1);
-			s_building = wasBuilding;
 			Engine.CreatingAssets = wasAssets;
 			Engine.Loading = wasLoading;
 			return go;
@@ -178,7 +177,12 @@ namespace UnityEngine
 			{
 				JToken value = values == null ? null : values[f.Name];
 				if (value != null)
+				{
+					Component outer = s_filling;
+					s_filling = target as Component ?? outer;
 					f.SetValue(target, value.ToObject(f.FieldType, s_serializer));
+					s_filling = outer;
+				}
 				else if (f.GetValue(target) == null || (f.GetValue(target) is Object o && !o))
 					f.SetValue(target, Blank(f.FieldType, f.Name, target as Component, depth));
 			}
