@@ -63,6 +63,7 @@ namespace UnityEngine
 						Call(b, "Start");
 					}
 				}
+				Physics.Step();
 				foreach (Behaviour b in live)
 					if (Alive(b))
 						Call(b, "Update");

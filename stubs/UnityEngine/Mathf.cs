@@ -14,6 +14,11 @@ namespace UnityEngine
 			return (float)Math.Sin(f);
 		}
 
+		public static float Pow(float f, float p)
+		{
+			return (float)Math.Pow(f, p);
+		}
+
 		public static float Cos(float f)
 		{
 			return (float)Math.Cos(f);

@@ -3,9 +3,13 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
+		[SerializeField]
 		float m_XMin;
+		[SerializeField]
 		float m_YMin;
+		[SerializeField]
 		float m_Width;
+		[SerializeField]
 		float m_Height;
 
 		public Rect(float x, float y, float width, float height)

@@ -75,6 +75,11 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 
+		/// <summary>A blank material asset, as Resources gives for art that isn't there.</summary>
+		Material() : this((Shader)null)
+		{
+		}
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;
@@ -100,6 +105,16 @@ namespace UnityEngine
 			set { SetTexture("_MainTex", value); }
 		}
 
+		public Vector2 mainTextureOffset
+		{
+			get
+			{
+				object value;
+				return m_properties.TryGetValue("_MainTex_ST", out value) ? (Vector2)value : new Vector2(0f, 0f);
+			}
+			set { m_properties["_MainTex_ST"] = value; }
+		}
+
 		public void SetTexture(string propertyName, Texture texture)
 		{
 			m_properties[propertyName] = texture;
@@ -109,6 +124,23 @@ namespace UnityEngine
 		{
 			object value;
 			return m_properties.TryGetValue(propertyName, out value) ? value as Texture : null;
+		}
+
+		/// <summary>Whether the material has a value under the name.</summary>
+		public bool HasProperty(string propertyName)
+		{
+			return m_properties.ContainsKey(propertyName);
+		}
+
+		public Color GetColor(string propertyName)
+		{
+			object value;
+			return m_properties.TryGetValue(propertyName, out value) && value is Color ? (Color)value : new Color(0f, 0f, 0f, 0f);
+		}
+
+		public void SetColor(string propertyName, Color value)
+		{
+			m_properties[propertyName] = value;
 		}
 
 		public void SetFloat(string propertyName, float value)
@@ -125,5 +157,10 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
+		/// <summary>The shader of that name: a blank one, as there are no shader files here.</summary>
+		public static Shader Find(string name)
+		{
+			return new Shader { name = name };
+		}
 	}
 }

@@ -185,8 +185,9 @@ namespace UnityEngine
 				return null;
 			if (typeof(Object).IsAssignableFrom(type))
 			{
+				// A blank part of a prefab belongs to the prefab, so that each instance gets its own copy.
 				bool prefab = fieldName.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
-				Object blank = Placeholder(type, fieldName, prefab || owner == null || owner.gameObject.m_isAsset, owner == null ? null : owner.transform, depth);
+				Object blank = Placeholder(type, fieldName, prefab || owner == null || owner.gameObject.m_isAsset, owner == null || prefab ? null : owner.transform, depth);
 				return blank;
 			}
 			if (type.IsClass && !type.IsAbstract && type.IsSerializable && type.Namespace == null && type.GetConstructor(Type.EmptyTypes) != null)
@@ -214,7 +215,7 @@ namespace UnityEngine
 				JObject def = new JObject { ["name"] = name, ["components"] = new JObject() };
 				if (type != typeof(GameObject) && type != typeof(Transform))
 					((JObject)def["components"])[type.FullName] = new JObject();
-				GameObject go = BuildObject(def, asset ? null : parent, asset, depth);
+				GameObject go = BuildObject(def, parent, asset, depth);
 				if (!asset && !Engine.Loading && go.activeInHierarchy)
 					Engine.Activate(go);
 				return Pick(go, type);
