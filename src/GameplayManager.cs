@@ -1,16 +1,211 @@
 using UnityEngine;
 
 /// <summary>
-/// The scene root of a run.
+/// The scene root of a run. It starts the pug, the camera, the terrain and the run's HUD, and
+/// steps them each frame: the pug is first drawn in, then runs. It keeps the run's distance (the
+/// pug's furthest progress to the right, plus what boosts add) and coins, and ends the run: the
+/// pug stops, the run's results are kept, and the results screen follows.
 /// </summary>
-public class GameplayManager : MonoBehaviour
+public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 {
+	/// <summary>
+	/// World units to a meter of distance.
+	/// </summary>
+	const float UNITSPERMETER = 64f;
+	const int RESULTSSCENE = 5;
+
 	public static GameplayManager instance { get; private set; }
+
+	public event System.Action GamePauseEvent;
+	public event System.Action GameResumeEvent;
+	public event System.Action CoinCollectedEvent;
+	public event System.Action DistanceTraveledEvent;
+	/// <summary>
+	/// A hoop was touched, at this screen position.
+	/// </summary>
+	public event System.Action<Vector3> HoopTouchedEvent;
+
+	public Pug pug;
+	public PugCamera pugCamera;
+	public TerrainManager terrainManager;
+	public BoostGUI boostGUI;
+	public CoinGUI coinGUI;
+	public DistanceGUI distanceGUI;
+	public DistanceMarkerGUI distanceMarkerGUI;
+
+	float m_distanceThisRun;
+	float m_furthestPugX;
+	bool m_openingPlayed;
+	bool m_gameOver;
 
 	public bool isPaused { get; private set; }
 
+	public int distanceThisRun
+	{
+		get { return (int)m_distanceThisRun; }
+	}
+
+	public int coinsThisRun { get; private set; }
+
+	PugRunAchievementService achievementService
+	{
+		get { return ServiceLocator.Get.GetService<PugRunAchievementService>(); }
+	}
+
+	/// <summary>
+	/// A run opened without the boot scene starts the app first.
+	/// </summary>
 	void Awake()
 	{
 		instance = this;
+		if (!AppStartup.APP_STARTED)
+		{
+			AppStartup.Init();
+		}
+	}
+
+	void Start()
+	{
+		Init(null);
+	}
+
+	/// <summary>
+	/// The camera comes first: the terrain is laid out around its view.
+	/// </summary>
+	public void Init(HierarchyFrameUpdate parent)
+	{
+		m_distanceThisRun = 0f;
+		coinsThisRun = 0;
+		m_openingPlayed = false;
+		m_gameOver = false;
+		isPaused = false;
+		achievementService.LevelStart();
+
+		// The camera starts (on its first use) centred on the pug.
+		pugCamera.pugToFollow = pug;
+		pugCamera.followTargetEnabled = true;
+		PugCamera.instance.FrameUpdate();
+
+		pug.Init(this);
+		m_furthestPugX = pug.transform.position.x;
+		terrainManager.Init(this);
+
+		boostGUI.Init(pug);
+		coinGUI.Init();
+		distanceGUI.Init();
+		distanceMarkerGUI.Init();
+	}
+
+	void Update()
+	{
+		if (isPaused)
+		{
+			return;
+		}
+		FrameUpdate();
+	}
+
+	public void FrameUpdate()
+	{
+		if (!m_openingPlayed)
+		{
+			m_openingPlayed = !pug.PlayingOpeningAnimation();
+		}
+		else
+		{
+			pug.FrameUpdate();
+			if (pug.transform.position.x > m_furthestPugX)
+			{
+				AddDistanceTraveled((pug.transform.position.x - m_furthestPugX) / UNITSPERMETER);
+				m_furthestPugX = pug.transform.position.x;
+			}
+		}
+
+		PugCamera.instance.FrameUpdate();
+		terrainManager.FrameUpdate();
+		boostGUI.FrameUpdate();
+		distanceMarkerGUI.FrameUpdate();
+
+		if (!m_gameOver)
+		{
+			achievementService.LevelProgress(distanceThisRun, coinsThisRun);
+		}
+	}
+
+	public void Exit()
+	{
+		distanceMarkerGUI.Exit();
+		distanceGUI.Exit();
+		coinGUI.Exit();
+		boostGUI.Exit();
+		terrainManager.Exit();
+		pug.Exit();
+		PugCamera.instance.Exit();
+	}
+
+	/// <summary>
+	/// Meters the run goes on by, from the pug's progress or from a boost.
+	/// </summary>
+	public void AddDistanceTraveled(float meters)
+	{
+		m_distanceThisRun += meters;
+		if (DistanceTraveledEvent != null)
+		{
+			DistanceTraveledEvent();
+		}
+	}
+
+	public void CoinCollected()
+	{
+		coinsThisRun++;
+		if (CoinCollectedEvent != null)
+		{
+			CoinCollectedEvent();
+		}
+	}
+
+	/// <summary>
+	/// A hoop at this world position was touched: a pencil for the achievements, and its screen
+	/// position for whoever spawns what comes from it.
+	/// </summary>
+	public void HoopTouched(Vector3 position)
+	{
+		achievementService.CollectPencil();
+		if (HoopTouchedEvent != null)
+		{
+			HoopTouchedEvent(Camera.main.WorldToScreenPoint(position));
+		}
+	}
+
+	public bool IsGameOver()
+	{
+		return m_gameOver;
+	}
+
+	/// <summary>
+	/// Ends the run once, however often it is called: the pug stops, the achievements get the
+	/// run's distance and coins, the records and the coins are kept, the play counts toward the
+	/// ads, and the results screen is loaded.
+	/// </summary>
+	public void EndGame()
+	{
+		if (m_gameOver)
+		{
+			return;
+		}
+		m_gameOver = true;
+
+		pug.GameOver();
+		achievementService.LevelOver(distanceThisRun, coinsThisRun);
+
+		RecordsService.instance.singleRunDistance = distanceThisRun;
+		RecordsService.instance.singleRunCoins = coinsThisRun;
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		inventory.AddCoins(coinsThisRun);
+		inventory.SaveState();
+
+		ServiceLocator.Get.GetService<PugAdManager>().RecordPlay();
+
+		SceneChangeManager.ChangeSceneNoLoading(RESULTSSCENE, true);
 	}
 }

@@ -24,4 +24,37 @@ public static class Interpolate
 		}
 		return distance * Mathf.Sin(elapsedTime / duration * (Mathf.PI / 2)) + start;
 	}
+
+	public static float EaseInExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * Mathf.Pow(2, 10 * (elapsedTime / duration - 1)) + start;
+	}
+
+	public static float EaseOutExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * (-Mathf.Pow(2, -10 * elapsedTime / duration) + 1) + start;
+	}
+
+	public static float EaseInOutExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		elapsedTime /= duration / 2;
+		if (elapsedTime < 1)
+		{
+			return distance / 2 * Mathf.Pow(2, 10 * (elapsedTime - 1)) + start;
+		}
+		elapsedTime--;
+		return distance / 2 * (-Mathf.Pow(2, -10 * elapsedTime) + 2) + start;
+	}
 }

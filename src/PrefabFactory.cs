@@ -138,7 +138,7 @@ public class PrefabFactory : MonoBehaviour
 		}
 		else if (IsPooled(type))
 		{
-			prefab.AddComponent<TTPoolableBase>();
+			prefab.AddComponent(type == Prefabs.Coin ? typeof(Coin) : typeof(Hoop));
 			BoxCollider trigger = prefab.AddComponent<BoxCollider>();
 			trigger.size = TILESIZE * Vector3.one;
 			trigger.isTrigger = true;

@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	/// <summary>
+	/// The run scene, booted on its own, past the pug's opening reveal (3 hidden frames, then four
+	/// seconds of drawing in and looking scared).
+	/// </summary>
+	static GameplayManager Run()
+	{
+		Boot.Scene(3);
+		Engine.Run(260);
+		return GameplayManager.instance;
+	}
+
+	static InputState Key(KeyCode key)
+	{
+		InputState state = new InputState();
+		state.keys.Add(key);
+		return state;
+	}
+
+	static List<string> States(Pug pug)
+	{
+		List<string> states = new List<string>();
+		pug.movementController.NewStateEvent += state => states.Add(state.id);
+		return states;
+	}
+
+	static string State(Pug pug)
+	{
+		return pug.movementController.currentMovementState.id;
+	}
+
+	[Fact]
+	public void TheRunStartsAfterTheRevealAtTheSettingsSpeedWithTheCameraFollowingAndTheDistanceCounted()
+	{
+		Boot.Scene(3);
+		GameplayManager run = GameplayManager.instance;
+		Pug pug = run.pug;
+		Vector3 start = pug.transform.position;
+
+		Engine.Run(200);
+		Assert.Equal(start, pug.transform.position);
+		Assert.Equal("IdleNoBlink", pug.pugAnimations.pugAnim.currentClip);
+
+		Engine.Run(120);
+		Assert.Equal("run", State(pug));
+		Assert.Equal(SettingsService.Instance.pugSettings.runSpeed, pug.currentSpeed);
+		Assert.True(run.distanceThisRun > 0);
+		Assert.Equal(run.distanceThisRun.ToString(), run.distanceGUI.distanceGUIText.Text);
+		float onScreen = (pug.transform.position.x - PugCamera.leftEdge) / PugCamera.width;
+		Assert.InRange(onScreen, 0.25f, 0.36f);
+
+		// The pug draws with a copy of its material that carries the costume's texture.
+		Material drawn = pug.pugAnimations.pugAnim.gameObject.GetComponent<Renderer>().sharedMaterials[0];
+		Assert.Equal(ServiceLocator.Get.GetService<InventoryService>().GetCurrentCostume(), drawn.mainTexture.name);
+	}
+
+	[Fact]
+	public void KeysJumpFlopOntoFlatGroundFailAndTapScampersWithTheBoostMeterShowingTheExtraSpeed()
+	{
+		GameplayManager run = Run();
+		Pug pug = run.pug;
+		List<string> states = States(pug);
+
+		Engine.Run(1, Key(KeyCode.UpArrow));
+		Assert.Equal("JumpUp", pug.pugAnimations.pugAnim.currentClip);
+		Engine.Run(10);
+		Engine.Run(1, Key(KeyCode.DownArrow));
+		Engine.Run(80);
+		Engine.Run(1, Key(KeyCode.RightArrow));
+		Engine.Run(2);
+
+		Assert.Equal(new[] { "jumpup", "balloonending", "flop", "flopfail", "run", "scamper" }, states);
+		Assert.Equal(1.5f * SettingsService.Instance.pugSettings.runSpeed, pug.currentSpeed);
+		Assert.Equal(0.5f, run.boostGUI.m_boostMeter.Value, 3);
+	}
+
+	[Fact]
+	public void AFlopOntoADownhillTileSlidesAndCountsACombo()
+	{
+		GameplayManager run = Run();
+		Pug pug = run.pug;
+		List<string> states = States(pug);
+		// A downhill tile in the air ahead, the pug dropped just above it.
+		Vector3 tile = pug.transform.position + new Vector3(512f, 384f, 0f);
+		PrefabFactory.instance.GetInstantiated(Prefabs.DownInOneTerrain).transform.position = tile;
+		pug.transform.position = tile + new Vector3(0f, 128f, 0f);
+
+		Engine.Run(1);
+		Engine.Run(1, Key(KeyCode.DownArrow));
+		Engine.Run(5);
+
+		Assert.Equal("slide", states[states.IndexOf("flop") + 1]);
+		Assert.Equal(1, FlopMovementState.successfulChainedFlops);
+		Assert.Equal(1, ServiceLocator.Get.GetService<PugRunAchievementService>().LevelSlides);
+	}
+
+	[Fact]
+	public void SwipesWithin60DegreesOfUpJumpOfDownFlopAndOtherwiseOrATapScamper()
+	{
+		Boot.Scene(-1);
+		PugInput input = new PugInput();
+		Vector3 center = new Vector3(512f, 384f, 0f);
+		// Pressed at the middle, dragged 200 pixels, released: what the drag gave.
+		Func<Vector3, string> swipe = direction =>
+		{
+			Engine.Run(1, new InputState { mouseButton = true, mousePosition = center });
+			input.FrameUpdate();
+			Engine.Run(1, new InputState { mouseButton = true, mousePosition = center + 200f * direction });
+			input.FrameUpdate();
+			string given = (input.jumpDown ? "jump" : "") + (input.flopDown ? "flop" : "") + (input.scamperDown ? "scamper" : "");
+			Engine.Run(1);
+			input.FrameUpdate();
+			return given + (input.scamperDown ? " then scamper" : "");
+		};
+		Func<float, Vector3> at = degreesFromUp => new Vector3(Mathf.Sin(degreesFromUp * Mathf.Deg2Rad), Mathf.Cos(degreesFromUp * Mathf.Deg2Rad), 0f);
+
+		Assert.Equal("jump", swipe(at(55f)));
+		Assert.Equal("scamper", swipe(at(65f)));
+		Assert.Equal("flop", swipe(at(-130f)));
+		Assert.Equal(" then scamper", swipe(Vector3.zero));
+	}
+
+	class Probe : MovementState
+	{
+		public override string id
+		{
+			get { return "probe"; }
+		}
+
+		public override void Init()
+		{
+		}
+
+		public override void FrameUpdate()
+		{
+		}
+
+		public Vector3 Set(Vector3 direction)
+		{
+			movementDirection = direction;
+			return movementDirection;
+		}
+
+		public Vector3 SetY(float y)
+		{
+			movementDirectionY = y;
+			return movementDirection;
+		}
+	}
+
+	[Fact]
+	public void AnInfiniteOrNaNSpeedKeepsTheAxisItHad()
+	{
+		Probe probe = new Probe();
+		probe.Set(new Vector3(1f, 2f, 3f));
+
+		Assert.Equal(new Vector3(1f, 5f, 3f), probe.Set(new Vector3(float.NaN, 5f, float.PositiveInfinity)));
+		Assert.Equal(new Vector3(1f, 5f, 3f), probe.SetY(float.NegativeInfinity));
+	}
+
+	[Fact]
+	public void AJumpWithWingsBecomesTheBalloonFromInsideItsInitAndOnlyTheBalloonIsAnnounced()
+	{
+		GameplayManager run = Run();
+		Pug pug = run.pug;
+		pug.hasWings = true;
+		List<string> states = States(pug);
+
+		Engine.Run(1, Key(KeyCode.UpArrow));
+
+		Assert.Equal(new[] { "balloonup" }, states);
+		Assert.IsType<BalloonUpMovementState>(pug.movementController.currentMovementState);
+		Assert.Equal("StartFloat", pug.pugAnimations.pugAnim.currentClip);
+	}
+
+	[Fact]
+	public void TheBoostUtilityCarriesThePugInvincibleFor800MetersThenItRunsOn()
+	{
+		GameplayManager run = Run();
+		Pug pug = run.pug;
+		int before = run.distanceThisRun;
+
+		pug.BoostUtilityUsed();
+		Assert.Equal("boyboost", State(pug));
+		Assert.True(pug.isInvincible);
+		Engine.Run(4);
+		Assert.Equal("boyboost", State(pug));
+		Engine.Run(2);
+
+		Assert.NotEqual("boyboost", State(pug));
+		Assert.InRange(run.distanceThisRun - before, 801, 850);
+		Assert.InRange(ServiceLocator.Get.GetService<PugRunAchievementService>().LevelBoostDistance, 801, 850);
+		Engine.Run(60);
+		Assert.Equal("run", State(pug));
+	}
+
+	[Fact]
+	public void ZoomingInFurtherThanAThirdStopsAtAThird()
+	{
+		Run();
+
+		PugCamera.instance.zoomController.SetZoom(0.1f, 1f);
+		Engine.Run(70);
+
+		Assert.Equal(768f * 3f, Camera.main.orthographicSize, 1);
+	}
+
+	[Fact]
+	public void CoinsAndHoopsAreCountedAndTheEndOfTheRunKeepsItsResultsOnce()
+	{
+		GameplayManager run = Run();
+		Pug pug = run.pug;
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		PugRunAchievementService achievements = ServiceLocator.Get.GetService<PugRunAchievementService>();
+		int coinsBefore = inventory.coins;
+		Component coin = PrefabFactory.instance.GetInstantiatedComponent(Prefabs.Coin);
+		coin.transform.position = pug.transform.position + new Vector3(100f, 0f, 0f);
+		Vector3 hoop = pug.transform.position + new Vector3(200f, 0f, 0f);
+		PrefabFactory.instance.GetInstantiatedComponent(Prefabs.Hoop).transform.position = hoop;
+		Vector3 touched = Vector3.zero, expected = Vector3.one;
+		run.HoopTouchedEvent += screen =>
+		{
+			touched = screen;
+			expected = Camera.main.WorldToScreenPoint(hoop);
+		};
+
+		Engine.Run(30);
+
+		Assert.IsType<Coin>(coin);
+		Assert.False(coin.gameObject.activeSelf);
+		Assert.Equal(1, run.coinsThisRun);
+		Assert.Equal("1", run.coinGUI.coinGUIText.Text);
+		Assert.Equal(expected, touched);
+		Assert.Equal(1, achievements.LevelPencils);
+
+		int distance = run.distanceThisRun;
+		run.EndGame();
+		run.EndGame();
+		Vector3 stopped = pug.transform.position;
+		run.FrameUpdate();
+
+		Assert.True(run.IsGameOver());
+		Assert.Equal(stopped, pug.transform.position);
+		Assert.Equal(coinsBefore + 1, inventory.coins);
+		Assert.Equal(1, achievements.OverallPlays);
+		Assert.Equal(distance, achievements.LevelDistance);
+		Assert.Equal(distance, RecordsService.instance.singleRunDistance);
+		Assert.Equal(1, RecordsService.instance.singleRunCoins);
+		Assert.Equal(1, PlayerPrefs.GetInt("PugRandomNumberGenKey-1", 0));
+		Engine.Run(1);
+		Assert.Equal(5, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void DistanceMarkersPopAtEach500MetersWithAPlaceNameAtEach1000()
+	{
+		GameplayManager run = Run();
+
+		run.AddDistanceTraveled(500f);
+		Engine.Run(1);
+		DistanceMarker marker = run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>();
+		Assert.IsNotType<LocationMarker>(marker);
+		Assert.Equal("500", marker.distanceText.Text);
+
+		Engine.Run(300);
+		Assert.Null(run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>());
+		run.AddDistanceTraveled(500f);
+		Engine.Run(1);
+
+		LocationMarker location = run.distanceMarkerGUI.GetComponentInChildren<LocationMarker>();
+		Assert.Equal("1000", location.distanceText.Text);
+		Assert.Contains(location.locationText.Text, new[] { "The Dog Park", "Downtown", "The Beach" });
+	}
+}
