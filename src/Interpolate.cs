@@ -25,6 +25,24 @@ public static class Interpolate
 		return distance * Mathf.Sin(elapsedTime / duration * (Mathf.PI / 2)) + start;
 	}
 
+	public static float EaseInExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * Mathf.Pow(2, 10 * (elapsedTime / duration - 1)) + start;
+	}
+
+	public static float EaseOutExpo(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * (-Mathf.Pow(2, -10 * elapsedTime / duration) + 1) + start;
+	}
+
 	public static float EaseInOutExpo(float start, float distance, float elapsedTime, float duration)
 	{
 		if (elapsedTime >= duration)
