@@ -9,6 +9,7 @@ namespace UnityEngine
 		Material m_sharedMaterial;
 		Material[] m_moreMaterials = new Material[0];
 		bool m_instanced;
+		bool m_moreInstanced;
 
 		public bool enabled { get; set; } = true;
 
@@ -43,6 +44,22 @@ namespace UnityEngine
 			{
 				sharedMaterial = value.Length > 0 ? value[0] : null;
 				m_moreMaterials = value.Skip(1).ToArray();
+				m_moreInstanced = false;
+			}
+		}
+
+		/// <summary>The renderer's own copies of all its materials, made on first use.</summary>
+		public Material[] materials
+		{
+			get
+			{
+				Material first = material;
+				if (!m_moreInstanced)
+				{
+					m_moreMaterials = m_moreMaterials.Select(m => new Material(m)).ToArray();
+					m_moreInstanced = true;
+				}
+				return sharedMaterials;
 			}
 		}
 
