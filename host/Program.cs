@@ -84,8 +84,16 @@ static class Program
 				line += " | text \"" + text.Text.Replace("\n", "\\n") + "\"" + (text.GetComponent<Renderer>().enabled ? "" : " (hidden)");
 			else if (c is UIButton3D button)
 				line += " | button " + (button.controlIsEnabled ? "enabled" : "disabled");
+			else if (c is AutoSpriteControlBase control)
+				line += " | button " + (control.controlIsEnabled ? "enabled" : "disabled");
 			else if (c is Renderer art && c.GetComponent<SpriteText>() == null)
+			{
 				line += " | art " + (art.enabled ? "shown" : "hidden") + (art.sharedMaterial == null ? "" : " alpha " + art.sharedMaterial.color.a);
+				if (art.sharedMaterial != null && art.sharedMaterial.mainTexture != null)
+					line += " texture " + art.sharedMaterial.mainTexture.name;
+				if (art.sharedMaterial != null && art.sharedMaterial.mainTextureOffset.x != 0)
+					line += " offset " + art.sharedMaterial.mainTextureOffset.x;
+			}
 			else if (c is AudioSource sound && sound.isPlaying)
 				line += " | plays " + sound.clip.name + (sound.loop ? " (looping)" : "");
 			else if (c is Animation animation && animation.isPlaying)

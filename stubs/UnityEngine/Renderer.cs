@@ -105,6 +105,17 @@ namespace UnityEngine
 			set { SetTexture("_MainTex", value); }
 		}
 
+		/// <summary>Where the main texture starts, as a fraction of it (moves a strip of frames).</summary>
+		public Vector2 mainTextureOffset
+		{
+			get
+			{
+				object value;
+				return m_properties.TryGetValue("_MainTex_Offset", out value) ? (Vector2)value : new Vector2(0f, 0f);
+			}
+			set { m_properties["_MainTex_Offset"] = value; }
+		}
+
 		public void SetTexture(string propertyName, Texture texture)
 		{
 			m_properties[propertyName] = texture;
