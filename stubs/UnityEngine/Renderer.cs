@@ -122,6 +122,7 @@ namespace UnityEngine
 			set { SetTexture("_MainTex", value); }
 		}
 
+		/// <summary>Where the main texture starts, as a fraction of it (moves a strip of frames).</summary>
 		public Vector2 mainTextureOffset
 		{
 			get
