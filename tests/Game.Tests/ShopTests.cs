@@ -160,8 +160,8 @@ public class ShopTests
 
 		Click("ShopBuyButton");
 		Click("PopupYesButton");
-		// The coin store needs the network, which this engine doesn't have.
-		Assert.Equal("Could not connect. Please try again later.", UnityEngine.Object.FindObjectOfType<PopUpPanelOkManager>().m_headerText.Text);
+		Engine.Run(3);
+		Assert.NotNull(GameObject.Find("ShopItem_IAP_Coins_2"));
 		Assert.Equal(100, Inventory.coins);
 		Assert.Equal(0, Inventory.GetPowerUpUpgradeLevel("Boy"));
 	}
@@ -204,20 +204,17 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void CoinButtonShowsTheGateThenAFailurePopupAndBuyingCoinsAddsNothing()
+	public void CoinButtonShowsTheGateThenTheCoinStoreWhereBuyingIsAnsweredUnpaidAndAddsNothing()
 	{
 		Boot.Scene(0);
 		OpenShop();
 		string log = Boot.Log(() => Click("CoinButton"));
 		Assert.Contains("shows the purchase gate", log);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<PopUpSwipePresenter>());
-		Assert.Equal("Could not connect. Please try again later.", UnityEngine.Object.FindObjectOfType<PopUpPanelOkManager>().m_headerText.Text);
-		Click("PopupOkButton");
-
-		UnityEngine.Object.FindObjectOfType<ShopManager>().ForceStoreToOpenFromOutside(StoreCategory.IAP_Coins);
 		Engine.Run(3);
-		Click("ShopBuyButton");
-		Assert.Equal("Purchase failed", UnityEngine.Object.FindObjectOfType<PopUpPanelOkManager>().m_headerText.Text);
+		Assert.Equal("$1.99", Price);
+		log = Boot.Log(() => Click("ShopBuyButton"));
+		Assert.Contains("PurchaseProduct(coins_2) - failed", log);
 		Assert.Equal(0, Inventory.coins);
 		Assert.False(ServiceLocator.Get.GetService<PugAdManager>().isPremiumUser);
 	}
