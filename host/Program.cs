@@ -90,6 +90,8 @@ static class Program
 				line += " | plays " + sound.clip.name + (sound.loop ? " (looping)" : "");
 			else if (c is Animation animation && animation.isPlaying)
 				line += " | animates";
+			else if (c is ParticleSystem particles && particles.isPlaying)
+				line += " | particles playing";
 		}
 		Console.WriteLine(line);
 		foreach (Transform child in t)
