@@ -24,6 +24,10 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	/// A hoop was touched, at this screen position.
 	/// </summary>
 	public event System.Action<Vector3> HoopTouchedEvent;
+	/// <summary>
+	/// A run that was over goes on.
+	/// </summary>
+	public event System.Action CancelGameOverEvent;
 
 	public Pug pug;
 	public PugCamera pugCamera;
@@ -32,6 +36,10 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	public CoinGUI coinGUI;
 	public DistanceGUI distanceGUI;
 	public DistanceMarkerGUI distanceMarkerGUI;
+	public BaddieManager baddieManager;
+	public TheVoid theVoid;
+
+	public BuddyManager buddyManager { get; private set; }
 
 	float m_distanceThisRun;
 	float m_furthestPugX;
@@ -88,7 +96,10 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 
 		pug.Init(this);
 		m_furthestPugX = pug.transform.position.x;
+		baddieManager.Init(pug);
+		terrainManager.BaddieLoadedEvent += baddieManager.SpawnBaddie;
 		terrainManager.Init(this);
+		theVoid.Init(pug);
 
 		boostGUI.Init(pug);
 		coinGUI.Init();
@@ -123,6 +134,12 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 
 		PugCamera.instance.FrameUpdate();
 		terrainManager.FrameUpdate();
+		baddieManager.FrameUpdate();
+		// The void gives chase once the run has started.
+		if (m_openingPlayed)
+		{
+			theVoid.FrameUpdate();
+		}
 		boostGUI.FrameUpdate();
 		distanceMarkerGUI.FrameUpdate();
 
@@ -138,6 +155,9 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		distanceGUI.Exit();
 		coinGUI.Exit();
 		boostGUI.Exit();
+		theVoid.Exit();
+		terrainManager.BaddieLoadedEvent -= baddieManager.SpawnBaddie;
+		baddieManager.Exit();
 		terrainManager.Exit();
 		pug.Exit();
 		PugCamera.instance.Exit();

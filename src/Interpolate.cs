@@ -6,6 +6,25 @@ using UnityEngine;
 /// </summary>
 public static class Interpolate
 {
+	public static float Linear(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		return distance * elapsedTime / duration + start;
+	}
+
+	public static float EaseInQuad(float start, float distance, float elapsedTime, float duration)
+	{
+		if (elapsedTime >= duration)
+		{
+			return start + distance;
+		}
+		elapsedTime /= duration;
+		return distance * elapsedTime * elapsedTime + start;
+	}
+
 	public static float EaseOutQuad(float start, float distance, float elapsedTime, float duration)
 	{
 		if (elapsedTime >= duration)

@@ -4,11 +4,12 @@ using QuameVio.ObjectLifecycle;
 
 /// <summary>
 /// Gives out the prefab of each Prefabs id, instances of it, and pooled instances of the kinds that
-/// are pooled. There are no prefab files: each prefab is built on first request as a plain object
-/// with what its kind needs (a ground tile: TerrainTile and a tile-sized box collider on the ground
-/// layer; an art tile: TileArt and a renderer; a baddie: Baddie and a collider; a pick-up: a pooled
-/// object with a trigger; a foreground mesh: a renderer). Prefabs are kept under an inactive holder,
-/// so they take no part in the scene until instantiated.
+/// are pooled. A baddie is the prefab of its name in the scene data (its kind's component, collider,
+/// body and parts). Every other prefab is built on first request as a plain object with what its kind
+/// needs (a ground tile: TerrainTile and a tile-sized box collider on the ground layer; an art tile:
+/// TileArt and a renderer; a pick-up: a pooled object with a trigger; a foreground mesh: a renderer).
+/// Built prefabs are kept under an inactive holder, so they take no part in the scene until
+/// instantiated.
 /// </summary>
 public class PrefabFactory : MonoBehaviour
 {
@@ -58,7 +59,7 @@ public class PrefabFactory : MonoBehaviour
 		GameObject prefab;
 		if (!m_prefabs.TryGetValue(type, out prefab))
 		{
-			prefab = BuildPrefab(type);
+			prefab = BaddieManager.IsBaddie(type) ? (GameObject)Resources.Load(type.ToString(), typeof(GameObject)) : BuildPrefab(type);
 			m_prefabs.Add(type, prefab);
 		}
 		return prefab;
@@ -128,12 +129,6 @@ public class PrefabFactory : MonoBehaviour
 		else if (TileArt.isTileArt(type))
 		{
 			prefab.AddComponent<TileArt>().Init(type);
-			prefab.AddComponent<Renderer>().sharedMaterial = prefabMaterial;
-		}
-		else if (BaddieManager.IsBaddie(type))
-		{
-			prefab.AddComponent<Baddie>();
-			prefab.AddComponent<BoxCollider>().size = TILESIZE * Vector3.one;
 			prefab.AddComponent<Renderer>().sharedMaterial = prefabMaterial;
 		}
 		else if (IsPooled(type))
