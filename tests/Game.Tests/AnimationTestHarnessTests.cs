@@ -27,4 +27,19 @@ public class AnimationTestHarnessTests
 		log = Boot.Log(() => Engine.Run(1, key));
 		Assert.Contains("Playing anim 9 then Changing movement state to run", log);
 	}
+
+	[Fact]
+	public void ShoeTestRemovesItselfOnStartAndTheEmptyComponentsSitInASceneWithoutError()
+	{
+		Boot.Scene(0);
+		GameObject go = new GameObject("Parts");
+		go.AddComponent<ShoeTest>();
+		go.AddComponent<AnimTrigger>();
+		go.AddComponent<MaterialSwapper>();
+		string log = Boot.Log(() => Engine.Run(2));
+		Assert.Null(go.GetComponent<ShoeTest>());
+		Assert.NotNull(go.GetComponent<SmoothMoves.BoneAnimation>());
+		Assert.DoesNotContain("Error", log);
+		Assert.DoesNotContain("Exception", log);
+	}
 }
