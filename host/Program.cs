@@ -93,6 +93,8 @@ static class Program
 					line += " texture " + art.sharedMaterial.mainTexture.name;
 				if (art.sharedMaterial != null && art.sharedMaterial.mainTextureOffset.x != 0)
 					line += " offset " + art.sharedMaterial.mainTextureOffset.x;
+				if (art is SpriteRenderer sprite && sprite.sprite != null)
+					line += " sprite " + sprite.sprite.name + " tint alpha " + sprite.color.a;
 			}
 			else if (c is AudioSource sound && sound.isPlaying)
 				line += " | plays " + sound.clip.name + (sound.loop ? " (looping)" : "");
