@@ -4,7 +4,8 @@ using UnityEngine;
 /// The scene root of a run. It starts the pug, the camera, the terrain and the run's HUD, and
 /// steps them each frame: the pug is first drawn in, then runs. It keeps the run's distance (the
 /// pug's furthest progress to the right, plus what boosts add) and coins, and ends the run: the
-/// pug stops, the run's results are kept, and the results screen follows.
+/// pug stops, a revive may let it go on, else the run's results are kept and the results screen
+/// follows. The back key pauses it under the pause menu.
 /// </summary>
 public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 {
@@ -13,6 +14,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	/// </summary>
 	const float UNITSPERMETER = 64f;
 	const int RESULTSSCENE = 5;
+	const int RUNSCENE = 2;
+	const string REVIVE = "Revive";
 
 	public static GameplayManager instance { get; private set; }
 
@@ -38,6 +41,9 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	public DistanceMarkerGUI distanceMarkerGUI;
 	public BaddieManager baddieManager;
 	public TheVoid theVoid;
+	public AudioClip m_gameMusic;
+	public PauseManager m_pauseManagerPrefab;
+	public PopUpMarketManager m_popUpMarketPrefab;
 
 	public BuddyManager buddyManager { get; private set; }
 
@@ -105,6 +111,68 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		coinGUI.Init();
 		distanceGUI.Init();
 		distanceMarkerGUI.Init();
+
+		ServiceLocator.Get.GetService<MusicService>().PlayMusic(m_gameMusic);
+		ServiceLocator.Get.GetService<BackButtonService>().BackButtonPressedEvent += OnBackButtonPressed;
+	}
+
+	void OnDestroy()
+	{
+		if (ServiceLocator.Get != null)
+		{
+			ServiceLocator.Get.GetService<BackButtonService>().BackButtonPressedEvent -= OnBackButtonPressed;
+		}
+	}
+
+	/// <summary>
+	/// The back key during a run pauses it under the pause menu.
+	/// </summary>
+	void OnBackButtonPressed(int numListeners)
+	{
+		if (isPaused || m_gameOver)
+		{
+			return;
+		}
+		Pause(true, true);
+		PauseManager pauseManager = Instantiate(m_pauseManagerPrefab);
+		pauseManager.Init(this);
+	}
+
+	/// <summary>
+	/// Stops or goes on with the run and game time (and, with pauseAudio, its music and sounds),
+	/// and tells the parts that pause with it. The menus' buttons wait in real time.
+	/// </summary>
+	public void Pause(bool pause, bool pauseAudio)
+	{
+		isPaused = pause;
+		Time.timeScale = pause ? 0f : 1f;
+		if (pauseAudio)
+		{
+			ServiceLocator.Get.GetService<MusicService>().Pause(pause);
+			if (pause)
+			{
+				QuameVio.Audio.AudioManager.PauseAudio(new QuameVio.Audio.AudioChannel[0]);
+			}
+			else
+			{
+				QuameVio.Audio.AudioManager.UnpauseAudio();
+			}
+		}
+
+		System.Action handler = pause ? GamePauseEvent : GameResumeEvent;
+		if (handler != null)
+		{
+			handler();
+		}
+	}
+
+	/// <summary>
+	/// A new run in place of this one.
+	/// </summary>
+	public void Restart()
+	{
+		Exit();
+		SceneChangeManager.ChangeSceneNoLoading(RUNSCENE, true);
 	}
 
 	void Update()
@@ -203,9 +271,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	}
 
 	/// <summary>
-	/// Ends the run once, however often it is called: the pug stops, the achievements get the
-	/// run's distance and coins, the records and the coins are kept, the play counts toward the
-	/// ads, and the results screen is loaded.
+	/// The run is over, once however often it is called: the pug stops. A held revive is used to
+	/// go on; with none, the market offers coins for one, and closing it ends the run.
 	/// </summary>
 	public void EndGame()
 	{
@@ -216,6 +283,55 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		m_gameOver = true;
 
 		pug.GameOver();
+
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		if (inventory.GetUtilityDataByType(REVIVE).quantity > 0)
+		{
+			inventory.UseUtility(REVIVE);
+			inventory.SaveState();
+			CancelGameOver();
+			return;
+		}
+
+		PopUpMarketManager market = Instantiate(m_popUpMarketPrefab);
+		market.Init(this);
+		market.SetData(FinishRun, BuyRevive);
+	}
+
+	/// <summary>
+	/// The market's coins now cover a revive: it is bought and used.
+	/// </summary>
+	void BuyRevive()
+	{
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		inventory.RemoveCoins(inventory.GetUtilityDataByType(REVIVE).CoinCost);
+		inventory.SaveState();
+		CancelGameOver();
+	}
+
+	/// <summary>
+	/// The run goes on: the pug gets up with the resurrection effects, the void is sent back, and
+	/// the parts waiting on the end of the run are told.
+	/// </summary>
+	void CancelGameOver()
+	{
+		m_gameOver = false;
+		pug.CancelGameOver();
+		theVoid.Reset();
+		pug.pugVFXs.resurrectionEffect.Play();
+		pug.pugVFXs.resurrectionNova.StartNova();
+		if (CancelGameOverEvent != null)
+		{
+			CancelGameOverEvent();
+		}
+	}
+
+	/// <summary>
+	/// The run ends: the achievements get the run's distance and coins, the records and the coins
+	/// are kept, the play counts toward the ads, and the results screen is loaded.
+	/// </summary>
+	void FinishRun()
+	{
 		achievementService.LevelOver(distanceThisRun, coinsThisRun);
 
 		RecordsService.instance.singleRunDistance = distanceThisRun;

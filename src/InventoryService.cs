@@ -199,6 +199,16 @@ public class InventoryService : AutoInitService
 		item.quantity = data.GetUtilityQuantity(id);
 	}
 
+	/// <summary>
+	/// Takes one of the utility away.
+	/// </summary>
+	public void UseUtility(string id)
+	{
+		UtilityItem item = GetUtilityDataByType(id);
+		data.SetUtilityQuantity(id, data.GetUtilityQuantity(id) - 1);
+		item.quantity = data.GetUtilityQuantity(id);
+	}
+
 	public PowerUpItem GetPowerUpDataByType(string type)
 	{
 		return PowerUpList.First(item => item.id == type);

@@ -71,10 +71,11 @@ public class PopUpMarketManager : Manager
 		int i = -1;
 		foreach (IAPItem shopItem in ServiceLocator.Get.GetService<InventoryService>().IAPList)
 		{
+			// The row keeps its pack's index in IAPList, which the purchase reads.
+			i++;
 			if(!shopItem.m_inStore)
 				continue;
 
-			i++;
 			GameObject newItem = Instantiate(m_scrollListPrefab) as GameObject;
 			PopUpMarketScrollListItem popUpMarketScrollListItem = newItem.GetComponent<PopUpMarketScrollListItem>();
 			string priceText = string.Empty;

@@ -90,6 +90,11 @@ public class ShopManager : Manager
 		{
 			mainMenu.ShopCloseGotoMenu();
 		}
+		TallyManager tally = m_parent as TallyManager;
+		if (tally != null)
+		{
+			tally.ShopCloseGotoTally();
+		}
 		Destroy(gameObject);
 	}
 
@@ -106,6 +111,11 @@ public class ShopManager : Manager
 		if (mainMenu != null)
 		{
 			mainMenu.ForceShopToReload();
+		}
+		TallyManager tally = m_parent as TallyManager;
+		if (tally != null)
+		{
+			tally.ForceShopToReload();
 		}
 		Destroy(gameObject);
 	}
