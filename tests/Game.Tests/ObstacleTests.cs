@@ -13,6 +13,8 @@ public class ObstacleTests
 		Boot.Scene(3);
 		Engine.Run(1);
 		TerrainManager.instance.BaddieLoadedEvent -= GameplayManager.instance.baddieManager.SpawnBaddie;
+		// The store's packs known, as the title leaves them, for the market a lost run offers.
+		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_2" }, "", false, ok => { });
 		Engine.Run(259);
 		return GameplayManager.instance;
 	}

@@ -244,6 +244,7 @@ public class RunTests
 		Assert.Equal(1, achievements.LevelPencils);
 
 		int distance = run.distanceThisRun;
+		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_2" }, "", false, ok => { });
 		run.EndGame();
 		run.EndGame();
 		Vector3 stopped = pug.transform.position;
@@ -251,6 +252,9 @@ public class RunTests
 
 		Assert.True(run.IsGameOver());
 		Assert.Equal(stopped, pug.transform.position);
+		// With no revive held the market is offered; closing it ends the run.
+		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
+		UnityEngine.Object.FindObjectOfType<PopUpMarketManager>().m_closeButton.OnInput(ref tap);
 		Assert.Equal(coinsBefore + 1, inventory.coins);
 		Assert.Equal(1, achievements.OverallPlays);
 		Assert.Equal(distance, achievements.LevelDistance);
