@@ -29,7 +29,7 @@ public class InventoryService : AutoInitService
 		}
 		foreach (UtilityItem item in UtilitiesList)
 		{
-			item.quantity = data.GetUtilityQuantity(item.id);
+			item.quantity = data.GetUtilityQuantity(item.utilityType);
 		}
 		foreach (CostumeItem item in CostumeList)
 		{
@@ -190,13 +190,13 @@ public class InventoryService : AutoInitService
 	}
 
 	/// <summary>
-	/// Adds one of the utility.
+	/// Adds what the utility item holds: one, or a pack's worth, such as three revives for
+	/// "Revive3".
 	/// </summary>
 	public void AddUtility(string id)
 	{
 		UtilityItem item = GetUtilityDataByType(id);
-		data.SetUtilityQuantity(id, data.GetUtilityQuantity(id) + 1);
-		item.quantity = data.GetUtilityQuantity(id);
+		ChangeUtilityQuantity(item.utilityType, item.amount);
 	}
 
 	/// <summary>
@@ -204,9 +204,16 @@ public class InventoryService : AutoInitService
 	/// </summary>
 	public void UseUtility(string id)
 	{
-		UtilityItem item = GetUtilityDataByType(id);
-		data.SetUtilityQuantity(id, data.GetUtilityQuantity(id) - 1);
-		item.quantity = data.GetUtilityQuantity(id);
+		ChangeUtilityQuantity(GetUtilityDataByType(id).utilityType, -1);
+	}
+
+	void ChangeUtilityQuantity(string utilityType, int change)
+	{
+		data.SetUtilityQuantity(utilityType, data.GetUtilityQuantity(utilityType) + change);
+		foreach (UtilityItem item in UtilitiesList.Where(item => item.utilityType == utilityType))
+		{
+			item.quantity = data.GetUtilityQuantity(utilityType);
+		}
 	}
 
 	public PowerUpItem GetPowerUpDataByType(string type)

@@ -85,7 +85,7 @@ public class ShopTests
 		OpenTab("UtilityTab");
 		Assert.Equal("Bites", View.shopName.Text);
 		Assert.Equal("Revive", View.itemName.Text);
-		Assert.Equal("Bites purchased! 0", View.quantityText.Text);
+		Assert.Equal("Bites purchased! 3", View.quantityText.Text);
 		Assert.False(View.utilityStoreButton.controlIsEnabled);
 		Assert.True(View.powerUpStoreButton.controlIsEnabled);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<ShopManager>());
@@ -137,12 +137,12 @@ public class ShopTests
 		Click("ShopBuyButton");
 		Click("PopupYesButton");
 		Assert.Equal(0, Inventory.coins);
-		Assert.Equal("Bites purchased! 1", View.quantityText.Text);
+		Assert.Equal("Bites purchased! 4", View.quantityText.Text);
 
 		Boot.Scene(0, data);
 		Assert.Equal(0, Inventory.coins);
 		Assert.Equal(1, Inventory.GetPowerUpUpgradeLevel("Boy"));
-		Assert.Equal(1, Inventory.GetUtilityDataByType("Revive").quantity);
+		Assert.Equal(4, Inventory.GetUtilityDataByType("Revive").quantity);
 	}
 
 	[Fact]

@@ -69,8 +69,8 @@ public class TitleTests
 		Assert.False(ButtonsEnabled());
 		Assert.Equal("1", GameObject.Find("m_newBadgeText").GetComponent<SpriteText>().Text);
 		Assert.NotNull(GameObject.Find("ThanksPopUp"));
-		Assert.Equal(1, inventory.GetUtilityDataByType("Boost3").quantity);
-		Assert.Equal(1, inventory.GetUtilityDataByType("Revive3").quantity);
+		Assert.Equal(3, inventory.GetUtilityDataByType("Boost3").quantity);
+		Assert.Equal(3, inventory.GetUtilityDataByType("Revive").quantity);
 		RunUntil(ButtonsEnabled);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<TitlePug>());
 		AudioSource music = GameObject.Find("Services").GetComponent<AudioSource>();
