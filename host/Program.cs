@@ -84,6 +84,8 @@ static class Program
 				line += " | text \"" + text.Text.Replace("\n", "\\n") + "\"" + (text.GetComponent<Renderer>().enabled ? "" : " (hidden)");
 			else if (c is UIButton3D button)
 				line += " | button " + (button.controlIsEnabled ? "enabled" : "disabled");
+			else if (c is UIProgressBar bar)
+				line += " | fill " + bar.Value.ToString("0.00");
 			else if (c is AutoSpriteControlBase control)
 				line += " | button " + (control.controlIsEnabled ? "enabled" : "disabled");
 			else if (c is Renderer art && c.GetComponent<SpriteText>() == null)

@@ -39,6 +39,7 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			s_toDestroy.Clear();
 			QuitRequested = false;
+			PendingScene = -1;
 			Time.Reset();
 			Input.Set(null);
 			Application.persistentDataPath = persistentDataPath;

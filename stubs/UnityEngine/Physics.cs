@@ -245,7 +245,7 @@ namespace UnityEngine
 			List<GameObject> live = Engine.SceneObjects().Where(go => go.activeInHierarchy).ToList();
 			foreach (GameObject go in live)
 				foreach (Rigidbody body in go.GetComponents<Rigidbody>())
-					if (!body.IsSleeping())
+					if (!body.IsSleeping() && !body.isKinematic)
 						Integrate(body, Time.deltaTime);
 
 			List<Collider> all = live.SelectMany(go => go.GetComponents<Collider>()).Where(c => c.enabled).ToList();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Rigidbody: each physics step an awake body falls with gravity and moves by its
 // velocity, sliding along the boxes of solid colliders; it sends OnCollisionEnter to both sides when it first
-// touches one. Sleep keeps it still until WakeUp or until a controller runs into it.
+// touches one. Sleep keeps it still until WakeUp or until a controller runs into it; a kinematic body is moved only
+// by its transform (it still meets triggers).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +13,7 @@ namespace UnityEngine
 
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
+		public bool isKinematic { get; set; }
 
 		/// <summary>The middle of the body's collider, or its position when it has none.</summary>
 		public Vector3 worldCenterOfMass

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's scene and prefab files: builds a scene from Scenes.json beside the build, and
 // fills every serialized reference the data leaves out with a blank placeholder. A reference is a resource name, a
 // scene object's path ("/Root/Child"), or inside an inline or prefab definition a part of that object ("." itself,
-// "./Child"), which its clones then have as their own.
+// "./Child"), which its clones then have as their own. Its "physics" part holds the project's physics settings
+// (gravity), which Unity keeps beside the scenes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +71,11 @@ namespace UnityEngine
 			get
 			{
 				if (s_scenes == null)
+				{
 					s_scenes = JObject.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes.json")));
+					if (s_scenes["physics"]?["gravity"] != null)
+						Physics.gravity = s_scenes["physics"]["gravity"].ToObject<Vector3>(s_serializer);
+				}
 				return s_scenes;
 			}
 		}
