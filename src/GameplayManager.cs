@@ -38,8 +38,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	public DistanceMarkerGUI distanceMarkerGUI;
 	public BaddieManager baddieManager;
 	public TheVoid theVoid;
-
-	public BuddyManager buddyManager { get; private set; }
+	public BuddyManager buddyManager;
+	public BuddyGUI buddyGUI;
 
 	float m_distanceThisRun;
 	float m_furthestPugX;
@@ -97,6 +97,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		pug.Init(this);
 		m_furthestPugX = pug.transform.position.x;
 		baddieManager.Init(pug);
+		buddyManager.Init(pug, baddieManager);
 		terrainManager.BaddieLoadedEvent += baddieManager.SpawnBaddie;
 		terrainManager.Init(this);
 		theVoid.Init(pug);
@@ -105,6 +106,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		coinGUI.Init();
 		distanceGUI.Init();
 		distanceMarkerGUI.Init();
+		buddyGUI.Init(buddyManager);
 	}
 
 	void Update()
@@ -127,7 +129,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 			pug.FrameUpdate();
 			if (pug.transform.position.x > m_furthestPugX)
 			{
-				AddDistanceTraveled((pug.transform.position.x - m_furthestPugX) / UNITSPERMETER);
+				AddDistanceTraveled(pug.transform.position.x - m_furthestPugX);
 				m_furthestPugX = pug.transform.position.x;
 			}
 		}
@@ -135,6 +137,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		PugCamera.instance.FrameUpdate();
 		terrainManager.FrameUpdate();
 		baddieManager.FrameUpdate();
+		buddyManager.FrameUpdate();
 		// The void gives chase once the run has started.
 		if (m_openingPlayed)
 		{
@@ -142,6 +145,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		}
 		boostGUI.FrameUpdate();
 		distanceMarkerGUI.FrameUpdate();
+		buddyGUI.FrameUpdate();
 
 		if (!m_gameOver)
 		{
@@ -156,6 +160,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		coinGUI.Exit();
 		boostGUI.Exit();
 		theVoid.Exit();
+		buddyGUI.Exit();
+		buddyManager.Exit();
 		terrainManager.BaddieLoadedEvent -= baddieManager.SpawnBaddie;
 		baddieManager.Exit();
 		terrainManager.Exit();
@@ -164,11 +170,12 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	}
 
 	/// <summary>
-	/// Meters the run goes on by, from the pug's progress or from a boost.
+	/// World units the run goes on by, from the pug's progress or from a boost (the boosts add
+	/// theirs in units a second).
 	/// </summary>
-	public void AddDistanceTraveled(float meters)
+	public void AddDistanceTraveled(float units)
 	{
-		m_distanceThisRun += meters;
+		m_distanceThisRun += units / UNITSPERMETER;
 		if (DistanceTraveledEvent != null)
 		{
 			DistanceTraveledEvent();

@@ -192,9 +192,9 @@ public class RunTests
 		pug.BoostUtilityUsed();
 		Assert.Equal("boyboost", State(pug));
 		Assert.True(pug.isInvincible);
-		Engine.Run(4);
+		Engine.Run(180);
 		Assert.Equal("boyboost", State(pug));
-		Engine.Run(2);
+		Engine.Run(20);
 
 		Assert.NotEqual("boyboost", State(pug));
 		Assert.InRange(run.distanceThisRun - before, 801, 850);
@@ -220,6 +220,8 @@ public class RunTests
 	{
 		GameplayManager run = Run();
 		Pug pug = run.pug;
+		// Only the hoop's own counting here: no buddy from it (a magnet would pull the map's coins in too).
+		run.buddyManager.Exit();
 		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
 		PugRunAchievementService achievements = ServiceLocator.Get.GetService<PugRunAchievementService>();
 		int coinsBefore = inventory.coins;
@@ -266,7 +268,7 @@ public class RunTests
 	{
 		GameplayManager run = Run();
 
-		run.AddDistanceTraveled(500f);
+		run.AddDistanceTraveled(500f * 64f);
 		Engine.Run(1);
 		DistanceMarker marker = run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>();
 		Assert.IsNotType<LocationMarker>(marker);
@@ -274,7 +276,7 @@ public class RunTests
 
 		Engine.Run(300);
 		Assert.Null(run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>());
-		run.AddDistanceTraveled(500f);
+		run.AddDistanceTraveled(500f * 64f);
 		Engine.Run(1);
 
 		LocationMarker location = run.distanceMarkerGUI.GetComponentInChildren<LocationMarker>();
