@@ -44,8 +44,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	public AudioClip m_gameMusic;
 	public PauseManager m_pauseManagerPrefab;
 	public PopUpMarketManager m_popUpMarketPrefab;
-
-	public BuddyManager buddyManager { get; private set; }
+	public BuddyManager buddyManager;
+	public BuddyGUI buddyGUI;
 
 	float m_distanceThisRun;
 	float m_furthestPugX;
@@ -103,6 +103,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		pug.Init(this);
 		m_furthestPugX = pug.transform.position.x;
 		baddieManager.Init(pug);
+		buddyManager.Init(pug, baddieManager);
 		terrainManager.BaddieLoadedEvent += baddieManager.SpawnBaddie;
 		terrainManager.Init(this);
 		theVoid.Init(pug);
@@ -111,6 +112,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		coinGUI.Init();
 		distanceGUI.Init();
 		distanceMarkerGUI.Init();
+		buddyGUI.Init(buddyManager);
 
 		ServiceLocator.Get.GetService<MusicService>().PlayMusic(m_gameMusic);
 		ServiceLocator.Get.GetService<BackButtonService>().BackButtonPressedEvent += OnBackButtonPressed;
@@ -195,7 +197,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 			pug.FrameUpdate();
 			if (pug.transform.position.x > m_furthestPugX)
 			{
-				AddDistanceTraveled((pug.transform.position.x - m_furthestPugX) / UNITSPERMETER);
+				AddDistanceTraveled(pug.transform.position.x - m_furthestPugX);
 				m_furthestPugX = pug.transform.position.x;
 			}
 		}
@@ -203,6 +205,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		PugCamera.instance.FrameUpdate();
 		terrainManager.FrameUpdate();
 		baddieManager.FrameUpdate();
+		buddyManager.FrameUpdate();
 		// The void gives chase once the run has started.
 		if (m_openingPlayed)
 		{
@@ -210,6 +213,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		}
 		boostGUI.FrameUpdate();
 		distanceMarkerGUI.FrameUpdate();
+		buddyGUI.FrameUpdate();
 
 		if (!m_gameOver)
 		{
@@ -224,6 +228,8 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		coinGUI.Exit();
 		boostGUI.Exit();
 		theVoid.Exit();
+		buddyGUI.Exit();
+		buddyManager.Exit();
 		terrainManager.BaddieLoadedEvent -= baddieManager.SpawnBaddie;
 		baddieManager.Exit();
 		terrainManager.Exit();
@@ -232,11 +238,12 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	}
 
 	/// <summary>
-	/// Meters the run goes on by, from the pug's progress or from a boost.
+	/// World units the run goes on by, from the pug's progress or from a boost (the boosts add
+	/// theirs in units a second).
 	/// </summary>
-	public void AddDistanceTraveled(float meters)
+	public void AddDistanceTraveled(float units)
 	{
-		m_distanceThisRun += meters;
+		m_distanceThisRun += units / UNITSPERMETER;
 		if (DistanceTraveledEvent != null)
 		{
 			DistanceTraveledEvent();

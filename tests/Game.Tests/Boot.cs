@@ -20,6 +20,21 @@ static class Boot
 		return dataPath;
 	}
 
+	/// <summary>
+	/// The run scene past the pug's opening reveal (3 hidden frames, then four seconds of drawing in
+	/// and looking scared), with no map baddies in the pug's way and the store's packs known, as the
+	/// title leaves them for the market a lost run offers.
+	/// </summary>
+	public static GameplayManager Run(string dataPath = null)
+	{
+		Scene(3, dataPath);
+		Engine.Run(1);
+		TerrainManager.instance.BaddieLoadedEvent -= GameplayManager.instance.baddieManager.SpawnBaddie;
+		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_1", "coins_2" }, "", false, ok => { });
+		Engine.Run(259);
+		return GameplayManager.instance;
+	}
+
 	/// <summary>What the program logs while the action runs.</summary>
 	public static string Log(Action action)
 	{

@@ -5,20 +5,6 @@ using Xunit;
 
 public class ObstacleTests
 {
-	/// <summary>
-	/// The run scene past the pug's opening reveal, with the maps' own baddies kept out of the way.
-	/// </summary>
-	static GameplayManager Run()
-	{
-		Boot.Scene(3);
-		Engine.Run(1);
-		TerrainManager.instance.BaddieLoadedEvent -= GameplayManager.instance.baddieManager.SpawnBaddie;
-		// The store's packs known, as the title leaves them, for the market a lost run offers.
-		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_2" }, "", false, ok => { });
-		Engine.Run(259);
-		return GameplayManager.instance;
-	}
-
 	/// <summary>A baddie of the kind, handed to the run as the terrain hands them, this far ahead of the pug on its floor.</summary>
 	static T Spawn<T>(GameplayManager run, Prefabs kind, float ahead) where T : Baddie
 	{
@@ -62,7 +48,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheBushSlowsThePugWhichShakesFreeAndItsLeavesBurstOnce()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		List<string> states = States(run.pug);
 		BushObstacle bush = Spawn<BushObstacle>(run, Prefabs.BushBaddie, 300f);
 
@@ -80,7 +66,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheTireRollsOnceOnScreenTripsAPugThatRunsIntoItLowCarriesOneThatLandsOnItAndFliesFromAnInvinciblePug()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		List<string> states = States(pug);
 		TireBaddie tire = Spawn<TireBaddie>(run, Prefabs.TireBaddie, 2200f);
@@ -112,7 +98,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheBenchBouncesThePugBack()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		List<string> states = States(run.pug);
 		Spawn<BenchBaddie>(run, Prefabs.BenchBaddie, 300f);
 
@@ -126,7 +112,7 @@ public class ObstacleTests
 	[Fact]
 	public void ACrateRunIntoBouncesThePugBackAndBreaksIntoParticlesWithItsColliderOff()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		List<string> states = States(run.pug);
 		CrateBaddie crate = Spawn<CrateBaddie>(run, Prefabs.CrateBaddie, 300f);
 
@@ -142,7 +128,7 @@ public class ObstacleTests
 	[Fact]
 	public void ACrateBreaksOnlyForAPugLeftOfItAndNoMoreThan128AboveAndOnlyOnce()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		CrateBaddie crate = Spawn<CrateBaddie>(run, Prefabs.CrateBaddie, 1000f);
 		Vector3 at = crate.transform.position;
@@ -163,7 +149,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheCatScaresOnScreenAndAPugThatTouchesItFightsAndLosesTheRun()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		DeathBaddie cat = Spawn<DeathBaddie>(run, Prefabs.DeathBaddie, 2000f);
 		TTAnim catAnim = cat.GetComponentInChildren<TTAnim>();
@@ -188,7 +174,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheVoidChasesCatchesAPugThatStopsAndResetSendsItBack()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		TheVoid theVoid = run.theVoid;
 		float before = theVoid.worldPosition.x;
@@ -214,7 +200,7 @@ public class ObstacleTests
 	[Fact]
 	public void TheVoidSpeedsUpFrom1150CloseBehindThePugTo1500AtItsFurthest()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		TheVoid theVoid = run.theVoid;
 		Vector3 pug = run.pug.transform.position;
 		System.Func<float, float> speedAt = behind =>

@@ -16,20 +16,6 @@ public class PauseTallyTests
 		get { return ServiceLocator.Get.GetService<PugRunAchievementService>(); }
 	}
 
-	/// <summary>
-	/// A run past the pug's opening reveal, with no baddies in its way and the store's packs known,
-	/// as the title leaves them.
-	/// </summary>
-	static GameplayManager Run()
-	{
-		Boot.Scene(3);
-		Engine.Run(1);
-		TerrainManager.instance.BaddieLoadedEvent -= GameplayManager.instance.baddieManager.SpawnBaddie;
-		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_1", "coins_2" }, "", false, ok => { });
-		Engine.Run(259);
-		return GameplayManager.instance;
-	}
-
 	static void Key(KeyCode key)
 	{
 		InputState state = new InputState();
@@ -70,7 +56,7 @@ public class PauseTallyTests
 	[Fact]
 	public void BackPausesTheRunTheTogglesSwitchMusicAndSoundResumeGoesOnAndRestartAsksFirst()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		MusicService music = ServiceLocator.Get.GetService<MusicService>();
 
 		Key(KeyCode.Escape);
@@ -117,7 +103,7 @@ public class PauseTallyTests
 	[Fact]
 	public void MainMenuFromThePauseAsksFirstThenReportsTheQuitAndLoadsTheTitle()
 	{
-		Run();
+		Boot.Run();
 		DailyGiveService.dailyGiveAvailable = false;
 		Key(KeyCode.Escape);
 		Click("PauseMainMenu");
@@ -134,7 +120,7 @@ public class PauseTallyTests
 	[Fact]
 	public void AHeldReviveGetsThePugUpSendsTheVoidBackAndTheRunGoesOn()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		Inventory.AddUtility("Revive");
 		bool canceled = false;
@@ -158,7 +144,7 @@ public class PauseTallyTests
 	[Fact]
 	public void WithNoReviveTheMarketShowsCoinsAndCostAPackFailsUnpaidAndCloseShowsTheResults()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Engine.Run(60);
 		run.CoinCollected();
 		run.CoinCollected();
@@ -195,7 +181,7 @@ public class PauseTallyTests
 	[Fact]
 	public void AMarketRowBuysItsOwnPackWhenAnEarlierOneIsOutOfTheStoreAndCoinsForAReviveBuyIt()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		ItemDataService items = ServiceLocator.Get.GetService<ItemDataService>();
 		IAPItem outOfStore = new IAPItem { id = "IAP_Coins_1", m_amazonAppStoreSKU = "coins_1", m_inStore = false, m_coinsAdded = 500 };
 		items.iapList = new[] { outOfStore, items.iapList[0] };

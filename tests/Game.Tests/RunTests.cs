@@ -6,19 +6,6 @@ using Xunit;
 
 public class RunTests
 {
-	/// <summary>
-	/// The run scene, booted on its own, past the pug's opening reveal (3 hidden frames, then four
-	/// seconds of drawing in and looking scared), with no baddies in the pug's way.
-	/// </summary>
-	static GameplayManager Run()
-	{
-		Boot.Scene(3);
-		Engine.Run(1);
-		TerrainManager.instance.BaddieLoadedEvent -= GameplayManager.instance.baddieManager.SpawnBaddie;
-		Engine.Run(259);
-		return GameplayManager.instance;
-	}
-
 	static InputState Key(KeyCode key)
 	{
 		InputState state = new InputState();
@@ -66,7 +53,7 @@ public class RunTests
 	[Fact]
 	public void KeysJumpFlopOntoFlatGroundFailAndTapScampersWithTheBoostMeterShowingTheExtraSpeed()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		List<string> states = States(pug);
 
@@ -86,7 +73,7 @@ public class RunTests
 	[Fact]
 	public void AFlopOntoADownhillTileSlidesAndCountsACombo()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		List<string> states = States(pug);
 		// A downhill tile in the air ahead, the pug dropped just above it.
@@ -170,7 +157,7 @@ public class RunTests
 	[Fact]
 	public void AJumpWithWingsBecomesTheBalloonFromInsideItsInitAndOnlyTheBalloonIsAnnounced()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		pug.hasWings = true;
 		List<string> states = States(pug);
@@ -185,16 +172,16 @@ public class RunTests
 	[Fact]
 	public void TheBoostUtilityCarriesThePugInvincibleFor800MetersThenItRunsOn()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		int before = run.distanceThisRun;
 
 		pug.BoostUtilityUsed();
 		Assert.Equal("boyboost", State(pug));
 		Assert.True(pug.isInvincible);
-		Engine.Run(4);
+		Engine.Run(180);
 		Assert.Equal("boyboost", State(pug));
-		Engine.Run(2);
+		Engine.Run(20);
 
 		Assert.NotEqual("boyboost", State(pug));
 		Assert.InRange(run.distanceThisRun - before, 801, 850);
@@ -207,7 +194,7 @@ public class RunTests
 	[Fact]
 	public void ZoomingInFurtherThanAThirdStopsAtAThird()
 	{
-		Run();
+		Boot.Run();
 
 		PugCamera.instance.zoomController.SetZoom(0.1f, 1f);
 		Engine.Run(70);
@@ -218,8 +205,10 @@ public class RunTests
 	[Fact]
 	public void CoinsAndHoopsAreCountedAndTheEndOfTheRunKeepsItsResultsOnce()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
+		// Only the hoop's own counting here: no buddy from it (a magnet would pull the map's coins in too).
+		run.buddyManager.Exit();
 		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
 		PugRunAchievementService achievements = ServiceLocator.Get.GetService<PugRunAchievementService>();
 		int coinsBefore = inventory.coins;
@@ -244,7 +233,6 @@ public class RunTests
 		Assert.Equal(1, achievements.LevelPencils);
 
 		int distance = run.distanceThisRun;
-		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_2" }, "", false, ok => { });
 		run.EndGame();
 		run.EndGame();
 		Vector3 stopped = pug.transform.position;
@@ -268,9 +256,9 @@ public class RunTests
 	[Fact]
 	public void DistanceMarkersPopAtEach500MetersWithAPlaceNameAtEach1000()
 	{
-		GameplayManager run = Run();
+		GameplayManager run = Boot.Run();
 
-		run.AddDistanceTraveled(500f);
+		run.AddDistanceTraveled(500f * 64f);
 		Engine.Run(1);
 		DistanceMarker marker = run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>();
 		Assert.IsNotType<LocationMarker>(marker);
@@ -278,7 +266,7 @@ public class RunTests
 
 		Engine.Run(300);
 		Assert.Null(run.distanceMarkerGUI.GetComponentInChildren<DistanceMarker>());
-		run.AddDistanceTraveled(500f);
+		run.AddDistanceTraveled(500f * 64f);
 		Engine.Run(1);
 
 		LocationMarker location = run.distanceMarkerGUI.GetComponentInChildren<LocationMarker>();
