@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A distance popup that also names the place the pug has reached.
 /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// The options screen: its buttons ask for the credits or the way back to the title, and so does

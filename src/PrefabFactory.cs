@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using QuameVio.ObjectLifecycle;
 
 /// <summary>
 /// Gives out the prefab of each Prefabs id, instances of it, and pooled instances of the kinds that

@@ -11,7 +11,6 @@ public class PugMovementController
 	public event System.Action<float> NewBoostAmountEvent;
 
 	private Pug m_pug;
-	private BuddyManager m_buddyManager;
 	private MovementState m_currentMovementState;
 	/// <summary>
 	/// The state whose Init or FrameUpdate is running. Once it has been replaced, what it asks for
@@ -80,9 +79,10 @@ public class PugMovementController
 		get { return m_boostRemaining; }
 	}
 
+	/// <summary>The pug hands its buddy manager on; no movement state asks for it.</summary>
 	public BuddyManager buddyManager
 	{
-		set { m_buddyManager = value; }
+		set { }
 	}
 
 	/// <summary>

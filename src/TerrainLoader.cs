@@ -59,11 +59,6 @@ public class TerrainLoader : MonoBehaviour
 		m_levels = levels.ToArray();
 	}
 
-	public int levelCount
-	{
-		get { return m_levels.Length; }
-	}
-
 	/// <summary>
 	/// Reads now the next count levels of the list that have not been read.
 	/// </summary>

@@ -3,7 +3,6 @@ public struct POINTER_INFO
 {
 	public enum INPUT_EVENT
 	{
-		NO_CHANGE,
 		PRESS,
 		RELEASE,
 		TAP

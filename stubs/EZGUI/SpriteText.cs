@@ -1,4 +1,4 @@
-// Stand-in for EZ GUI's SpriteText: text drawn from a bitmap font. It keeps its text, font, size and anchor
+// Stand-in for EZ GUI's SpriteText: text drawn from a bitmap font. It keeps its text, size and anchor
 // and gives its renderer the box the text would fill; nothing is drawn. The fonts' glyph sizes are not here:
 // every glyph is taken as half as wide as a line is high.
 using UnityEngine;
@@ -10,13 +10,7 @@ public class SpriteText : MonoBehaviour
 	{
 		Upper_Left,
 		Upper_Center,
-		Upper_Right,
-		Middle_Left,
-		Middle_Center,
-		Middle_Right,
-		Lower_Left,
-		Lower_Center,
-		Lower_Right
+		Upper_Right
 	}
 
 	const float GlyphWidth = 0.5f;
@@ -29,7 +23,6 @@ public class SpriteText : MonoBehaviour
 	/// <summary>Which point of the text sits at the object's position.</summary>
 	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
 
-	TextAsset m_font;
 	Vector3 m_topLeft;
 
 	public string Text
@@ -55,7 +48,6 @@ public class SpriteText : MonoBehaviour
 
 	public void SetFont(TextAsset newFont, Material fontMaterial)
 	{
-		m_font = newFont;
 		GetComponent<Renderer>().sharedMaterial = fontMaterial;
 		LayOut();
 	}
@@ -97,9 +89,8 @@ public class SpriteText : MonoBehaviour
 		float width = longest * characterSize * GlyphWidth;
 		float height = lines.Length == 0 ? 0f : characterSize + (lines.Length - 1) * characterSize * lineSpacing;
 
-		int column = (int)anchor % 3;
-		int row = (int)anchor / 3;
-		m_topLeft = new Vector3(-width * column / 2f, height * row / 2f, 0f);
+		int column = (int)anchor;
+		m_topLeft = new Vector3(-width * column / 2f, 0f, 0f);
 		GetComponent<Renderer>().localBounds = new Bounds(m_topLeft + new Vector3(width / 2f, -height / 2f, 0f), new Vector3(width, height, 0f));
 	}
 }

@@ -19,21 +19,8 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
-
-		public GameObject gameObject
-		{
-			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
 	}
 
 	public class CharacterController : Collider
@@ -97,7 +84,7 @@ namespace UnityEngine
 			HashSet<Collider> bodies = new HashSet<Collider>();
 			foreach (Physics.Contact contact in contacts)
 			{
-				ControllerColliderHit hit = new ControllerColliderHit { controller = this, collider = contact.collider, point = contact.point, normal = contact.normal, moveDirection = motion.normalized };
+				ControllerColliderHit hit = new ControllerColliderHit { collider = contact.collider, normal = contact.normal };
 				Engine.SendToScripts(gameObject, "OnControllerColliderHit", hit);
 				Rigidbody body = contact.collider.GetComponent<Rigidbody>();
 				if (body != null && bodies.Add(contact.collider))

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's Component and Behaviour: parts carried by a GameObject.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -15,17 +13,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return m_gameObject.transform; }
-		}
-
-		public string tag
-		{
-			get { return m_gameObject.tag; }
-			set { m_gameObject.tag = value; }
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return m_gameObject.GetComponent(type);
 		}
 
 		public T GetComponent<T>()
@@ -77,11 +64,6 @@ namespace UnityEngine
 						Engine.Disable(this);
 				}
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_enabled && m_gameObject.activeInHierarchy; }
 		}
 	}
 }

@@ -55,13 +55,6 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete("use activeSelf / SetActive")]
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_activeSelf == value)

@@ -89,7 +89,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Return = 13,
 		Escape = 27,
 		UpArrow = 273,

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
 
 		public Transform transform
@@ -70,7 +69,7 @@ namespace UnityEngine
 					float distance;
 					Bounds box = c.bounds;
 					if (c.enabled && !box.Contains(origin) && Enter(box, origin, dir, out distance) && distance <= maxDistance)
-						yield return new RaycastHit { collider = c, point = origin + dir * distance, distance = distance };
+						yield return new RaycastHit { collider = c, distance = distance };
 				}
 			}
 		}
@@ -103,7 +102,6 @@ namespace UnityEngine
 		internal struct Contact
 		{
 			public Collider collider;
-			public Vector3 point;
 			public Vector3 normal;
 		}
 
@@ -185,9 +183,8 @@ namespace UnityEngine
 			if (contacts != null)
 			{
 				float side = d > 0f ? 1f : -1f;
-				Vector3 face = box.center + Unit(axis, allowed + side * Get(box.extents, axis));
 				foreach (Collider c in stoppers)
-					contacts.Add(new Contact { collider = c, point = face, normal = Unit(axis, -side) });
+					contacts.Add(new Contact { collider = c, normal = Unit(axis, -side) });
 			}
 			return allowed;
 		}

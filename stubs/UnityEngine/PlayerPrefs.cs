@@ -50,11 +50,6 @@ namespace UnityEngine
 			return s_values.TryGetValue(key, out value) && value is double ? (float)(double)value : defaultValue;
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, (double)value);
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			object value;
@@ -64,17 +59,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			Set(key, value);
-		}
-
-		public static bool HasKey(string key)
-		{
-			return s_values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			s_values.Remove(key);
-			Save();
 		}
 
 		public static void DeleteAll()

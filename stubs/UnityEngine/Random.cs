@@ -24,11 +24,5 @@ namespace UnityEngine
 			}
 			return min;
 		}
-
-		// Both ends included.
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
 	}
 }

@@ -4,7 +4,6 @@
 // "./Child"), which its clones then have as their own. Its "physics" part holds the project's physics settings
 // (gravity), which Unity keeps beside the scenes.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,10 +1,8 @@
-// Stand-in for the Unity engine's textures: blank placeholders that keep their name and size.
+// Stand-in for the Unity engine's textures: blank placeholders that keep their name.
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	public class Texture2D : Texture

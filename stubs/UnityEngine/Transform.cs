@@ -45,11 +45,6 @@ namespace UnityEngine
 			get { return m_parent == null ? this : m_parent.root; }
 		}
 
-		public int childCount
-		{
-			get { return m_children.Count; }
-		}
-
 		public Transform GetChild(int index)
 		{
 			return m_children[index];
@@ -93,12 +88,6 @@ namespace UnityEngine
 		public Vector3 lossyScale
 		{
 			get { return m_parent == null ? localScale : Scale(m_parent.lossyScale, localScale); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
 		public Vector3 localEulerAngles

@@ -63,7 +63,7 @@ public class BuddyTests
 		// The icon plays its animation and particles, then flies to the slot, which turns on.
 		Engine.Run(136);
 		BuddyFlyToObject flyTo = UnityEngine.Object.FindObjectOfType<BuddyFlyToObject>();
-		Assert.InRange(Vector3.Distance(slot.transform.position, flyTo.transform.position), 0f, 1f);
+		Assert.InRange((slot.transform.position - flyTo.transform.position).magnitude, 0f, 1f);
 		Engine.Run(3);
 		Assert.True(flyTo == null);
 		Assert.True(slot.m_iconActive.enabled);

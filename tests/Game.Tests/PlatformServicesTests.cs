@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using RALRENOR.Framework;
 using UnityEngine;
 using Xunit;

@@ -49,7 +49,7 @@ public class ServicesTests
 		Assert.Equal(2, Inventory.GetPowerUpUpgradeLevel("Eraser"));
 		Assert.True(Inventory.IsCostumeOwned("Greta"));
 		Assert.False(Inventory.IsCostumeOwned("Ghost"));
-		Assert.False(PlayerPrefs.HasKey("PugCoins"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("PugCoins", -1));
 		Assert.True(File.Exists(Path.Combine(data, "PugRun.save")));
 	}
 

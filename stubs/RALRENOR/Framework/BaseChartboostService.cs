@@ -33,7 +33,7 @@ namespace RALRENOR.Framework
 			return m_cached.Contains("interstitial " + location);
 		}
 
-		public virtual void ShowInterstitial(string location)
+		public void ShowInterstitial(string location)
 		{
 			Show("interstitial " + location);
 		}
