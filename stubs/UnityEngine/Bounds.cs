@@ -21,13 +21,11 @@ namespace UnityEngine
 		public Vector3 size
 		{
 			get { return m_Extents * 2f; }
-			set { m_Extents = value * 0.5f; }
 		}
 
 		public Vector3 extents
 		{
 			get { return m_Extents; }
-			set { m_Extents = value; }
 		}
 
 		public Vector3 min

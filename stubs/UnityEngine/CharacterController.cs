@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's CharacterController: an upright box (radius × 2 wide and deep, height tall,
-// around center) that Move slides along the other colliders' boxes, stepping up ledges no higher than stepOffset
+// around its position) that Move slides along the other colliders' boxes, stepping up ledges no higher than stepOffset
 // while grounded. Each Move sets isGrounded and collisionFlags, sends OnControllerColliderHit to the controller's
 // scripts for every collider it touches, and OnCollisionEnter to both sides when it first touches a Rigidbody's
 // collider (which it also wakes).
@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		HashSet<Collider> m_bodiesTouched = new HashSet<Collider>();
 
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
 		public float stepOffset { get; set; } = 0.3f;
@@ -37,7 +36,7 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get { return new Bounds(transform.position + center, new Vector3(2f * radius, height, 2f * radius)); }
+			get { return new Bounds(transform.position, new Vector3(2f * radius, height, 2f * radius)); }
 		}
 
 		/// <summary>Moves by motion as far as the other colliders let it, one axis after another (x, y, z).</summary>
@@ -77,7 +76,7 @@ namespace UnityEngine
 				flags |= CollisionFlags.Sides;
 			box.center += new Vector3(0f, 0f, dz);
 
-			transform.position = box.center - center;
+			transform.position = box.center;
 			collisionFlags = flags;
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 

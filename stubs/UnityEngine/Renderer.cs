@@ -81,7 +81,6 @@ namespace UnityEngine
 				}
 				return m_sharedMaterial;
 			}
-			set { sharedMaterial = value; }
 		}
 
 	}

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 
 		public override Bounds bounds
@@ -12,7 +11,7 @@ namespace UnityEngine
 			{
 				Vector3 scale = transform.lossyScale;
 				float size = 2f * radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-				return new Bounds(transform.TransformPoint(center), new Vector3(size, size, size));
+				return new Bounds(transform.position, new Vector3(size, size, size));
 			}
 		}
 	}
