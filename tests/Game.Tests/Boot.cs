@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,36 @@ static class Boot
 		ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>().InitService(new[] { "coins_1", "coins_2" }, "", false, ok => { });
 		Engine.Run(259);
 		return GameplayManager.instance;
+	}
+
+	/// <summary>Runs frames until done holds (900 at the most), then checks that it does.</summary>
+	public static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+			Engine.Run(1);
+		Assert.True(done());
+	}
+
+	/// <summary>Taps the control as EZ GUI's UIManager hands it a tap, then runs a frame.</summary>
+	public static void Tap(IUIObject control)
+	{
+		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
+		control.OnInput(ref tap);
+		Engine.Run(1);
+	}
+
+	/// <summary>Taps the control on the active object of that name (or the first one under it), as the host's click does.</summary>
+	public static void Click(string name)
+	{
+		Tap(GameObject.Find(name).GetComponentInChildren<IUIObject>());
+	}
+
+	/// <summary>The ids of the movement states the pug enters from now on.</summary>
+	public static List<string> States(Pug pug)
+	{
+		List<string> states = new List<string>();
+		pug.movementController.NewStateEvent += state => states.Add(state.id);
+		return states;
 	}
 
 	/// <summary>What the program logs while the action runs.</summary>

@@ -44,14 +44,7 @@ public class DailyGiveTests
 
 	static void Tap(Component control)
 	{
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		control.GetComponentInChildren<IUIObject>().OnInput(ref tap);
-		Engine.Run(1);
-	}
-
-	static void Tap(string name)
-	{
-		Tap(GameObject.Find(name).transform);
+		Boot.Tap(control.GetComponentInChildren<IUIObject>());
 	}
 
 	static DailyGiveCard Card(DailyGiveCardEnum type, int which = 0)
@@ -112,7 +105,7 @@ public class DailyGiveTests
 		Assert.Empty(Cards);
 		Assert.True(giveaway.tally.gameObject.activeSelf);
 		Assert.Equal("0", giveaway.tally.coinsWonText.Text);
-		Tap("TallyExit");
+		Boot.Click("TallyExit");
 		Assert.Equal(1, Application.loadedLevel);
 		SceneChangeManager.ChangeSceneNoLoading(SceneEnum.TITLE, true);
 		Engine.Run(1);
@@ -124,12 +117,12 @@ public class DailyGiveTests
 	{
 		DailyGiveManager giveaway = Open();
 		PlayOutTheTurns(giveaway);
-		Tap("MegaPrize");
+		Boot.Click("MegaPrize");
 		Assert.True(giveaway.tally.gameObject.activeSelf);
 		Assert.Empty(Cards);
 
 		((BasePurchaseService)ServiceLocator.Get.GetService<IPurchaseService>()).SucceedNextPurchase();
-		Tap("MegaPrize");
+		Boot.Click("MegaPrize");
 		Assert.False(giveaway.tally.gameObject.activeSelf);
 		Assert.Equal(12, Cards.Length);
 		Assert.True(giveaway.rewardManager.premiumMode);
@@ -139,7 +132,7 @@ public class DailyGiveTests
 	public void CloseOrBackAsksToQuitNoStaysAndYesLeaves()
 	{
 		Open(true);
-		Tap("OK");
+		Boot.Click("OK");
 		Engine.Run(61);
 		Assert.Null(Popup);
 
@@ -148,13 +141,13 @@ public class DailyGiveTests
 		Engine.Run(1, back);
 		Engine.Run(1);
 		Assert.Equal(DailyGivePopupEnum.Quit, Popup.popupType);
-		Tap("No");
+		Boot.Click("No");
 		Engine.Run(61);
 		Assert.Null(Popup);
 		Assert.Equal(6, Application.loadedLevel);
 
-		Tap("closeButton");
-		Tap("Yes");
+		Boot.Click("closeButton");
+		Boot.Click("Yes");
 		Engine.Run(61);
 		Assert.Equal(1, Application.loadedLevel);
 	}

@@ -13,13 +13,6 @@ public class ObstacleTests
 		return (T)baddies[baddies.Count - 1];
 	}
 
-	static List<string> States(Pug pug)
-	{
-		List<string> states = new List<string>();
-		pug.movementController.NewStateEvent += state => states.Add(state.id);
-		return states;
-	}
-
 	static PugRunAchievementService Achievements
 	{
 		get { return ServiceLocator.Get.GetService<PugRunAchievementService>(); }
@@ -49,7 +42,7 @@ public class ObstacleTests
 	public void TheBushSlowsThePugWhichShakesFreeAndItsLeavesBurstOnce()
 	{
 		GameplayManager run = Boot.Run();
-		List<string> states = States(run.pug);
+		List<string> states = Boot.States(run.pug);
 		BushObstacle bush = Spawn<BushObstacle>(run, Prefabs.BushBaddie, 300f);
 
 		Engine.Run(20);
@@ -68,7 +61,7 @@ public class ObstacleTests
 	{
 		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
-		List<string> states = States(pug);
+		List<string> states = Boot.States(pug);
 		TireBaddie tire = Spawn<TireBaddie>(run, Prefabs.TireBaddie, 2200f);
 		Vector3 start = tire.transform.position;
 
@@ -99,7 +92,7 @@ public class ObstacleTests
 	public void TheBenchBouncesThePugBack()
 	{
 		GameplayManager run = Boot.Run();
-		List<string> states = States(run.pug);
+		List<string> states = Boot.States(run.pug);
 		Spawn<BenchBaddie>(run, Prefabs.BenchBaddie, 300f);
 
 		Engine.Run(20);
@@ -113,7 +106,7 @@ public class ObstacleTests
 	public void ACrateRunIntoBouncesThePugBackAndBreaksIntoParticlesWithItsColliderOff()
 	{
 		GameplayManager run = Boot.Run();
-		List<string> states = States(run.pug);
+		List<string> states = Boot.States(run.pug);
 		CrateBaddie crate = Spawn<CrateBaddie>(run, Prefabs.CrateBaddie, 300f);
 
 		Engine.Run(20);

@@ -23,25 +23,6 @@ public class PauseTallyTests
 		Engine.Run(1, state);
 	}
 
-	static void Click(string name)
-	{
-		Tap(GameObject.Find(name).GetComponent<IUIObject>());
-	}
-
-	static void Tap(IUIObject control)
-	{
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		control.OnInput(ref tap);
-		Engine.Run(1);
-	}
-
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 900 && !done(); i++)
-			Engine.Run(1);
-		Assert.True(done());
-	}
-
 	static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
@@ -50,7 +31,7 @@ public class PauseTallyTests
 	/// <summary>The results screen once its intro and its pictures are done.</summary>
 	static void WaitForTheResults()
 	{
-		RunUntil(() => Find<TallyManager>() != null && !Find<TallyManager>().m_whitePlane.activeSelf);
+		Boot.RunUntil(() => Find<TallyManager>() != null && !Find<TallyManager>().m_whitePlane.activeSelf);
 	}
 
 	[Fact]
@@ -66,16 +47,16 @@ public class PauseTallyTests
 		Assert.Equal(distance, run.distanceThisRun);
 		Assert.NotNull(Find<PauseManager>());
 
-		Click("PauseMusic");
-		Click("PauseSound");
+		Boot.Click("PauseMusic");
+		Boot.Click("PauseSound");
 		Assert.False(music.Enabled);
 		Assert.True(QuameVio.Audio.AudioManager.audioDisabled);
-		Click("PauseMusic");
-		Click("PauseSound");
+		Boot.Click("PauseMusic");
+		Boot.Click("PauseSound");
 		Assert.True(music.Enabled);
 		Assert.False(QuameVio.Audio.AudioManager.audioDisabled);
 
-		Click("PauseResume");
+		Boot.Click("PauseResume");
 		Engine.Run(30);
 		Assert.False(run.isPaused);
 		Assert.Null(Find<PauseManager>());
@@ -83,14 +64,14 @@ public class PauseTallyTests
 
 		// Restart asks first: no keeps the menu, yes starts a new run.
 		Key(KeyCode.Escape);
-		Click("PauseRestart");
+		Boot.Click("PauseRestart");
 		Engine.Run(6);
 		Assert.Equal("Start this run over?", Find<PopUpPanelInGameYesNoManager>().m_descriptionText.Text);
 		Key(KeyCode.Escape);
 		Engine.Run(1);
 		Assert.Null(Find<PopUpPanelInGameYesNoManager>());
 		Assert.True(run.isPaused);
-		Click("PauseRestart");
+		Boot.Click("PauseRestart");
 		Engine.Run(6);
 		Key(KeyCode.Return);
 		Engine.Run(1);
@@ -106,7 +87,7 @@ public class PauseTallyTests
 		Boot.Run();
 		DailyGiveService.dailyGiveAvailable = false;
 		Key(KeyCode.Escape);
-		Click("PauseMainMenu");
+		Boot.Click("PauseMainMenu");
 		Engine.Run(6);
 		Assert.Equal("Leave this run and go to the main menu?", Find<PopUpPanelInGameYesNoManager>().m_descriptionText.Text);
 
@@ -156,12 +137,12 @@ public class PauseTallyTests
 		Assert.Equal(1000.ToString("N0"), market.m_reviveCost.Text);
 		Assert.Equal(1, market.m_scrollList.Count);
 
-		string log = Boot.Log(() => Tap(market.m_scrollList.GetItem(0)));
+		string log = Boot.Log(() => Boot.Tap(market.m_scrollList.GetItem(0)));
 		Assert.Contains("PurchaseProduct(coins_2) - failed", log);
 		Assert.Equal(coins, Inventory.coins);
 		Assert.True(run.IsGameOver());
 
-		Tap(market.m_closeButton);
+		Boot.Tap(market.m_closeButton);
 		Engine.Run(1);
 		Assert.Equal(5, Application.loadedLevel);
 		TallyManager tally = Find<TallyManager>();
@@ -191,7 +172,7 @@ public class PauseTallyTests
 		PopUpMarketManager market = Find<PopUpMarketManager>();
 		Assert.Equal(1, market.m_scrollList.Count);
 		((RALRENOR.Framework.BasePurchaseService)ServiceLocator.Get.GetService<RALRENOR.Framework.IPurchaseService>()).SucceedNextPurchase();
-		string log = Boot.Log(() => Tap(market.m_scrollList.GetItem(0)));
+		string log = Boot.Log(() => Boot.Tap(market.m_scrollList.GetItem(0)));
 
 		Assert.Contains("PurchaseProduct(coins_2) - purchased", log);
 		Assert.Equal(coins + 25000 - 1000, Inventory.coins);
@@ -224,25 +205,25 @@ public class PauseTallyTests
 		Boot.Scene(5, data);
 		WaitForTheResults();
 
-		Click("Shop");
-		RunUntil(() => Find<ShopItemScrollerView>() != null && Find<ShopItemScrollerView>().backButton.controlIsEnabled);
+		Boot.Click("Shop");
+		Boot.RunUntil(() => Find<ShopItemScrollerView>() != null && Find<ShopItemScrollerView>().backButton.controlIsEnabled);
 		TallyManager before = Find<TallyManager>();
-		Click("ShopBackButton");
-		RunUntil(() => Find<TallyManager>() != before && Find<ShopManager>() == null);
+		Boot.Click("ShopBackButton");
+		Boot.RunUntil(() => Find<TallyManager>() != before && Find<ShopManager>() == null);
 		Assert.Equal(5, Application.loadedLevel);
 
 		WaitForTheResults();
 		string log = Boot.Log(() =>
 		{
-			Click("Retry");
-			RunUntil(() => Application.loadedLevel == 2);
+			Boot.Click("Retry");
+			Boot.RunUntil(() => Application.loadedLevel == 2);
 		});
 		Assert.Contains("shows interstitial Exit_Results", log);
 
 		SceneManager.LoadScene(5);
 		WaitForTheResults();
 		DailyGiveService.dailyGiveAvailable = false;
-		Click("Menu");
-		RunUntil(() => Application.loadedLevel == 1);
+		Boot.Click("Menu");
+		Boot.RunUntil(() => Application.loadedLevel == 1);
 	}
 }

@@ -12,13 +12,6 @@ public class RunTests
 		return state;
 	}
 
-	static List<string> States(Pug pug)
-	{
-		List<string> states = new List<string>();
-		pug.movementController.NewStateEvent += state => states.Add(state.id);
-		return states;
-	}
-
 	static string State(Pug pug)
 	{
 		return pug.movementController.currentMovementState.id;
@@ -54,7 +47,7 @@ public class RunTests
 	{
 		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
-		List<string> states = States(pug);
+		List<string> states = Boot.States(pug);
 
 		Engine.Run(1, Key(KeyCode.UpArrow));
 		Assert.Equal("JumpUp", pug.pugAnimations.pugAnim.currentClip);
@@ -74,7 +67,7 @@ public class RunTests
 	{
 		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
-		List<string> states = States(pug);
+		List<string> states = Boot.States(pug);
 		// A downhill tile in the air ahead, the pug dropped just above it.
 		Vector3 tile = pug.transform.position + new Vector3(512f, 384f, 0f);
 		PrefabFactory.instance.GetInstantiated(Prefabs.DownInOneTerrain).transform.position = tile;
@@ -159,7 +152,7 @@ public class RunTests
 		GameplayManager run = Boot.Run();
 		Pug pug = run.pug;
 		pug.hasWings = true;
-		List<string> states = States(pug);
+		List<string> states = Boot.States(pug);
 
 		Engine.Run(1, Key(KeyCode.UpArrow));
 
@@ -185,7 +178,7 @@ public class RunTests
 		Assert.NotEqual("boyboost", State(pug));
 		Assert.InRange(run.distanceThisRun - before, 801, 850);
 		Assert.InRange(ServiceLocator.Get.GetService<PugRunAchievementService>().LevelBoostDistance, 801, 850);
-		List<string> states = States(pug);
+		List<string> states = Boot.States(pug);
 		Engine.Run(60);
 		Assert.Contains("run", states);
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,20 +15,13 @@ public class ShopTests
 		get { return UnityEngine.Object.FindObjectOfType<ShopItemScrollerView>(); }
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 600 && !done(); i++)
-			Engine.Run(1);
-		Assert.True(done());
-	}
-
 	/// <summary>Opens the title of the started app and taps its Shop button.</summary>
 	static void OpenShop()
 	{
 		OpenTitle();
-		RunUntil(TitleButtonsEnabled);
-		Click("ShopButton");
-		RunUntil(() => View != null && View.backButton.controlIsEnabled);
+		Boot.RunUntil(TitleButtonsEnabled);
+		Boot.Click("ShopButton");
+		Boot.RunUntil(() => View != null && View.backButton.controlIsEnabled);
 	}
 
 	static bool TitleButtonsEnabled()
@@ -44,17 +36,10 @@ public class ShopTests
 		Engine.Run(2);
 	}
 
-	static void Click(string name)
-	{
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		GameObject.Find(name).GetComponent<IUIObject>().OnInput(ref tap);
-		Engine.Run(1);
-	}
-
 	/// <summary>A tab (or the coin store) reloads the shop through its parent, two frames on.</summary>
 	static void OpenTab(string tab)
 	{
-		Click(tab);
+		Boot.Click(tab);
 		Engine.Run(3);
 	}
 
@@ -73,7 +58,7 @@ public class ShopTests
 		Assert.Equal(new[] { "ShopHeader_store_treats", "ShopItem_Boy", "ShopItem_CoinBag", "ShopItem_Eraser", "ShopItem_FloatBalloon", "ShopItem_Magnet" },
 			Enumerable.Range(0, View.scrollList.Count).Select(i => View.scrollList.GetItem(i).gameObject.name));
 
-		Click("ShopItem_Magnet");
+		Boot.Click("ShopItem_Magnet");
 		Assert.Equal("Magnet", View.itemName.Text);
 		Assert.Equal("About Magnet.", View.description.Text);
 		Assert.Equal(8000.ToString("N0"), Price);
@@ -103,13 +88,13 @@ public class ShopTests
 		OpenTab("CostumeTab");
 		Assert.Equal("Wearing", Price);
 		Assert.True(View.checkIcon.enabled);
-		Click("ShopItem_Greta");
+		Boot.Click("ShopItem_Greta");
 		Assert.Equal(5000.ToString("N0"), Price);
 		Assert.True(View.lockIcon.enabled && View.coinIcon.enabled);
 
 		OpenTab("AccessoryTab");
 		Assert.Equal("Wearing", Price);
-		Click("ShopItem_Headwear_bow");
+		Boot.Click("ShopItem_Headwear_bow");
 		Assert.Equal(2500.ToString("N0"), Price);
 
 		UnityEngine.Object.FindObjectOfType<ShopManager>().ForceStoreToOpenFromOutside(StoreCategory.IAP_Coins);
@@ -125,17 +110,17 @@ public class ShopTests
 		string data = Boot.Scene(0);
 		Inventory.AddCoins(6000);
 		OpenShop();
-		Click("ShopBuyButton");
+		Boot.Click("ShopBuyButton");
 		Assert.Equal("Buy The Boy", UnityEngine.Object.FindObjectOfType<PopUpPanelYesNoIconManager>().m_headerText.Text);
-		Click("PopupYesButton");
+		Boot.Click("PopupYesButton");
 		Assert.Equal(1000, Inventory.coins);
 		Assert.Equal(1, Inventory.GetPowerUpUpgradeLevel("Boy"));
 		Assert.Equal(10000.ToString("N0"), Price);
 		Assert.Equal(1000.ToString("N0"), View.coinPresenter.View.coinText.Text);
 
 		OpenTab("UtilityTab");
-		Click("ShopBuyButton");
-		Click("PopupYesButton");
+		Boot.Click("ShopBuyButton");
+		Boot.Click("PopupYesButton");
 		Assert.Equal(0, Inventory.coins);
 		Assert.Equal("Bites purchased! 4", View.quantityText.Text);
 
@@ -151,15 +136,15 @@ public class ShopTests
 		Boot.Scene(0);
 		Inventory.AddCoins(100);
 		OpenShop();
-		Click("ShopBuyButton");
+		Boot.Click("ShopBuyButton");
 		Assert.Equal("Not enough coins", UnityEngine.Object.FindObjectOfType<PopUpPanelYesNoManager>().m_headerText.Text);
 		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Engine.Run(1);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<PopUpPanelYesNoManager>());
 		Assert.NotNull(View);
 
-		Click("ShopBuyButton");
-		Click("PopupYesButton");
+		Boot.Click("ShopBuyButton");
+		Boot.Click("PopupYesButton");
 		Engine.Run(3);
 		Assert.NotNull(GameObject.Find("ShopItem_IAP_Coins_2"));
 		Assert.Equal(100, Inventory.coins);
@@ -173,28 +158,28 @@ public class ShopTests
 		Inventory.AddCoins(7500);
 		OpenShop();
 		OpenTab("CostumeTab");
-		Click("ShopItem_Greta");
-		Click("ShopBuyButton");
-		Click("PopupYesButton");
+		Boot.Click("ShopItem_Greta");
+		Boot.Click("ShopBuyButton");
+		Boot.Click("PopupYesButton");
 		Assert.Equal("In closet", Price);
 		Assert.Equal("Put on", View.upgradeButton.spriteText.Text);
-		Click("ShopUpgradeButton");
+		Boot.Click("ShopUpgradeButton");
 		Assert.Equal("Greta", Inventory.GetCurrentCostume());
 		Assert.Equal("Wearing", Price);
 
 		OpenTab("AccessoryTab");
-		Click("ShopItem_Headwear_bow");
-		Click("ShopBuyButton");
-		Click("PopupYesButton");
-		Click("ShopUpgradeButton");
+		Boot.Click("ShopItem_Headwear_bow");
+		Boot.Click("ShopBuyButton");
+		Boot.Click("PopupYesButton");
+		Boot.Click("ShopUpgradeButton");
 		Assert.True(Inventory.IsAccessoryEquipped("Headwear_bow"));
-		Click("ShopItem_Headwear_default");
-		Click("ShopUpgradeButton");
+		Boot.Click("ShopItem_Headwear_default");
+		Boot.Click("ShopUpgradeButton");
 		Assert.Equal("Headwear_default", Inventory.GetCurrentAccessory("Headwear"));
-		Click("ShopItem_Headwear_bow");
+		Boot.Click("ShopItem_Headwear_bow");
 		Assert.Equal("In closet", Price);
-		Click("ShopUpgradeButton");
-		Click("ShopBackButton");
+		Boot.Click("ShopUpgradeButton");
+		Boot.Click("ShopBackButton");
 		Engine.Run(70);
 
 		Boot.Scene(0, data);
@@ -208,12 +193,12 @@ public class ShopTests
 	{
 		Boot.Scene(0);
 		OpenShop();
-		string log = Boot.Log(() => Click("CoinButton"));
+		string log = Boot.Log(() => Boot.Click("CoinButton"));
 		Assert.Contains("shows the purchase gate", log);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<PopUpSwipePresenter>());
 		Engine.Run(3);
 		Assert.Equal("$1.99", Price);
-		log = Boot.Log(() => Click("ShopBuyButton"));
+		log = Boot.Log(() => Boot.Click("ShopBuyButton"));
 		Assert.Contains("PurchaseProduct(coins_2) - failed", log);
 		Assert.Equal(0, Inventory.coins);
 		Assert.False(ServiceLocator.Get.GetService<PugAdManager>().isPremiumUser);
@@ -225,7 +210,7 @@ public class ShopTests
 		Boot.Scene(0);
 		OpenShop();
 		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
-		RunUntil(TitleButtonsEnabled);
+		Boot.RunUntil(TitleButtonsEnabled);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<ShopManager>());
 		Assert.Equal(1, Application.loadedLevel);
 	}
@@ -242,11 +227,11 @@ public class ShopTests
 		Assert.False(View.utilitiesNewIcon.activeSelf);
 		Assert.True(GameObject.Find("ShopItem_Eraser").GetComponent<ShopItemScrollListItem>().m_newText.GetComponent<Renderer>().enabled);
 
-		Click("ShopItem_Eraser");
-		Click("ShopItem_Boy");
+		Boot.Click("ShopItem_Eraser");
+		Boot.Click("ShopItem_Boy");
 		Assert.False(View.powerUpsNewIcon.activeSelf);
 		Assert.False(GameObject.Find("ShopItem_Eraser").GetComponent<ShopItemScrollListItem>().m_newText.GetComponent<Renderer>().enabled);
-		Click("ShopBackButton");
+		Boot.Click("ShopBackButton");
 		Engine.Run(70);
 
 		Boot.Scene(0, data);
@@ -261,11 +246,11 @@ public class ShopTests
 		OpenShop();
 		Assert.Equal(1f / 6, View.scrollList.ScrollPosition, 3);
 		Assert.True(View.scrollListUpArrow.enabled && View.scrollListDownArrow.enabled);
-		Click("ShopUpArrow");
+		Boot.Click("ShopUpArrow");
 		Assert.Equal(0f, View.scrollList.ScrollPosition);
 		Assert.False(View.scrollListUpArrow.enabled || View.upArrow.controlIsEnabled);
 		for (int i = 0; i < 7; i++)
-			Click("ShopDownArrow");
+			Boot.Click("ShopDownArrow");
 		Assert.Equal(1f, View.scrollList.ScrollPosition);
 		Assert.False(View.scrollListDownArrow.enabled || View.downArrow.controlIsEnabled);
 		Assert.True(View.scrollListUpArrow.enabled);
@@ -276,8 +261,8 @@ public class ShopTests
 	{
 		Boot.Scene(0);
 		OpenShop();
-		Click("ShopPlayButton");
-		RunUntil(() => Application.loadedLevel == 3);
+		Boot.Click("ShopPlayButton");
+		Boot.RunUntil(() => Application.loadedLevel == 3);
 	}
 
 	[Fact]
@@ -320,7 +305,7 @@ public class ShopTests
 		popup.Init(null);
 		popup.SetData("Pick", "One", () => picked = "left", () => picked = "center", () => picked = "right", new[] { a, b }, null);
 		Assert.Same(a, popup.m_iconRightRenderer.material.mainTexture);
-		Click("EquipCenter");
+		Boot.Click("EquipCenter");
 		Assert.Equal("center", picked);
 		Assert.Null(GameObject.Find("Equip"));
 	}

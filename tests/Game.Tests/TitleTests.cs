@@ -1,4 +1,3 @@
-using System;
 using System.Text.RegularExpressions;
 using RALRENOR.Framework;
 using UnityEngine;
@@ -19,13 +18,6 @@ public class TitleTests
 	{
 		SceneManager.LoadScene(1);
 		Engine.Run(2);
-	}
-
-	static void RunUntil(Func<bool> done, int maxFrames = 600)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-			Engine.Run(1);
-		Assert.True(done());
 	}
 
 	static bool ButtonsEnabled()
@@ -50,13 +42,13 @@ public class TitleTests
 	{
 		Boot.Scene(0);
 		DailyGiveService.dailyGiveAvailable = false;
-		string log = Boot.Log(() => RunUntil(() => Application.loadedLevel == 4));
+		string log = Boot.Log(() => Boot.RunUntil(() => Application.loadedLevel == 4));
 		Assert.Single(Regex.Matches(log, "plays the film PugCinematic.mp4"));
 		Engine.Run(1);
 		LSpriteText tip = GameObject.Find("Tips").GetComponent<LSpriteText>();
 		Assert.Matches("^loadingtips_(0[1-9]|1[013-9])$", tip.m_localizationKey);
 		Assert.Equal(QuameVio.Localization.LabelManager.GetTextID(tip.m_localizationKey), tip.Text);
-		RunUntil(() => Application.loadedLevel == 1);
+		Boot.RunUntil(() => Application.loadedLevel == 1);
 	}
 
 	[Fact]
@@ -71,7 +63,7 @@ public class TitleTests
 		Assert.NotNull(GameObject.Find("ThanksPopUp"));
 		Assert.Equal(3, inventory.GetUtilityDataByType("Boost3").quantity);
 		Assert.Equal(3, inventory.GetUtilityDataByType("Revive").quantity);
-		RunUntil(ButtonsEnabled);
+		Boot.RunUntil(ButtonsEnabled);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<TitlePug>());
 		AudioSource music = GameObject.Find("Services").GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
@@ -85,20 +77,20 @@ public class TitleTests
 	public void StartFadesInTheWhitePlaneThenLoadsTheGame()
 	{
 		OpenTitle();
-		RunUntil(ButtonsEnabled);
+		Boot.RunUntil(ButtonsEnabled);
 		Click("StartButton");
-		RunUntil(() => GameObject.Find("WhitePlane") != null);
+		Boot.RunUntil(() => GameObject.Find("WhitePlane") != null);
 		Assert.True(GameObject.Find("WhitePlane").GetComponent<Renderer>().enabled);
-		RunUntil(() => Application.loadedLevel == 3);
+		Boot.RunUntil(() => Application.loadedLevel == 3);
 	}
 
 	[Fact]
 	public void OptionsLeadToScrollingCreditsThatATapPausesAndBackReturnsToATitleWithOnePug()
 	{
 		OpenTitle();
-		RunUntil(ButtonsEnabled);
+		Boot.RunUntil(ButtonsEnabled);
 		Click("OptionsButton");
-		RunUntil(() => GameObject.Find("CreditsButton") != null);
+		Boot.RunUntil(() => GameObject.Find("CreditsButton") != null);
 		Click("CreditsButton");
 		Engine.Run(90);
 		Transform text = GameObject.Find("CreditsText").transform;
@@ -111,10 +103,10 @@ public class TitleTests
 		Assert.Equal(y, text.localPosition.y);
 
 		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
-		RunUntil(() => GameObject.Find("OptionsBackButton") != null);
+		Boot.RunUntil(() => GameObject.Find("OptionsBackButton") != null);
 		Assert.Null(GameObject.Find("CreditsText"));
 		Click("OptionsBackButton");
-		RunUntil(ButtonsEnabled);
+		Boot.RunUntil(ButtonsEnabled);
 		Engine.Run(1);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<SmoothMoves.BoneAnimation>());
 	}
@@ -148,7 +140,7 @@ public class TitleTests
 	{
 		OpenTitle();
 		Click("ThanksOkButton");
-		RunUntil(ButtonsEnabled);
+		Boot.RunUntil(ButtonsEnabled);
 		Transform cursor = GameObject.Find("Cursor").transform;
 		Vector3 before = cursor.position;
 		Engine.Run(1, new InputState { keys = { KeyCode.UpArrow } });
