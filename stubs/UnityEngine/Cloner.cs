@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null)
@@ -28,8 +28,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component from && !(from is Transform))
 					CopyFields(from, pair.Value, from.GetType(), map);
-			if (parent != null)
-				root.transform.SetParent(parent, false);
 			if (position.HasValue)
 			{
 				root.transform.position = position.Value;

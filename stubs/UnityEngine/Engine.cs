@@ -223,7 +223,7 @@ namespace UnityEngine
 				if (c is Behaviour b)
 					Disable(b);
 				if (c is MonoBehaviour mb)
-					StopCoroutines(mb, null);
+					StopCoroutines(mb);
 			}
 			foreach (Transform child in go.transform.m_children.ToArray())
 				if (child.gameObject.m_activeSelf)
@@ -274,7 +274,7 @@ namespace UnityEngine
 		static void DestroyComponent(Component c)
 		{
 			if (c is MonoBehaviour mb)
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 			if (c is Behaviour b && b.m_awoken)
 				Call(b, "OnDestroy");
 			c.m_destroyed = true;
@@ -289,11 +289,11 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Coroutine only)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_coroutines.ToArray())
 			{
-				if (co.m_owner == (object)owner && (only == null || co == (object)only))
+				if (co.m_owner == (object)owner)
 				{
 					co.m_done = true;
 					s_coroutines.Remove(co);

@@ -63,17 +63,17 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Clone(original, null, null, null);
+			return Cloner.Clone(original, null, null);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Clone(original, null, null, null);
+			return (T)Cloner.Clone(original, null, null);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Cloner.Clone(original, position, rotation, null);
+			return (T)Cloner.Clone(original, position, rotation);
 		}
 
 		public static void Destroy(Object obj)

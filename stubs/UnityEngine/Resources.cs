@@ -39,7 +39,7 @@ namespace UnityEngine
 			if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
 				return prefab.GetComponent(systemTypeInstance);
 			Type type = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture) ? typeof(Texture2D) : systemTypeInstance;
-			return SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path), true);
+			return SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path));
 		}
 
 		public static void UnloadAsset(Object assetToUnload)

@@ -218,9 +218,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static Object Placeholder(Type type, string name, bool asset)
+		internal static Object Placeholder(Type type, string name)
 		{
-			return Placeholder(type, name, asset, null, 0);
+			return Placeholder(type, name, true, null, 0);
 		}
 
 		static Object Placeholder(Type type, string name, bool asset, Transform parent, int depth)
