@@ -16,6 +16,10 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	const int RESULTSSCENE = 5;
 	const int RUNSCENE = 2;
 	const string REVIVE = "Revive";
+	/// <summary>
+	/// The boosts are sold in packs of three; using one takes one of its kind.
+	/// </summary>
+	const string BOOST = "Boost3";
 
 	public static GameplayManager instance { get; private set; }
 
@@ -51,6 +55,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	float m_furthestPugX;
 	bool m_openingPlayed;
 	bool m_gameOver;
+	bool m_exited;
 
 	public bool isPaused { get; private set; }
 
@@ -179,7 +184,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 
 	void Update()
 	{
-		if (isPaused)
+		if (isPaused || m_exited)
 		{
 			return;
 		}
@@ -191,6 +196,10 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		if (!m_openingPlayed)
 		{
 			m_openingPlayed = !pug.PlayingOpeningAnimation();
+			if (m_openingPlayed)
+			{
+				UseHeldBoost();
+			}
 		}
 		else
 		{
@@ -223,6 +232,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 
 	public void Exit()
 	{
+		m_exited = true;
 		distanceMarkerGUI.Exit();
 		distanceGUI.Exit();
 		coinGUI.Exit();
@@ -303,6 +313,20 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		PopUpMarketManager market = Instantiate(m_popUpMarketPrefab);
 		market.Init(this);
 		market.SetData(FinishRun, BuyRevive);
+	}
+
+	/// <summary>
+	/// A held boost is used as the run starts.
+	/// </summary>
+	void UseHeldBoost()
+	{
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		if (inventory.GetUtilityDataByType(BOOST).quantity > 0)
+		{
+			inventory.UseUtility(BOOST);
+			inventory.SaveState();
+			pug.BoostUtilityUsed();
+		}
 	}
 
 	/// <summary>

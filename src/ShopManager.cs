@@ -79,11 +79,12 @@ public class ShopManager : Manager
 
 	/// <summary>
 	/// The category screen was left by back: the inventory (with what is worn and what is no
-	/// longer new) is saved and the parent comes back.
+	/// longer new) is saved, the store-exit ad is asked for, and the parent comes back.
 	/// </summary>
 	public void MenuClickFromOutside(StoreCategory category)
 	{
 		ServiceLocator.Get.GetService<InventoryService>().SaveState();
+		ServiceLocator.Get.GetService<PugAdManager>().ShowAd_ExitStore();
 
 		MainMenuManager mainMenu = m_parent as MainMenuManager;
 		if (mainMenu != null)

@@ -99,6 +99,23 @@ public class PauseTallyTests
 	}
 
 	[Fact]
+	public void BackOnThePauseMenuLeavesTheRunForTheTitle()
+	{
+		// Started from the boot scene, the back key is read before the run steps.
+		Boot.Scene(0);
+		SceneManager.LoadScene(3);
+		Engine.Run(300);
+		DailyGiveService.dailyGiveAvailable = false;
+		Key(KeyCode.Escape);
+		Engine.Run(1);
+
+		string log = Boot.Log(() => Key(KeyCode.Escape));
+
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void AHeldReviveGetsThePugUpSendsTheVoidBackAndTheRunGoesOn()
 	{
 		GameplayManager run = Boot.Run();

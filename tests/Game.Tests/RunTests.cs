@@ -43,6 +43,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AHeldBoostIsSpentAsTheRunStartsAndTheCountIsKept()
+	{
+		string data = Boot.Scene(3);
+		InventoryService inventory = ServiceLocator.Get.GetService<InventoryService>();
+		inventory.AddUtility("Boost3");
+
+		Engine.Run(260);
+		Assert.Equal("boyboost", State(GameplayManager.instance.pug));
+		Assert.Equal(2, inventory.GetUtilityDataByType("Boost3").quantity);
+
+		Boot.Scene(0, data);
+		Assert.Equal(2, ServiceLocator.Get.GetService<InventoryService>().GetUtilityDataByType("Boost3").quantity);
+	}
+
+	[Fact]
 	public void KeysJumpFlopOntoFlatGroundFailAndTapScampersWithTheBoostMeterShowingTheExtraSpeed()
 	{
 		GameplayManager run = Boot.Run();

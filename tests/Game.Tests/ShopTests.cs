@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -186,6 +188,24 @@ public class ShopTests
 		Assert.Equal("Greta", Inventory.GetCurrentCostume());
 		Assert.Equal("Headwear_bow", Inventory.GetCurrentAccessory("Headwear"));
 		Assert.Equal(0, Inventory.coins);
+	}
+
+	[Fact]
+	public void AfterTheThirdPlayEverySecondExitFromTheStoreShowsItsAd()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"PugRandomNumberGenKey-1\":3}");
+		Boot.Scene(0, data);
+		Func<string> exitStore = () =>
+		{
+			OpenShop();
+			return Boot.Log(() => { Boot.Click("ShopBackButton"); Boot.RunUntil(() => View == null); });
+		};
+
+		Assert.Contains("shows interstitial Exit_Store", exitStore());
+		Assert.DoesNotContain("shows interstitial", exitStore());
+		Assert.Contains("shows interstitial Exit_Store", exitStore());
 	}
 
 	[Fact]
