@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The scene root of a run. It starts the pug, the camera, the terrain and the run's HUD, and
-/// steps them each frame: the pug is first drawn in, then runs. It keeps the run's distance (the
-/// pug's furthest progress to the right, plus what boosts add) and coins, and ends the run: the
-/// pug stops, a revive may let it go on, else the run's results are kept and the results screen
-/// follows. The back key pauses it under the pause menu.
+/// The scene root of a run. It starts the pug, the camera, the terrain, the background and the
+/// run's HUD, and steps them each frame: the pug is first drawn in, then runs. It keeps the run's
+/// distance (the pug's furthest progress to the right, plus what boosts add) and coins, and ends
+/// the run: the pug stops, a revive may let it go on, else the run's results are kept and the
+/// results screen follows. The back key pauses it under the pause menu.
 /// </summary>
 public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 {
@@ -39,6 +39,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 	public Pug pug;
 	public PugCamera pugCamera;
 	public TerrainManager terrainManager;
+	public ScrollManager scrollManager;
 	public BoostGUI boostGUI;
 	public CoinGUI coinGUI;
 	public DistanceGUI distanceGUI;
@@ -111,6 +112,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		buddyManager.Init(pug, baddieManager);
 		terrainManager.BaddieLoadedEvent += baddieManager.SpawnBaddie;
 		terrainManager.Init(this);
+		scrollManager.Init();
 		theVoid.Init(pug);
 
 		boostGUI.Init(pug);
@@ -213,6 +215,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 
 		PugCamera.instance.FrameUpdate();
 		terrainManager.FrameUpdate();
+		scrollManager.FrameUpdate();
 		baddieManager.FrameUpdate();
 		buddyManager.FrameUpdate();
 		// The void gives chase once the run has started.
@@ -243,6 +246,7 @@ public class GameplayManager : MonoBehaviour, HierarchyFrameUpdate
 		terrainManager.BaddieLoadedEvent -= baddieManager.SpawnBaddie;
 		baddieManager.Exit();
 		terrainManager.Exit();
+		scrollManager.Exit();
 		pug.Exit();
 		PugCamera.instance.Exit();
 	}

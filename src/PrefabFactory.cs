@@ -143,6 +143,8 @@ public class PrefabFactory : MonoBehaviour
 			prefab.AddComponent<Renderer>().sharedMaterial = prefabMaterial;
 		}
 
+		// Drawn with the environment skins' copy of the material, where they track it.
+		TextureLoaderService.instance.LoadRendererMaterial(prefab.GetComponent<Renderer>());
 		return prefab;
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: rays against the colliders' boxes, filtered by layer mask; the
-// sweeps that CharacterController.Move and Rigidbody use to slide along boxes; and the step the player loop runs
+// sweeps that CharacterController.Move and Rigidbody use to slide along boxes, on layers that meet; and the step the player loop runs
 // each frame before Update, which moves the awake Rigidbodies and sends OnTriggerEnter for each new overlap of a
 // trigger with a controller or a body.
 using System.Collections.Generic;
@@ -30,6 +30,14 @@ namespace UnityEngine
 		const float Touch = 0.01f;
 
 		static HashSet<long> s_triggerPairs = new HashSet<long>();
+
+		/// <summary>The project's layer collision matrix: the pairs of layers whose colliders pass through each other.</summary>
+		static readonly bool[,] s_ignoredLayers = new bool[32, 32];
+
+		internal static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			s_ignoredLayers[layer1, layer2] = s_ignoredLayers[layer2, layer1] = true;
+		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -140,12 +148,12 @@ namespace UnityEngine
 			return false;
 		}
 
-		/// <summary>The enabled, solid colliders of active objects that the mover can run into.</summary>
+		/// <summary>The enabled, solid colliders of active objects on layers that meet the mover's, that it can run into.</summary>
 		static List<Collider> Solids(Collider mover)
 		{
 			List<Collider> solids = new List<Collider>();
 			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy)
+				if (go.activeInHierarchy && !s_ignoredLayers[mover.gameObject.layer, go.layer])
 					foreach (Collider c in go.GetComponents<Collider>())
 						if (c.enabled && !c.isTrigger && !SameBody(c, mover))
 							solids.Add(c);

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's scene and prefab files: builds a scene from Scenes.json beside the build, and
 // fills every serialized reference the data leaves out with a blank placeholder. A reference is a resource name, a
 // scene object's path ("/Root/Child"), or inside an inline or prefab definition a part of that object ("." itself,
-// "./Child"), which its clones then have as their own. Its "physics" part holds the project's physics settings
-// (gravity), which Unity keeps beside the scenes.
+// "./Child"), which its clones then have as their own; a material may be given inline with its shader's floats. Its "physics" part holds the project's physics settings
+// (gravity, the pairs of layers that don't collide), which Unity keeps beside the scenes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +31,8 @@ namespace UnityEngine
 			public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 			{
 				JToken token = JToken.Load(reader);
+				if (token.Type == JTokenType.Object && objectType == typeof(Material))
+					return MaterialAsset((JObject)token);
 				if (token.Type == JTokenType.Object)
 					return Pick(BuildObject((JObject)token, null, true, 0), objectType);
 				if (token.Type != JTokenType.String)
@@ -60,6 +62,15 @@ namespace UnityEngine
 			Converters = { new ObjectConverter() }
 		});
 
+		/// <summary>A material asset with the float properties of its shader that the data gives: { "name", "floats" }.</summary>
+		static Material MaterialAsset(JObject def)
+		{
+			Material material = (Material)Placeholder(typeof(Material), (string)def["name"]);
+			foreach (JProperty property in ((JObject)def["floats"]).Properties())
+				material.SetFloat(property.Name, (float)property.Value);
+			return material;
+		}
+
 		static Object Pick(GameObject go, Type type)
 		{
 			return type.IsAssignableFrom(typeof(GameObject)) ? (Object)go : go.GetComponent(type);
@@ -74,6 +85,8 @@ namespace UnityEngine
 					s_scenes = JObject.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes.json")));
 					if (s_scenes["physics"]?["gravity"] != null)
 						Physics.gravity = s_scenes["physics"]["gravity"].ToObject<Vector3>(s_serializer);
+					foreach (JToken pair in s_scenes["physics"]?["ignoredLayerCollisions"] ?? new JArray())
+						Physics.IgnoreLayerCollision((int)pair[0], (int)pair[1]);
 				}
 				return s_scenes;
 			}

@@ -71,6 +71,8 @@ public class ObstacleTests
 		Assert.True(tire.transform.position.x < start.x);
 		Engine.Run(60);
 		Assert.Contains("tumble", states);
+		Engine.Run(120);
+		Assert.True(pug.transform.position.x > tire.transform.position.x + 128f);
 
 		TireBaddie ridden = Spawn<TireBaddie>(run, Prefabs.TireBaddie, 1000f);
 		pug.transform.position = ridden.transform.position + new Vector3(0f, 200f, 0f);
