@@ -25,12 +25,10 @@ public class AppStartup : MonoBehaviour
 		services.name = "Services";
 		DontDestroyOnLoad(services);
 
-		// Services the screens fetch that the loader doesn't register. The catalogue comes first:
-		// the save service's upgrade reads it while the save service initializes.
+		// Services the screens fetch that the loader doesn't register.
 		ServiceLoader loader = services.GetComponent<ServiceLoader>();
 		new FactoryServiceRegistration<ItemDataService, ItemDataService>()
-			.SetRegistrationGroup(-600)
-				.SetServiceRegistration(loader);
+			.SetServiceRegistration(loader);
 		new FactoryServiceRegistration<InventoryService, InventoryService>()
 			.SetServiceRegistration(loader);
 		new FactoryServiceRegistration<MusicService, MusicService>()

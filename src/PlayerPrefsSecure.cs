@@ -6,18 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class PlayerPrefsSecure
 {
-	const string VERSION_KEY = "PlayerPrefsSecureVersion";
-	const string VERSION = "1.0";
-
-	/// <summary>
-	/// Marks the stored preferences with the format this helper reads.
-	/// </summary>
 	public static void CheckVersion()
 	{
-		if (PlayerPrefs.GetString(VERSION_KEY, string.Empty) != VERSION)
-		{
-			PlayerPrefs.SetString(VERSION_KEY, VERSION);
-		}
 	}
 
 	public static int GetInt(string key, int defaultValue)

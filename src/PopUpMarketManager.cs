@@ -71,7 +71,6 @@ public class PopUpMarketManager : Manager
 		int i = -1;
 		foreach (IAPItem shopItem in ServiceLocator.Get.GetService<InventoryService>().IAPList)
 		{
-			// The row keeps its pack's index in IAPList, which the purchase reads.
 			i++;
 			if(!shopItem.m_inStore)
 				continue;

@@ -36,12 +36,6 @@ public class PrefabFactory : MonoBehaviour
 	{
 		m_instance = this;
 
-		if (prefabMaterial == null)
-		{
-			prefabMaterial = new Material((Shader)null);
-			prefabMaterial.name = "Prefabs";
-		}
-
 		GameObject holder = new GameObject("Prefabs");
 		holder.SetActive(false);
 		holder.transform.parent = transform;

@@ -79,8 +79,11 @@ public class PugMovementController
 		get { return m_boostRemaining; }
 	}
 
-	/// <summary>The pug's buddy manager, which the pug hands on.</summary>
-	public BuddyManager buddyManager { get; set; }
+	/// <summary>The pug hands its buddy manager on; no movement state asks for it.</summary>
+	public BuddyManager buddyManager
+	{
+		set { }
+	}
 
 	/// <summary>
 	/// Every state reads the pug through MovementState.pug, so it is set before the first state is

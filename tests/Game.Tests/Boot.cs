@@ -1,13 +1,15 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the program afresh for a test: clears the game's start flags and boots a scene on a new data folder.
+/// Starts the program afresh for a test: clears the game's start flags and sound channels and boots a scene on a new data folder.
 /// </summary>
 static class Boot
 {
@@ -15,6 +17,9 @@ static class Boot
 	{
 		typeof(AppStartup).GetProperty("APP_STARTED").GetSetMethod(true).Invoke(null, new object[] { false });
 		typeof(ServiceLocator).GetProperty("Get").GetSetMethod(true).Invoke(null, new object[] { null });
+		// The sound channels are static, and their voices went with the old objects.
+		((IDictionary)typeof(QuameVio.Audio.AudioManager).GetField("s_channels", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		((IList)typeof(QuameVio.Audio.AudioManager).GetField("s_paused", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Engine.Boot(scene, dataPath);
 		return dataPath;

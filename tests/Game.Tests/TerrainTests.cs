@@ -8,8 +8,8 @@ using Xunit;
 public class TerrainTests
 {
 	/// <summary>
-	/// A run's terrain without the run: a main camera with PugCamera over the origin, and the terrain
-	/// object with its factories, as the run scene holds them. The test moves the camera.
+	/// A run's terrain without the run: the run scene with its GameplayManager off and its camera
+	/// moved over the origin. The test moves the camera.
 	/// </summary>
 	class World
 	{
@@ -19,23 +19,12 @@ public class TerrainTests
 
 		public World()
 		{
-			Empty();
-			GameObject camera = new GameObject("Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 768;
-			camera.transform.position = new Vector3(1024, 384, -100);
-			camera.AddComponent<PugCamera>();
-
-			terrainObject = new GameObject("Terrain");
-			terrain = terrainObject.AddComponent<TerrainManager>();
-			terrainObject.AddComponent<PrefabFactory>();
-			terrainObject.AddComponent<TileFactory>();
-			terrainObject.AddComponent<TileArtFactory>();
-			stamps = terrainObject.AddComponent<StampFactory>();
-			stamps.pugObjectPools = terrainObject.AddComponent<PugObjectPools>();
-			stamps.stampCollectionPrefabs = new StampCollection[0];
-			terrain.debugDisplay = terrainObject.AddComponent<TerrainDebugDisplay>();
-			terrain.debugDisplay.m_debugText = terrainObject.AddComponent<SpriteText>();
-			terrainObject.AddComponent<TextureLoaderService>();
+			Boot.Scene(3);
+			GameplayManager.instance.enabled = false;
+			PugCamera.instance.transform.position = new Vector3(1024, 384, -100);
+			terrain = TerrainManager.instance;
+			terrainObject = terrain.gameObject;
+			stamps = terrainObject.GetComponent<StampFactory>();
 		}
 
 		public void Start()

@@ -87,9 +87,6 @@ namespace QuameVio.Audio
         {
             if (s_host == null)
             {
-                // The first sound, or the old object went with a fresh start.
-                s_channels.Clear();
-                s_paused.Clear();
                 s_host = new GameObject("AudioManager");
                 UnityEngine.Object.DontDestroyOnLoad(s_host);
             }

@@ -17,15 +17,12 @@ namespace QuameVio.Audio
 
         public bool isPlaying
         {
-            get { return m_source != null && m_source.isPlaying; }
+            get { return m_source.isPlaying; }
         }
 
         public void Stop()
         {
-            if (m_source != null)
-            {
-                m_source.Stop();
-            }
+            m_source.Stop();
         }
     }
 }

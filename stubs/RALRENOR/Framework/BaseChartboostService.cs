@@ -40,40 +40,28 @@ namespace RALRENOR.Framework
 
 		public void CacheMoreApps(string location)
 		{
-			m_cached.Add("more apps " + location);
 		}
 
 		public bool HasMoreApps(string location)
 		{
-			return m_cached.Contains("more apps " + location);
+			return false;
 		}
 
 		public void ShowMoreApps(string location)
 		{
-			Show("more apps " + location);
 		}
 
 		public void CacheRewardedVideo(string location)
 		{
-			m_cached.Add("rewarded video " + location);
 		}
 
 		public bool HasRewardedVideo(string location)
 		{
-			return m_cached.Contains("rewarded video " + location);
+			return false;
 		}
 
-		/// <summary>
-		/// The video ends at once and grants nothing, so the callback gets 0.
-		/// </summary>
 		public void ShowRewardedVideo(string location, Action<int> VideoEndCallback)
 		{
-			if (DisplayRewardVideoEvent != null)
-			{
-				DisplayRewardVideoEvent();
-			}
-			Show("rewarded video " + location);
-			VideoEndCallback(0);
 		}
 
 		void Show(string ad)

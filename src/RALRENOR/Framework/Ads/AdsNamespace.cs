@@ -1,10 +1,5 @@
+// The namespace that TallyManager's "using RALRENOR.Framework.Ads;" line names. Nothing from it is
+// used, so it is declared empty.
 namespace RALRENOR.Framework.Ads
 {
-	/// <summary>
-	/// Keeps the namespace RALRENOR.Framework.Ads in the build: TallyManager names it in a using
-	/// line, and nothing of it is used.
-	/// </summary>
-	static class AdsNamespace
-	{
-	}
 }
