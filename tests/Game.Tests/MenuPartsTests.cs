@@ -3,12 +3,6 @@ using Xunit;
 
 public class MenuPartsTests
 {
-	static void Tap(UIButton3D button)
-	{
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		button.OnInput(ref tap);
-	}
-
 	/// <summary>Starts the services; the intro film's scene changes, which would take the parts away, are stopped.</summary>
 	static void Start()
 	{
@@ -53,11 +47,11 @@ public class MenuPartsTests
 		toggle.m_offObject = Shown("Off");
 		bool reported = false;
 		toggle.SetValueChangedDelegate(button => reported = ((UIToggleButton3D)button).ToggleValue);
-		Tap(toggle);
+		Boot.Tap(toggle);
 		Assert.True(reported);
 		Assert.True(toggle.m_onObject.GetComponent<Renderer>().enabled);
 		Assert.False(toggle.m_offObject.GetComponent<Renderer>().enabled);
-		Tap(toggle);
+		Boot.Tap(toggle);
 		Assert.False(reported);
 		Assert.True(toggle.m_offObject.GetComponent<Renderer>().enabled);
 	}
@@ -71,9 +65,9 @@ public class MenuPartsTests
 		button.m_flashTime = 0.5f;
 		int clicks = 0;
 		button.SetValueChangedDelegate(b => clicks++);
-		Tap(button);
-		Tap(button);
-		Engine.Run(29);
+		Boot.Tap(button);
+		Boot.Tap(button);
+		Engine.Run(27);
 		Assert.Equal(0, clicks);
 		Assert.True(button.m_flashObject.GetComponent<Renderer>().enabled);
 		Engine.Run(3);

@@ -16,13 +16,6 @@ public class PauseTallyTests
 		get { return ServiceLocator.Get.GetService<PugRunAchievementService>(); }
 	}
 
-	static void Key(KeyCode key)
-	{
-		InputState state = new InputState();
-		state.keys.Add(key);
-		Engine.Run(1, state);
-	}
-
 	static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
@@ -40,7 +33,7 @@ public class PauseTallyTests
 		GameplayManager run = Boot.Run();
 		MusicService music = ServiceLocator.Get.GetService<MusicService>();
 
-		Key(KeyCode.Escape);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		int distance = run.distanceThisRun;
 		Engine.Run(30);
 		Assert.True(run.isPaused);
@@ -63,17 +56,17 @@ public class PauseTallyTests
 		Assert.True(run.distanceThisRun > distance);
 
 		// Restart asks first: no keeps the menu, yes starts a new run.
-		Key(KeyCode.Escape);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Boot.Click("PauseRestart");
 		Engine.Run(6);
 		Assert.Equal("Start this run over?", Find<PopUpPanelInGameYesNoManager>().m_descriptionText.Text);
-		Key(KeyCode.Escape);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Engine.Run(1);
 		Assert.Null(Find<PopUpPanelInGameYesNoManager>());
 		Assert.True(run.isPaused);
 		Boot.Click("PauseRestart");
 		Engine.Run(6);
-		Key(KeyCode.Return);
+		Engine.Run(1, new InputState { keys = { KeyCode.Return } });
 		Engine.Run(1);
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.NotSame(run, GameplayManager.instance);
@@ -86,12 +79,12 @@ public class PauseTallyTests
 	{
 		Boot.Run();
 		DailyGiveService.dailyGiveAvailable = false;
-		Key(KeyCode.Escape);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Boot.Click("PauseMainMenu");
 		Engine.Run(6);
 		Assert.Equal("Leave this run and go to the main menu?", Find<PopUpPanelInGameYesNoManager>().m_descriptionText.Text);
 
-		string log = Boot.Log(() => Key(KeyCode.Return));
+		string log = Boot.Log(() => Engine.Run(1, new InputState { keys = { KeyCode.Return } }));
 		Engine.Run(1);
 
 		Assert.Contains("Flurry: event GameQuit", log);

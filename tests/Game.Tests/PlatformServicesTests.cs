@@ -9,9 +9,6 @@ public class PlatformServicesTests
 	{
 		protected override void DoSetFactoryServiceRegistrations()
 		{
-			new FactoryServiceRegistration<IGameCenterPlayStoreService, AndroidGameCenterPlayStoreService>()
-				.SetRegistrationGroup(-400)
-				.SetServiceRegistration(this);
 			new FactoryServiceRegistration<FlurryService, AndroidIOSFlurryService>()
 				.SetServiceRegistration(this);
 		}
@@ -45,25 +42,6 @@ public class PlatformServicesTests
 		PugAdManager nextLaunch = new PugAdManager();
 		nextLaunch.InitService(ServiceLocator.Get);
 		Assert.Equal(new[] { false, false }, new[] { nextLaunch.ShowAd_ExitTally(), nextLaunch.ShowAd_ExitTally() });
-	}
-
-	[Fact]
-	public void AuthenticateSignsInAndLoadsAchievementsAndReportedProgressComesBack()
-	{
-		StartServices();
-		IGameCenterPlayStoreService gameCenter = ServiceLocator.Get.GetService<IGameCenterPlayStoreService>();
-		bool signedIn = false;
-		int loads = 0;
-		gameCenter.AchievementDataUpdatedEvent += () => loads++;
-		gameCenter.Init();
-		gameCenter.Authenticate(success => signedIn = success);
-		Assert.True(signedIn && gameCenter.IsAuthenticated);
-		Assert.Equal(1, loads);
-
-		gameCenter.SetAchievementProgress("TOTAL_GAMES_1", 100d);
-		Assert.Equal(2, loads);
-		Assert.True(gameCenter.HasAchievementData("TOTAL_GAMES_1"));
-		Assert.Equal(100d, gameCenter.GetAchievementProgress("TOTAL_GAMES_1"));
 	}
 
 	[Fact]

@@ -5,13 +5,6 @@ using Xunit;
 
 public class RunTests
 {
-	static InputState Key(KeyCode key)
-	{
-		InputState state = new InputState();
-		state.keys.Add(key);
-		return state;
-	}
-
 	static string State(Pug pug)
 	{
 		return pug.movementController.currentMovementState.id;
@@ -49,12 +42,12 @@ public class RunTests
 		Pug pug = run.pug;
 		List<string> states = Boot.States(pug);
 
-		Engine.Run(1, Key(KeyCode.UpArrow));
+		Engine.Run(1, new InputState { keys = { KeyCode.UpArrow } });
 		Assert.Equal("JumpUp", pug.pugAnimations.pugAnim.currentClip);
 		Engine.Run(10);
-		Engine.Run(1, Key(KeyCode.DownArrow));
+		Engine.Run(1, new InputState { keys = { KeyCode.DownArrow } });
 		Engine.Run(80);
-		Engine.Run(1, Key(KeyCode.RightArrow));
+		Engine.Run(1, new InputState { keys = { KeyCode.RightArrow } });
 		Engine.Run(2);
 
 		Assert.Equal(new[] { "jumpup", "balloonending", "flop", "flopfail", "run", "scamper" }, states);
@@ -74,7 +67,7 @@ public class RunTests
 		pug.transform.position = tile + new Vector3(0f, 128f, 0f);
 
 		Engine.Run(1);
-		Engine.Run(1, Key(KeyCode.DownArrow));
+		Engine.Run(1, new InputState { keys = { KeyCode.DownArrow } });
 		Engine.Run(5);
 
 		Assert.Equal("slide", states[states.IndexOf("flop") + 1]);
@@ -154,7 +147,7 @@ public class RunTests
 		pug.hasWings = true;
 		List<string> states = Boot.States(pug);
 
-		Engine.Run(1, Key(KeyCode.UpArrow));
+		Engine.Run(1, new InputState { keys = { KeyCode.UpArrow } });
 
 		Assert.Equal(new[] { "balloonup" }, states);
 		Assert.IsType<BalloonUpMovementState>(pug.movementController.currentMovementState);

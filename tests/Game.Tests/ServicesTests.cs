@@ -19,7 +19,9 @@ public class ServicesTests
 		int save = log.IndexOf("Service ready: SaveServiceImpl");
 		int gameCenter = log.IndexOf("Service ready: AndroidGameCenterPlayStoreService");
 		int achievements = log.IndexOf("Service ready: PugRunAchievementService");
-		Assert.True(save >= 0 && save < gameCenter && gameCenter < achievements);
+		// The purchase service, registered before both without a group, comes after them.
+		int purchase = log.IndexOf("Service ready: BasePurchaseService");
+		Assert.True(save >= 0 && save < gameCenter && gameCenter < achievements && gameCenter < purchase);
 		Assert.NotNull(ServiceLocator.Get.GetService<AudioService>());
 		Assert.NotNull(ServiceLocator.Get.GetService<BackButtonService>());
 	}

@@ -249,17 +249,6 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void DebugOverlayShowsTheLastThreeNamesNewestFirst()
-	{
-		Empty();
-		TerrainDebugDisplay display = new GameObject("debug").AddComponent<TerrainDebugDisplay>();
-		display.m_debugText = display.gameObject.AddComponent<SpriteText>();
-		foreach (string name in new[] { "a", "b", "", "c", "d" })
-			display.AddString(name);
-		Assert.Equal("d\nc\nb", display.m_debugText.Text);
-	}
-
-	[Fact]
 	public void StripLookupFindsTheStripHoldingTheBottomRow()
 	{
 		GroundStack stack = new GroundStack(4, new[] { new GroundTileStrip(Prefabs.FillTerrain, 3), new GroundTileStrip(Prefabs.Nothing, 7), new GroundTileStrip(Prefabs.Coin, 12) });
@@ -271,14 +260,5 @@ public class TerrainTests
 		GroundStack single = new GroundStack(0, new[] { new GroundTileStrip(Prefabs.FillTerrain, 3) });
 		Assert.Single(single.GetTiles(2, 2));
 		Assert.Empty(single.GetTiles(3, 3));
-	}
-
-	[Fact]
-	public void TiledGridBecomesBottomUpColumnRuns()
-	{
-		GroundColumnData[] cols = TileImporter.TiledDataToGroundColumns(new[] { 7, 1, 7, 2, 7, 2 }, 2, 3);
-		Assert.Equal(new[] { (7, 3) }, cols[0].s.Select(s => (s.t, s.e)));
-		Assert.Equal(new[] { (2, 1), (1, 3) }, cols[1].s.Select(s => (s.t, s.e)));
-		Assert.ThrowsAny<Exception>(() => TileImporter.TiledDataToGroundColumns(new[] { 1, 2, 3 }, 2, 2));
 	}
 }

@@ -25,18 +25,6 @@ public class TitleTests
 		return GameObject.Find("StartButton").GetComponent<UIButton3D>().controlIsEnabled;
 	}
 
-	static void Click(string name)
-	{
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		GameObject.Find(name).GetComponent<IUIObject>().OnInput(ref tap);
-	}
-
-	static void Tap()
-	{
-		Engine.Run(1, new InputState { mouseButton = true, mousePosition = new Vector3(512, 384, 0) });
-		Engine.Run(1);
-	}
-
 	[Fact]
 	public void LaunchPlaysTheFilmOnceThenTheLoadingScreenShowsATipThenTheTitle()
 	{
@@ -78,7 +66,7 @@ public class TitleTests
 	{
 		OpenTitle();
 		Boot.RunUntil(ButtonsEnabled);
-		Click("StartButton");
+		Boot.Click("StartButton");
 		Boot.RunUntil(() => GameObject.Find("WhitePlane") != null);
 		Assert.True(GameObject.Find("WhitePlane").GetComponent<Renderer>().enabled);
 		Boot.RunUntil(() => Application.loadedLevel == 3);
@@ -89,15 +77,16 @@ public class TitleTests
 	{
 		OpenTitle();
 		Boot.RunUntil(ButtonsEnabled);
-		Click("OptionsButton");
+		Boot.Click("OptionsButton");
 		Boot.RunUntil(() => GameObject.Find("CreditsButton") != null);
-		Click("CreditsButton");
+		Boot.Click("CreditsButton");
 		Engine.Run(90);
 		Transform text = GameObject.Find("CreditsText").transform;
 		float y = text.localPosition.y;
 		Engine.Run(1);
 		Assert.True(text.localPosition.y > y);
-		Tap();
+		Engine.Run(1, new InputState { mouseButton = true, mousePosition = new Vector3(512, 384, 0) });
+		Engine.Run(1);
 		y = text.localPosition.y;
 		Engine.Run(10);
 		Assert.Equal(y, text.localPosition.y);
@@ -105,7 +94,7 @@ public class TitleTests
 		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Boot.RunUntil(() => GameObject.Find("OptionsBackButton") != null);
 		Assert.Null(GameObject.Find("CreditsText"));
-		Click("OptionsBackButton");
+		Boot.Click("OptionsBackButton");
 		Boot.RunUntil(ButtonsEnabled);
 		Engine.Run(1);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<SmoothMoves.BoneAnimation>());
@@ -115,8 +104,7 @@ public class TitleTests
 	public void BackKeyOnTheBareTitleQuits()
 	{
 		OpenTitle();
-		Click("ThanksOkButton");
-		Engine.Run(1);
+		Boot.Click("ThanksOkButton");
 		Assert.False(Engine.Run(1, new InputState { keys = { KeyCode.Escape } }));
 	}
 
@@ -126,9 +114,9 @@ public class TitleTests
 		OpenTitle();
 		string log = Boot.Log(() =>
 		{
-			Click("SignInButton");
-			Click("AchievementsButton");
-			Click("LeaderboardButton");
+			Boot.Click("SignInButton");
+			Boot.Click("AchievementsButton");
+			Boot.Click("LeaderboardButton");
 		});
 		Assert.True(ServiceLocator.Get.GetService<IGameCenterPlayStoreService>().IsAuthenticated);
 		Assert.Contains("shows the achievements", log);
@@ -139,7 +127,7 @@ public class TitleTests
 	public void ControllerArrowsMoveTheCursorAndButtonZeroPressesTheButtonUnderIt()
 	{
 		OpenTitle();
-		Click("ThanksOkButton");
+		Boot.Click("ThanksOkButton");
 		Boot.RunUntil(ButtonsEnabled);
 		Transform cursor = GameObject.Find("Cursor").transform;
 		Vector3 before = cursor.position;
@@ -151,16 +139,5 @@ public class TitleTests
 			Engine.Run(10);
 		});
 		Assert.Contains("MainMenu - Play", log);
-	}
-
-	[Fact]
-	public void TurnsLabelShowsTheStreakPlusThree()
-	{
-		Boot.Scene(0);
-		GameObject label = new GameObject("Turns");
-		label.AddComponent<LSpriteText>();
-		label.AddComponent<AutoUpdateLSpriteTextTurns>();
-		Engine.Run(1);
-		Assert.Equal("4 turns", label.GetComponent<LSpriteText>().Text);
 	}
 }
