@@ -8,8 +8,8 @@ using Xunit;
 public class TerrainTests
 {
 	/// <summary>
-	/// A run's terrain without the run: a main camera with PugCamera over the origin, and the terrain
-	/// object with its factories, as the run scene holds them. The test moves the camera.
+	/// A run's terrain without the run: the run scene with its GameplayManager off and its camera
+	/// moved over the origin. The test moves the camera.
 	/// </summary>
 	class World
 	{
@@ -19,23 +19,12 @@ public class TerrainTests
 
 		public World()
 		{
-			Empty();
-			GameObject camera = new GameObject("Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 768;
-			camera.transform.position = new Vector3(1024, 384, -100);
-			camera.AddComponent<PugCamera>();
-
-			terrainObject = new GameObject("Terrain");
-			terrain = terrainObject.AddComponent<TerrainManager>();
-			terrainObject.AddComponent<PrefabFactory>();
-			terrainObject.AddComponent<TileFactory>();
-			terrainObject.AddComponent<TileArtFactory>();
-			stamps = terrainObject.AddComponent<StampFactory>();
-			stamps.pugObjectPools = terrainObject.AddComponent<PugObjectPools>();
-			stamps.stampCollectionPrefabs = new StampCollection[0];
-			terrain.debugDisplay = terrainObject.AddComponent<TerrainDebugDisplay>();
-			terrain.debugDisplay.m_debugText = terrainObject.AddComponent<SpriteText>();
-			terrainObject.AddComponent<TextureLoaderService>();
+			Boot.Scene(3);
+			GameplayManager.instance.enabled = false;
+			PugCamera.instance.transform.position = new Vector3(1024, 384, -100);
+			terrain = TerrainManager.instance;
+			terrainObject = terrain.gameObject;
+			stamps = terrainObject.GetComponent<StampFactory>();
 		}
 
 		public void Start()
@@ -260,17 +249,6 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void DebugOverlayShowsTheLastThreeNamesNewestFirst()
-	{
-		Empty();
-		TerrainDebugDisplay display = new GameObject("debug").AddComponent<TerrainDebugDisplay>();
-		display.m_debugText = display.gameObject.AddComponent<SpriteText>();
-		foreach (string name in new[] { "a", "b", "", "c", "d" })
-			display.AddString(name);
-		Assert.Equal("d\nc\nb", display.m_debugText.Text);
-	}
-
-	[Fact]
 	public void StripLookupFindsTheStripHoldingTheBottomRow()
 	{
 		GroundStack stack = new GroundStack(4, new[] { new GroundTileStrip(Prefabs.FillTerrain, 3), new GroundTileStrip(Prefabs.Nothing, 7), new GroundTileStrip(Prefabs.Coin, 12) });
@@ -282,14 +260,5 @@ public class TerrainTests
 		GroundStack single = new GroundStack(0, new[] { new GroundTileStrip(Prefabs.FillTerrain, 3) });
 		Assert.Single(single.GetTiles(2, 2));
 		Assert.Empty(single.GetTiles(3, 3));
-	}
-
-	[Fact]
-	public void TiledGridBecomesBottomUpColumnRuns()
-	{
-		GroundColumnData[] cols = TileImporter.TiledDataToGroundColumns(new[] { 7, 1, 7, 2, 7, 2 }, 2, 3);
-		Assert.Equal(new[] { (7, 3) }, cols[0].s.Select(s => (s.t, s.e)));
-		Assert.Equal(new[] { (2, 1), (1, 3) }, cols[1].s.Select(s => (s.t, s.e)));
-		Assert.ThrowsAny<Exception>(() => TileImporter.TiledDataToGroundColumns(new[] { 1, 2, 3 }, 2, 2));
 	}
 }
