@@ -105,8 +105,12 @@ public class DailyGiveTests
 		Assert.Empty(Cards);
 		Assert.True(giveaway.tally.gameObject.activeSelf);
 		Assert.Equal("0", giveaway.tally.coinsWonText.Text);
+		AudioClip music = giveaway.m_mainMenuMusic;
 		Boot.Click("TallyExit");
 		Assert.Equal(1, Application.loadedLevel);
+		// The title carries on the giveaway's track.
+		Engine.Run(5);
+		Assert.True(ServiceLocator.Get.GetService<MusicService>().IsPlaying(music));
 		SceneChangeManager.ChangeSceneNoLoading(SceneEnum.TITLE, true);
 		Engine.Run(1);
 		Assert.Equal(1, Application.loadedLevel);

@@ -161,6 +161,7 @@ public class ObstacleTests
 		Assert.False(run.IsGameOver());
 
 		log += Boot.Log(() => Engine.Run(45));
+		Assert.True(pug.pugVFXs.dogCatFight.particleSystems[0].isPlaying);
 		Assert.True(run.IsGameOver());
 		Assert.Contains("Flurry: event Lost By Cat", log);
 		Assert.Equal(1, Achievements.LevelCats);

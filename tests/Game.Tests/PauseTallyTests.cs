@@ -99,10 +99,10 @@ public class PauseTallyTests
 		SceneManager.LoadScene(3);
 		Engine.Run(300);
 		DailyGiveService.dailyGiveAvailable = false;
-		Key(KeyCode.Escape);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Engine.Run(1);
 
-		string log = Boot.Log(() => Key(KeyCode.Escape));
+		string log = Boot.Log(() => Engine.Run(1, new InputState { keys = { KeyCode.Escape } }));
 
 		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(1, Application.loadedLevel);

@@ -17,8 +17,13 @@ public class RunTests
 		GameplayManager run = GameplayManager.instance;
 		Pug pug = run.pug;
 		Vector3 start = pug.transform.position;
+		// The pencil-in reveal draws the pug from its sketch to its colours.
+		Engine.Run(5);
+		Func<float> lineDraw = () => pug.pugAnimations.pugAnim.gameObject.GetComponent<Renderer>().sharedMaterial.GetFloat("_lineDraw");
+		Assert.InRange(lineDraw(), 0.9f, 1f);
 
-		Engine.Run(200);
+		Engine.Run(195);
+		Assert.Equal(0f, lineDraw());
 		Assert.Equal(start, pug.transform.position);
 		Assert.Equal("IdleNoBlink", pug.pugAnimations.pugAnim.currentClip);
 

@@ -153,47 +153,24 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void ANewEnvironmentCrossFadesTheLoadedTexturesAndTheBackground()
+	public void EachEnvironmentOfTheRunCrossFadesTheTilesAndTheBackgroundAndEachMapPlacesItsStamps()
 	{
-		World world = new World();
-		TextureData ground = new TextureData { textureMaterial = new Material((Shader)null), textureLocation = new[] { "ground" }, colors = new Color[0] };
-		world.terrainObject.AddComponent<AutoLoadTextureData>().textureData = new[] { ground };
+		GameplayManager run = Boot.Run();
+		Material tiles = PrefabFactory.instance.GetPrefab(Prefabs.FlatTerrain).GetComponent<Renderer>().sharedMaterial;
+		Material background = run.scrollManager.backgroundRenderer[0].sharedMaterial;
+		Func<List<StampType>> stamps = () => UnityEngine.Object.FindObjectsOfType<Stamp>().Select(s => s.type).ToList();
+		Assert.Equal("terrain_S1", tiles.mainTexture.name);
+		Assert.Contains(StampType.MeshTree1, stamps());
 
-		ScrollManager background = world.terrainObject.AddComponent<ScrollManager>();
-		Texture[] skies = Enumerable.Range(0, 4).Select(i => new Texture2D { name = "sky" + i }).ToArray<Texture>();
-		Material sky = new Material((Shader)null);
-		Renderer backdrop = new GameObject("backdrop").AddComponent<Renderer>();
-		backdrop.sharedMaterial = sky;
-		background.scrollers = new Scroller[0];
-		background.backgroundMaterialAndTexture = new MaterialAndTextures { sharedMaterial = sky, textures = skies };
-		background.backgroundRenderer = new[] { backdrop };
-
-		List<int> skins = new List<int>();
-		world.terrain.NewEnvironmentTransitionEvent += skins.Add;
-		world.Start();
-		background.Init();
-		Assert.Equal("ground_S1", ground.textureMaterial.mainTexture.name);
-
-		Action<float> step = dx =>
-		{
-			world.Move(dx, 1);
-			background.FrameUpdate();
-		};
-		while (world.terrain.CurrentLevel != "Easy/Easy_01")
-			step(64);
-		Assert.Equal(new[] { 1 }, skins);
-		Assert.Equal(1, world.terrain.skinIndex);
-		Assert.Equal("ground_S1", ground.textureMaterial.GetTexture("_MainTex").name);
-		Assert.Equal("ground_S2", ground.textureMaterial.GetTexture("_BufferTex").name);
-		Assert.Same(skies[1], backdrop.sharedMaterial.GetTexture("_BufferTex"));
-
-		for (int i = 0; i < 30; i++)
-			step(0);
-		Assert.InRange(ground.textureMaterial.GetFloat("_Blend"), 0.3f, 0.7f);
-		for (int i = 0; i < 40; i++)
-			step(0);
-		Assert.Equal(1f, ground.textureMaterial.GetFloat("_Blend"));
-		Assert.Equal(1f, backdrop.sharedMaterial.GetFloat("_Blend"));
+		Boot.RunUntil(() => run.terrainManager.CurrentLevel == "Medium/Medium_08");
+		Engine.Run(70);
+		// Slots 3 and 4 of a skin share its fourth texture.
+		Assert.Equal(new[] { "terrain_S2", "terrain_S4" }, new[] { tiles.GetTexture("_MainTex").name, tiles.GetTexture("_BufferTex").name });
+		Assert.Equal(new[] { "background_S2", "background_S3" }, new[] { background.GetTexture("_MainTex").name, background.GetTexture("_BufferTex").name });
+		Assert.Equal(1f, tiles.GetFloat("_Blend"));
+		Assert.Equal(1f, background.GetFloat("_Blend"));
+		Assert.DoesNotContain(StampType.MeshTree1, stamps());
+		Assert.Contains(StampType.MeshLampPost, stamps());
 	}
 
 	[Fact]
