@@ -75,8 +75,12 @@ public class DailyGiveRewardManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A reward has been paid: the inventory is saved with it.
+	/// </summary>
 	void OnDoneFlying()
 	{
+		ServiceLocator.Get.GetService<InventoryService>().SaveState();
 		if (RewardCompleteEvent != null)
 		{
 			RewardCompleteEvent();

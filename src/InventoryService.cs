@@ -27,6 +27,12 @@ public class InventoryService : AutoInitService
 			}
 			item.Level = data.GetPowerUpLevel(item.id);
 		}
+		// A save upgraded from 1.0 holds a pack's count under the pack's id: it joins its kind's.
+		foreach (UtilityItem item in UtilitiesList.Where(item => item.id != item.utilityType && data.GetUtilityQuantity(item.id) != 0))
+		{
+			data.SetUtilityQuantity(item.utilityType, data.GetUtilityQuantity(item.utilityType) + data.GetUtilityQuantity(item.id));
+			data.SetUtilityQuantity(item.id, 0);
+		}
 		foreach (UtilityItem item in UtilitiesList)
 		{
 			item.quantity = data.GetUtilityQuantity(item.utilityType);

@@ -155,6 +155,7 @@ public class MainMenuManager : Manager
 
             ServiceLocator.Get.GetService<InventoryService>().AddUtility("Boost3");
             ServiceLocator.Get.GetService<InventoryService>().AddUtility("Revive3");
+            ServiceLocator.Get.GetService<InventoryService>().SaveState();
 
             PlayerPrefs.SetInt(firstTimeUpdateKey, 1);
         }

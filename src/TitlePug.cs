@@ -2,8 +2,8 @@ using UnityEngine;
 using SmoothMoves;
 
 /// <summary>
-/// The pug that walks on and off the title and credits screens: it plays a clip of its bone
-/// animation and slides its local position to a target over the given seconds.
+/// The pug that walks on and off the title and credits screens, in the current costume: it plays a
+/// clip of its bone animation and slides its local position to a target over the given seconds.
 /// </summary>
 public class TitlePug : MonoBehaviour
 {
@@ -12,6 +12,14 @@ public class TitlePug : MonoBehaviour
 	private float m_moveDuration;
 	private float m_moveTime;
 	private bool m_moving;
+
+	/// <summary>
+	/// The pug is dressed in the current costume as it is created.
+	/// </summary>
+	void Awake()
+	{
+		GetComponent<PugSMAnimConfiger>().Config();
+	}
 
 	public void Play(string clipName)
 	{

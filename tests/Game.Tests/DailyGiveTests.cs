@@ -95,6 +95,9 @@ public class DailyGiveTests
 		SceneChangeManager.ChangeSceneNoLoading(SceneEnum.TITLE, true);
 		Engine.Run(1);
 		Assert.Equal(coins + 1000, Coins);
+		// The winnings were saved as they were paid.
+		Boot.Scene(0, Application.persistentDataPath);
+		Assert.Equal(coins + 1000, Coins);
 	}
 
 	[Fact]

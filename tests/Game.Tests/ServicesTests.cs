@@ -46,7 +46,9 @@ public class ServicesTests
 		PlayerPrefs.SetInt("PugCoins", 75320 + 500);
 		PlayerPrefs.SetInt("pugpowerup_Eraser", 142671 * 3 + 2);
 		PlayerPrefs.SetInt("pugownedcostume_Greta", 324519 * 2 + 1);
+		PlayerPrefs.SetInt("pugutilities_Boost3", 459256 * 2 + 4);
 		Boot.Scene(0, data);
+		Assert.Equal(4, Inventory.GetUtilityDataByType("Boost3").quantity);
 		Assert.Equal(500, Inventory.coins);
 		Assert.Equal(2, Inventory.GetPowerUpUpgradeLevel("Eraser"));
 		Assert.True(Inventory.IsCostumeOwned("Greta"));

@@ -53,12 +53,15 @@ public class TitleTests
 		Assert.Equal(3, inventory.GetUtilityDataByType("Revive").quantity);
 		Boot.RunUntil(ButtonsEnabled);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<TitlePug>());
+		// The title pug wears the current costume.
+		Assert.Equal("Bogart", UnityEngine.Object.FindObjectOfType<TitlePug>().GetComponent<Renderer>().sharedMaterial.mainTexture.name);
 		AudioSource music = GameObject.Find("Services").GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 		Assert.Equal("MainMenuMusic", music.clip.name);
 
 		OpenTitle(data);
 		Assert.Null(GameObject.Find("ThanksPopUp"));
+		Assert.Equal(3, ServiceLocator.Get.GetService<InventoryService>().GetUtilityDataByType("Boost3").quantity);
 	}
 
 	[Fact]
