@@ -1,6 +1,7 @@
-// The example that does the engine's part and no more: boots scene 0, steps frames at 60 a second, turns the
-// lines typed on standard input into input, and prints the log; "show NAME" prints what would be drawn or heard
-// of an object and the objects under it. It ends at end of input or when the game quits.
+// The example that does the engine's part and no more: boots scene 0 (or the one --scene names), steps frames at
+// 60 a second, turns the lines typed on standard input into input, and prints the log; "show NAME" prints what would
+// be drawn or heard of an object and the objects under it, and their scripts. It ends at end of input or when the
+// game quits.
 using System;
 using System.IO;
 using UnityEngine;
@@ -11,14 +12,21 @@ static class Program
 
 	static int Main(string[] args)
 	{
-		string data = args.Length == 2 && args[0] == "--data"
-			? args[1]
-			: Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PugRun");
-		Engine.Boot(0, data);
+		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PugRun");
+		int scene = 0;
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			if (args[i] == "--data")
+				data = args[i + 1];
+			else if (args[i] == "--scene")
+				scene = int.Parse(args[i + 1]);
+		}
+		Engine.Boot(scene, data);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			// The command's first word, then the rest of the line (a name may hold spaces).
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 			if (words.Length == 0)
 				continue;
 			if (words[0] == "quit" || !Command(words))
@@ -57,6 +65,11 @@ static class Program
 				else
 					Show(shown.transform, "");
 				return true;
+			case "suspend":
+			case "resume":
+				// The engine's message when the app goes to the background and when it comes back.
+				Engine.Broadcast("OnApplicationPause", words[0] == "suspend");
+				return true;
 			case "tap":
 				return Engine.Run(1, Mouse(Center)) && Engine.Run(1);
 			case "swipe":
@@ -68,7 +81,7 @@ static class Program
 		}
 	}
 
-	/// <summary>What the screen would show of an object and the active objects under it: texts, controls, art, sound.</summary>
+	/// <summary>What the screen would show of an object and the active objects under it: texts, controls, art, sound, and the other scripts it holds.</summary>
 	static void Show(Transform t, string indent)
 	{
 		Vector3 p = t.position;
@@ -104,6 +117,15 @@ static class Program
 				line += " | animates";
 			else if (c is ParticleSystem particles && particles.isPlaying)
 				line += " | particles playing";
+			else if (c is Camera camera)
+				line += " | camera size " + camera.orthographicSize;
+			else if (c is SmoothMoves.BoneAnimation bones)
+			{
+				foreach (string[] swap in bones.boneTextureSwaps)
+					line += " | bone " + swap[0] + " texture " + swap[4];
+			}
+			else if (c is MonoBehaviour script)
+				line += " | " + script.GetType().Name;
 		}
 		Console.WriteLine(line);
 		foreach (Transform child in t)

@@ -143,6 +143,12 @@ namespace SmoothMoves
 			m_boneTextureSwaps.Add(new[] { boneName, originalAtlasName, originalTextureName, newAtlasName, newTextureName });
 		}
 
+		/// <summary>Not SmoothMoves API, for the host's show: the swaps in force, each as bone, original atlas and texture, new atlas and texture.</summary>
+		public IEnumerable<string[]> boneTextureSwaps
+		{
+			get { return m_boneTextureSwaps; }
+		}
+
 		/// <summary>Drops the bone's texture swaps, so it shows its own textures again.</summary>
 		public void RestoreBoneTexture(string boneName)
 		{

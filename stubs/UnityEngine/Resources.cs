@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's Resources: text files under the Resources folder beside the build become
-// TextAssets, prefabs come from the "prefabs" part of Scenes.json, and art that isn't there is a blank placeholder.
+// TextAssets, prefabs come from the "prefabs" part of Scenes.json, and art that isn't there is a blank placeholder,
+// the same one each time its path is loaded.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -8,6 +10,8 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
+		static readonly Dictionary<string, Object> s_blanks = new Dictionary<string, Object>();
+
 		internal static string Folder
 		{
 			get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
@@ -39,7 +43,10 @@ namespace UnityEngine
 			if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
 				return prefab.GetComponent(systemTypeInstance);
 			Type type = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture) ? typeof(Texture2D) : systemTypeInstance;
-			return SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path));
+			Object blank;
+			if (!s_blanks.TryGetValue(type.FullName + ":" + path, out blank) || !blank)
+				s_blanks[type.FullName + ":" + path] = blank = SceneBuilder.Placeholder(type, System.IO.Path.GetFileName(path));
+			return blank;
 		}
 
 		public static void UnloadAsset(Object assetToUnload)

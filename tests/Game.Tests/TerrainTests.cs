@@ -248,12 +248,8 @@ public class TerrainTests
 	[Fact]
 	public void InGameTileImportTestPasses()
 	{
-		Empty();
-		string log = Boot.Log(() =>
-		{
-			new GameObject("runner").AddComponent<TileImporterTestRunner>();
-			Engine.Run(3);
-		});
+		Boot.Scene(7);
+		string log = Boot.Log(() => Engine.Run(3));
 		Assert.Contains("PASS: TestTileImporter.ConvertsTiledDataToGroundColumns", log);
 		Assert.Contains("TestTileImporter: 1 passed, 0 failed", log);
 		Assert.DoesNotContain("FAIL", log);
