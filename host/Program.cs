@@ -108,6 +108,10 @@ static class Program
 					line += " texture " + art.sharedMaterial.mainTexture.name;
 				if (art.sharedMaterial != null && art.sharedMaterial.mainTextureOffset.x != 0)
 					line += " offset " + art.sharedMaterial.mainTextureOffset.x;
+				if (art.sharedMaterial != null && art.sharedMaterial.HasProperty("_BufferTex"))
+					line += " blend " + art.sharedMaterial.GetFloat("_Blend") + " to " + art.sharedMaterial.GetTexture("_BufferTex").name;
+				if (art.sharedMaterial != null && art.sharedMaterial.HasProperty("_lineDraw"))
+					line += " lineDraw " + art.sharedMaterial.GetFloat("_lineDraw");
 				if (art is SpriteRenderer sprite && sprite.sprite != null)
 					line += " sprite " + sprite.sprite.name + " tint alpha " + sprite.color.a;
 			}
