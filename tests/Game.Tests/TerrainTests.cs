@@ -50,14 +50,6 @@ public class TerrainTests
 		}
 	}
 
-	/// <summary>
-	/// Starts the engine afresh with no scene (-1 is none), on a new data folder.
-	/// </summary>
-	static void Empty()
-	{
-		Engine.Boot(-1, Path.Combine(Path.GetTempPath(), "world-tests-" + Guid.NewGuid().ToString("N")));
-	}
-
 	[Fact]
 	public void BlocksStreamFromTheMapsAndTilesComeAndGoWithTheCamera()
 	{
