@@ -41,10 +41,20 @@ static class Program
 		switch (words[0])
 		{
 			case "frames":
-				return Engine.Run(int.Parse(arg));
+				int frames;
+				if (int.TryParse(arg, out frames))
+					return Engine.Run(frames);
+				Console.WriteLine("not a number of frames: " + arg);
+				return true;
 			case "key":
+				KeyCode code;
+				if (!Enum.TryParse(arg, true, out code))
+				{
+					Console.WriteLine("no key named " + arg);
+					return true;
+				}
 				InputState key = new InputState();
-				key.keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				key.keys.Add(code);
 				return Engine.Run(1, key);
 			case "click":
 				// The control on the named object, or else the first one under it.

@@ -42,7 +42,8 @@ public class PugAdManager : AutoInitService
         }
         get
         {
-            return PlayerPrefs.GetInt("isPremiumUser", 0) == 1;
+            // A 1.0 player who paid is upgraded to a save marked noAdvertising.
+            return PlayerPrefs.GetInt("isPremiumUser", 0) == 1 || ServiceLocator.Get.GetService<SaveService>().data.noAdvertising;
         }
     }
 

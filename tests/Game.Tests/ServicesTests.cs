@@ -39,7 +39,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void A10SaveIsUpgradedWithItsOffsetsRemovedAndTheOldPrefsDeleted()
+	public void A10SaveIsUpgradedWithItsOffsetsRemovedTheOldPrefsDeletedAndAPayerGetsNoAds()
 	{
 		string data = Boot.Scene(0);
 		PlayerPrefs.SetString("FormatVersion", "1.0");
@@ -47,7 +47,12 @@ public class ServicesTests
 		PlayerPrefs.SetInt("pugpowerup_Eraser", 142671 * 3 + 2);
 		PlayerPrefs.SetInt("pugownedcostume_Greta", 324519 * 2 + 1);
 		PlayerPrefs.SetInt("pugutilities_Boost3", 459256 * 2 + 4);
+		PlayerPrefs.SetInt("playerHasPaidForSomething", 1);
 		Boot.Scene(0, data);
+		PugAdManager ads = ServiceLocator.Get.GetService<PugAdManager>();
+		for (int play = 0; play < 5; play++)
+			ads.RecordPlay();
+		Assert.False(ads.ShowAd_PlayButton());
 		Assert.Equal(4, Inventory.GetUtilityDataByType("Boost3").quantity);
 		Assert.Equal(500, Inventory.coins);
 		Assert.Equal(2, Inventory.GetPowerUpUpgradeLevel("Eraser"));

@@ -145,7 +145,7 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void EachEnvironmentOfTheRunCrossFadesTheTilesAndTheBackgroundAndEachMapPlacesItsStamps()
+	public void EachEnvironmentOfTheRunCrossFadesTheTilesAndTheBackgroundAndEachMapPlacesItsStampsAndTheFirstItsSigns()
 	{
 		GameplayManager run = Boot.Run();
 		Material tiles = PrefabFactory.instance.GetPrefab(Prefabs.FlatTerrain).GetComponent<Renderer>().sharedMaterial;
@@ -153,6 +153,8 @@ public class TerrainTests
 		Func<List<StampType>> stamps = () => UnityEngine.Object.FindObjectsOfType<Stamp>().Select(s => s.type).ToList();
 		Assert.Equal("terrain_S1", tiles.mainTexture.name);
 		Assert.Contains(StampType.MeshTree1, stamps());
+		TutorialCollection signs = UnityEngine.Object.FindObjectOfType<TutorialCollection>();
+		Assert.Equal(new[] { "TapToScamper", "SwipeUpToJump", "SwipeDownToFlop" }, signs.GetComponentsInChildren<Renderer>().Where(r => r.enabled).Select(r => r.name));
 
 		Boot.RunUntil(() => run.terrainManager.CurrentLevel == "Medium/Medium_08");
 		Engine.Run(70);
@@ -163,6 +165,7 @@ public class TerrainTests
 		Assert.Equal(1f, background.GetFloat("_Blend"));
 		Assert.DoesNotContain(StampType.MeshTree1, stamps());
 		Assert.Contains(StampType.MeshLampPost, stamps());
+		Assert.True(signs == null);
 	}
 
 	[Fact]
