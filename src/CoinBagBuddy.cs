@@ -72,8 +72,8 @@ public class CoinBagBuddy : Buddy
 		if(m_elapsedTime >= m_timeBetweenCoinBursts)
 		{
 			m_elapsedTime -= m_timeBetweenCoinBursts;
-			// Flushes coins left from the previous burst before starting a new one.
-			while(m_coinsThisBurst < m_coinsPerBurst)
+			// Flushes coins left from a previous burst, once one has begun, before starting a new one.
+			while(m_coinsThisBurst > 0 && m_coinsThisBurst < m_coinsPerBurst)
 			{
 				InstantiateNewCoinAndThrowIt();
 			}

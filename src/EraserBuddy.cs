@@ -14,6 +14,7 @@ public class EraserBuddy : Buddy
 	private Dictionary<Baddie, AttackEraser> m_activeAttackErasers;
 	private AttackEraser[] m_eraserArray;
 	private bool m_haveSentEndAttack;
+	private Material m_attackEraserMaterial;
 
 	private float m_radians;
 	private const float m_rotationsPerSecond = -1f;
@@ -36,6 +37,7 @@ public class EraserBuddy : Buddy
 		// as it is.
 		Material attackEraserMaterial = new Material(attackEraserPrefab.GetComponent<Renderer>().sharedMaterial);
 		attackEraserMaterial.mainTexture = buddyIconTexture;
+		m_attackEraserMaterial = attackEraserMaterial;
 
 		m_eraserArray = new AttackEraser[numberOfAttackErasers];
 		for(int i = 0; i < m_eraserArray.Length; i++)
@@ -75,6 +77,7 @@ public class EraserBuddy : Buddy
 				m_eraserArray[i].Exit();
 			}
 		}
+		Destroy(m_attackEraserMaterial);
 	}
 
 	private void UpdateAttackErasers()

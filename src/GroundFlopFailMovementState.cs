@@ -13,7 +13,7 @@ public class GroundFlopFailMovementState : MovementState
     private float m_elapsedTime;
     
     /// <summary>
-    /// Never assigned, so it stays 0 and is passed as the easing duration.
+    /// The trip clip's length, passed as the easing duration.
     /// </summary>
     private float animationTime{ get; set; }
     
@@ -40,10 +40,10 @@ public class GroundFlopFailMovementState : MovementState
         FlopMovementState.successfulChainedFlops = 0;
         movementDirection = m_parent.moveDirection;
         m_initialSpeed = movementDirection.x;
-        // The handler is added but never removed, and any completed clip sets the flag, not only
-        // TripOnly.
+        // The handler is removed in Exit; any completed clip sets the flag, not only TripOnly.
         pugAnimations.pugAnim.ClipCompleted += HandleTripClipComplete;
         pugAnimations.pugAnim.Play( "TripOnly" );
+        animationTime = pugAnimations.pugAnim.GetLength( "TripOnly" );
     }
     
     void HandleTripClipComplete (string clipName)
@@ -112,5 +112,6 @@ public class GroundFlopFailMovementState : MovementState
     public override void Exit()
     {
         m_parent.moveDirection = movementDirection;
+        pugAnimations.pugAnim.ClipCompleted -= HandleTripClipComplete;
     }
 }

@@ -297,12 +297,12 @@ public class PugAnimations : MonoBehaviour, FrameUpdate
     }
 
     /// <summary>
-    /// Leaves the NewStateEvent subscription in place, so a later Init runs again with the handler
-    /// still attached.
+    /// Removes the NewStateEvent subscription, so a later Init attaches the handler once again.
     /// </summary>
     public void Exit()
     {
         initialized = false;
+        m_movementController.NewStateEvent -= OnNewMovementState;
         pugAnim.Hide(true);
         StopAllBoostEffects();
         m_pug.leavesSprite.Hide(true);

@@ -145,10 +145,16 @@ public class PugCamera : MonoBehaviour
 		m_topEdge = transform.position.y + m_halfHeight;
 		m_bottomEdge = transform.position.y - m_halfHeight;
 		
+		// The designer's pugBounds, recorded before the snap and before the zoom controller first
+		// changes yMax.
+		m_originalPugBounds = pugBounds;
+		
 		// Snaps straight to the target on start so the first frame does not slide in from the
 		// scene position.
 		if (followTargetEnabled && pugToFollow!=null)
 		{
+			// Follow switched on in the inspector starts from the setter's dead zone too.
+			followTargetEnabled = true;
 			UpdateXPosition();
 			UpdateYPosition();
 			UpdateZPosition();
@@ -156,10 +162,6 @@ public class PugCamera : MonoBehaviour
 		}
 		
 		m_zoomController = new PugZoomController(Camera.main, pugToFollow);
-		
-		// Recorded after the zoom controller is built, so this is the designer's pugBounds before
-		// the controller changes yMax.
-		m_originalPugBounds = pugBounds;
 		
 		FrameUpdate();
 	}

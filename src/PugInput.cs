@@ -38,6 +38,8 @@ public sealed class PugInput : FrameUpdate
 		{			
 			m_swipeAlreadyRegisteredThisPress = false;			
 			m_pressPosition = Input.mousePosition;
+			// A release in the same frame is a tap too.
+			m_scamperDown = Input.GetMouseButtonUp(0);
 		}else if ( Input.GetMouseButton(0) == true ){
 			// Swipes are checked only while held, so a press and release in one frame always
 			// counts as a tap.

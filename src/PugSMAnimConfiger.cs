@@ -26,7 +26,7 @@ public class PugSMAnimConfiger : MonoBehaviour
             newMat.shader = Shader.Find(_lowQualityShaderName);
         }
 
-        Texture newTexture = PugTextures.GetPugTexture(costumeName, false);
+        Texture newTexture = PugTextures.GetPugTexture(costumeName, highRes);
         if (newTexture == null)
         {
             Debug.LogWarning("[" + Time.time +

@@ -140,8 +140,8 @@ public static class SaveUpgrader
         // Records were stored without an offset, so these read the raw value with a default of 0.
         tempConvertedData.records.singleRunDistance             =   PlayerPrefsSecure.GetFloat(DISTANCESINGLERUNID, 0);
         tempConvertedData.records.singleRunCoins                =   PlayerPrefsSecure.GetInt(COINSINGLERUNID, 0);
-        tempConvertedData.records.previousSingleRunDistance     =   PlayerPrefsSecure.GetFloat(OLDDISTANCESINGLERUNID, 0);
-        tempConvertedData.records.previousSingleRunCoins        =   PlayerPrefsSecure.GetInt(OLDCOINSINGLERUNID, 0);
+        tempConvertedData.records.previousSingleRunDistance     =   PlayerPrefsSecure.GetFloat(OLDDISTANCESINGLERUNID + SINGLERUNID, 0);
+        tempConvertedData.records.previousSingleRunCoins        =   PlayerPrefsSecure.GetInt(OLDCOINSINGLERUNID + SINGLERUNID, 0);
     }
 
     static void UpgradeHasUsedRealMoney()

@@ -75,13 +75,16 @@ public class StampCollection : MonoBehaviour {
 
 	void DrawIncomingStamps() {
 
-		// Draws up to one camera width past the right edge. An undefined type also stops the loop,
-		// so every stamp after it in the sorted order is never drawn.
+		// Draws up to one camera width past the right edge. A stamp of an undefined type, or one
+		// the factory has none of, is skipped.
 		while ( m_stampDrawingIndex < stampMetadatas.Length
-			    &&	transform.position.x + stampMetadatas[ m_stampDrawingIndex ].localPosition.x < PugCamera.rightEdge + PugCamera.width
-			    &&  System.Enum.IsDefined(typeof(StampType),stampMetadatas[m_stampDrawingIndex].type) ) {
+			    &&	transform.position.x + stampMetadatas[ m_stampDrawingIndex ].localPosition.x < PugCamera.rightEdge + PugCamera.width ) {
 			
-			Stamp newStamp = StampFactory.instance.GetStamp( stampMetadatas[ m_stampDrawingIndex ].type );
+			Stamp newStamp = System.Enum.IsDefined(typeof(StampType),stampMetadatas[m_stampDrawingIndex].type) ? StampFactory.instance.GetStamp( stampMetadatas[ m_stampDrawingIndex ].type ) : null;
+			if ( newStamp == null ) {
+				m_stampDrawingIndex++;
+				continue;
+			}
 
 			newStamp.transform.position = transform.position + stampMetadatas[ m_stampDrawingIndex ].localPosition;
 			newStamp.transform.localRotation = stampMetadatas[ m_stampDrawingIndex ].localRotation;

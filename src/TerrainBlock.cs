@@ -152,9 +152,8 @@ public class GroundStack {
 		if (m_strips.Length == 0) {
 			return -1;
 		} else if (m_strips.Length == 1) {
-			// With a single strip, y must be strictly below its endY, while the search below
-			// accepts y equal to endY.
-			return (m_strips[0].endY > y) ? 0 : -1;
+			// With a single strip, y must be at most its endY, as in the search below.
+			return (m_strips[0].endY >= y) ? 0 : -1;
 		}
 		
 		while (min < max) {

@@ -28,9 +28,10 @@ public class TextureLoaderService : MonoBehaviour {
 
     // This function keeps a record of a texture and how it should be used.
     public void ProvideTextureData( TextureData incomingTextureDataToTrack ) {
-        // A material that is already tracked is skipped, so providing the same data twice loads
-        // its textures only once.
-        if ( m_textureDataDictionary.ContainsKey( incomingTextureDataToTrack.textureMaterial ) == false ) {
+        // A material or data that is already tracked is skipped, so providing the same data twice
+        // loads its textures only once.
+        if ( m_textureDataDictionary.ContainsKey( incomingTextureDataToTrack.textureMaterial ) == false
+            && m_textureDataDictionary.ContainsValue( incomingTextureDataToTrack ) == false ) {
             // ReplaceMaterial returns the material used as the dictionary key, so renderers
             // holding that material can later be matched in LoadRendererMaterial.
             Material returnedMaterial = incomingTextureDataToTrack.ReplaceMaterial( GetTexturesFromString( incomingTextureDataToTrack.textureLocation, incomingTextureDataToTrack.useCompressedForThisQualitySetting ) );
@@ -41,9 +42,9 @@ public class TextureLoaderService : MonoBehaviour {
     // This function provides a texture array given a string array.
     private Texture[] GetTexturesFromString( string[] textureLocations, int useCompressedForQualitySettingsLowerThanThis ) {
         // Only one base name or four explicit slot names are accepted; any other count returns
-        // null with nothing loaded.
+        // four empty slots with nothing loaded.
         if ( textureLocations.Length != 1 && textureLocations.Length != 4 ) {
-            return null;
+            return new Texture[4];
         }
 
         string textureFolder = "Default";

@@ -139,6 +139,15 @@ public class BuddyTests
 		Engine.Run(400);
 		Assert.Empty(run.buddyManager.buddies);
 		Assert.Contains("coinbag_off", Sounds());
+
+		// At level 5 (ten coins, a burst a second) the first burst starts at once, still one coin a frame.
+		ServiceLocator.Get.GetService<InventoryService>().SetPowerUpUpgradeLevel("CoinBag", 5);
+		seen.Clear();
+		TouchHoop(run);
+		Engine.Run(1);
+		Assert.Equal(2, thrown());
+		Engine.Run(20);
+		Assert.Equal(10, thrown());
 	}
 
 	[Fact]

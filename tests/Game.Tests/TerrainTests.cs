@@ -56,8 +56,12 @@ public class TerrainTests
 		World world = new World();
 		List<KeyValuePair<Baddie, Vector3>> baddies = new List<KeyValuePair<Baddie, Vector3>>();
 		world.terrain.BaddieLoadedEvent += (b, p) => baddies.Add(new KeyValuePair<Baddie, Vector3>(b, p));
+		// Texture data of two names loads no texture, and the terrain starts all the same.
+		TextureData twoNames = new TextureData { textureMaterial = new Material((Shader)null), textureLocation = new[] { "rock", "sand" }, colors = new Color[0] };
+		world.terrainObject.AddComponent<AutoLoadTextureData>().textureData = new[] { twoNames };
 		world.Start();
 		world.Move(0, 1);
+		Assert.Null(twoNames.textureMaterial.mainTexture);
 
 		// The first map's ground row lies at y = 0 across the view, its first tile at the origin.
 		TerrainTile first = world.Tiles().Single(t => t.transform.position == Vector3.zero);
@@ -112,7 +116,7 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void StampsOfABlockComeAndGoWithTheCameraUpToATypeTheEnumLacks()
+	public void StampsOfABlockComeAndGoWithTheCameraPastATypeTheEnumLacks()
 	{
 		World world = new World();
 		GameObject holder = new GameObject("prefabs");
@@ -131,10 +135,11 @@ public class TerrainTests
 		world.Move(64, 40);
 		Assert.Equal(new[] { StampType.MeshTree1, StampType.MeshFence }, stamps().Select(s => s.type).OrderBy(t => t));
 
+		// A type the enum lacks is passed over: the lamp post after it comes.
 		world.Move(64, 20);
-		Assert.Equal(new[] { StampType.MeshFence }, stamps().Select(s => s.type));
+		Assert.Equal(new[] { StampType.MeshLampPost, StampType.MeshFence }, stamps().Select(s => s.type).OrderBy(t => t));
 
-		// The fence is gone; the maps start over, and the next block of the first map brings its tree.
+		// The fence and the lamp post are gone; the maps start over, and the next block of the first map brings its tree.
 		world.Move(64, 60);
 		Assert.Equal(new Vector3(4 * 2048 + 512, -256 + 100, 0), stamps().Single().transform.position);
 	}
@@ -153,6 +158,10 @@ public class TerrainTests
 		Func<List<StampType>> stamps = () => UnityEngine.Object.FindObjectsOfType<Stamp>().Select(s => s.type).ToList();
 		Assert.Equal("terrain_S1", tiles.mainTexture.name);
 		Assert.Contains(StampType.MeshTree1, stamps());
+		// Given again, the tiles' texture data keeps the material the tiles draw with.
+		TextureData terrainData = UnityEngine.Object.FindObjectOfType<AutoLoadTextureData>().textureData[0];
+		TextureLoaderService.instance.ProvideTextureData(terrainData);
+		Assert.Same(tiles, terrainData.textureMaterial);
 		TutorialCollection signs = UnityEngine.Object.FindObjectOfType<TutorialCollection>();
 		Assert.Equal(new[] { "TapToScamper", "SwipeUpToJump", "SwipeDownToFlop" }, signs.GetComponentsInChildren<Renderer>().Where(r => r.enabled).Select(r => r.name));
 
@@ -224,9 +233,9 @@ public class TerrainTests
 		Assert.Equal(new[] { Prefabs.Coin, Prefabs.Coin }, stack.GetTiles(5, 9).Select(t => t.type));
 		Assert.Equal(new[] { 8, 9 }, stack.GetTiles(5, 9).Select(t => t.y));
 		Assert.Empty(stack.GetTiles(13, 20));
-		// A single strip does not hold its own end row.
+		// A single strip holds its own end row, as each strip of a taller column does.
 		GroundStack single = new GroundStack(0, new[] { new GroundTileStrip(Prefabs.FillTerrain, 3) });
 		Assert.Single(single.GetTiles(2, 2));
-		Assert.Empty(single.GetTiles(3, 3));
+		Assert.Single(single.GetTiles(3, 3));
 	}
 }

@@ -243,8 +243,8 @@ namespace QuameVio.Anim
             public void Play()
             {
                 m_boneAnimation.Play();
-                // Completion timing is not reset, so a clip started through Play(string) can still
-                // report completion while this plays.
+                // No named clip is tracked now, so completion tracking stops.
+                m_totalTime = -1;
                 m_currentClip = string.Empty;
             }
 
