@@ -91,7 +91,7 @@ public class DailyGiveAnimatedReward : MonoBehaviour
             // the first frame is at the start point.
             float percentComplete = Interpolate.EaseInOutExpo(0.0f, 1.0f, m_elapsedTime, m_totalTime);
 
-            transform.localPosition = Vector3.Lerp(m_startPosition, m_targetPosition, percentComplete);
+            transform.position = Vector3.Lerp(m_startPosition, m_targetPosition, percentComplete);
 
             m_elapsedTime += Time.deltaTime;
             if (m_elapsedTime >= m_totalTime)

@@ -79,7 +79,7 @@ public class PopUpPanelOkInGameManager : Manager
 				useTouch = true;
 				touchRay = GuiAnchors.instance.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
 			}
-			else if (Input.touchCount > 0 ) 
+			else if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began) 
 			{
 				useTouch = true;
 				touchRay = GuiAnchors.instance.GetComponent<Camera>().ScreenPointToRay(Input.touches[0].position);

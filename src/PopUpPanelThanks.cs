@@ -26,11 +26,11 @@ public class PopUpPanelThanks : MonoBehaviour
 		// We make the appropriate text depending of if it's an install or update.
 		if (achievementService.OverallTotalDistance <= 0)
 		{
-			m_headerText.ChangeLocalizedText(m_installTextID);
+			m_descriptionText.ChangeLocalizedText(m_installTextID);
 		}
 		else
 		{
-			m_headerText.ChangeLocalizedText(m_updateTextID);
+			m_descriptionText.ChangeLocalizedText(m_updateTextID);
 		}
 		
         ServiceLocator.Get.GetService<BackButtonService>().BackButtonPressedEvent += OnBackClicked;
@@ -53,7 +53,7 @@ public class PopUpPanelThanks : MonoBehaviour
 				// The button must be hit by rays from Camera.main.
 				touchRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 			}
-			else if (Input.touchCount > 0 ) 
+			else if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began) 
 			{
 				useTouch = true;
 				touchRay = Camera.main.GetComponent<Camera>().ScreenPointToRay(Input.touches[0].position);

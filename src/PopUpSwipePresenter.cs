@@ -15,8 +15,7 @@ public class PopUpSwipePresenter : MBGenericViewComponentPresenter<PopUpSwipeMod
     private bool m_bound;
 
     /// <summary>
-    /// Binding twice only warns. Note that Bind also announces success right away, even when it was
-    /// already bound.
+    /// Binding twice only warns.
     /// </summary>
     public override void Bind()
 	{
@@ -27,11 +26,10 @@ public class PopUpSwipePresenter : MBGenericViewComponentPresenter<PopUpSwipeMod
 		else
 		{
 			base.View.slider.SetValueChangedDelegate(OnSliderValueChanged);
+			ServiceLocator.Get.GetService<BackButtonService>().BackButtonPressedEvent += OnBackClicked;
 
 			m_bound = true;
 		}
-		
-		Model.AnnounceSuccess();
 	}
 
 	/// <summary>
@@ -87,13 +85,13 @@ public class PopUpSwipePresenter : MBGenericViewComponentPresenter<PopUpSwipeMod
     private float lastSliderValue { get; set; }
 	/// <summary>
 	/// Each held frame moves the slider by 0.05, so going from 0.5 to past 0.95 takes 10 frames.
-	/// Letting go snaps it back to the middle.
+	/// A drag by touch or mouse counts once it passes an end. Letting go snaps it back to the middle.
 	/// </summary>
 	private void LateUpdate()
 	{
 		float increment = 0.05f;
 
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow) || UnityEngine.Input.GetAxis("Horizontal-D-Pad") > 0)
+		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow) || UnityEngine.Input.GetAxis("Horizontal-D-Pad") > 0 || lastSliderValue > 0.95f)
 		{
 			View.slider.Value += increment;
             lastSliderValue = View.slider.Value;
@@ -116,7 +114,7 @@ public class PopUpSwipePresenter : MBGenericViewComponentPresenter<PopUpSwipeMod
                 this.enabled = false;
 			}
 		}
-		else if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow) || UnityEngine.Input.GetAxis("Horizontal-D-Pad") < 0)
+		else if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow) || UnityEngine.Input.GetAxis("Horizontal-D-Pad") < 0 || lastSliderValue < 0.05f)
 		{
 			View.slider.Value -= increment;
             lastSliderValue = View.slider.Value;
@@ -136,7 +134,7 @@ public class PopUpSwipePresenter : MBGenericViewComponentPresenter<PopUpSwipeMod
                 this.enabled = false;
 			}
 		}
-		else
+		else if (!UnityEngine.Input.GetMouseButton(0) && UnityEngine.Input.touchCount == 0)
 		{
 			lastSliderValue = 0.5f;
 			View.slider.Value = lastSliderValue;

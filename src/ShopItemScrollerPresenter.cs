@@ -142,7 +142,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
                 pos.z = 0.0f;
                 View.accBkg.transform.localPosition = pos;
                 View.coinButtonMasterObj.gameObject.SetActive(true);
-                View.shopName.SetFont(FontManager.GetFontTextAsset(LabelManager.GetFontID(StoreCategoryNames.PowerUp_Shop_Name)), FontManager.GetFontMaterial(LabelManager.GetFontID(StoreCategoryNames.PowerUp_Shop_Name)));
+                View.shopName.SetFont(FontManager.GetFontTextAsset(LabelManager.GetFontID(StoreCategoryNames.Accessory_Shop_Name)), FontManager.GetFontMaterial(LabelManager.GetFontID(StoreCategoryNames.Accessory_Shop_Name)));
                 View.shopName.Text = LabelManager.GetTextID(StoreCategoryNames.Accessory_Shop_Name);
                 {
                     ShopItemScrollListItem sh = GameObject.Instantiate(View.scrollPrefab) as ShopItemScrollListItem;
@@ -592,7 +592,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
 
             View.description.SetFont(FontManager.GetFontTextAsset(LabelManager.GetFontID(m_displayedItem.Description)), FontManager.GetFontMaterial(LabelManager.GetFontID(m_displayedItem.Description)));
             View.description.Text = LabelManager.GetTextID(m_displayedItem.Description);
-            View.itemIcon.material.mainTexture = m_parent.m_loadedTextures[m_displayedItem.StoreIconPath];
+            View.itemIcon.material.mainTexture = m_parent.m_loadedTextures.ContainsKey(m_displayedItem.StoreIconPath) ? m_parent.m_loadedTextures[m_displayedItem.StoreIconPath] : null;
 
             if (m_displayedItem.MaxLevel > 0)
             {
@@ -952,7 +952,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
 									popupBody,
 									DoCoinBuyItem, DefaultClosePopupCallback,
 									m_parent.m_loadedTextures[DisplayedItem.StoreIconPath],
-									UPGRADE_TEXT_ID);
+									PURCHASE_TEXT_ID);
                             }
                         }
                         else

@@ -372,7 +372,8 @@ public class TallyManager : Manager {
 	
     private IEnumerator DoRestartCor()
     {
-        buttonClicked = false;
+        // The latch stays held until the scene changes, so back cannot also leave for the menu.
+        buttonClicked = true;
         
         //move to alpha 1 and then goto new scene
         m_whitePlane.SetActive(true);

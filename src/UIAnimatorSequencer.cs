@@ -48,7 +48,7 @@ public class UIAnimatorSequencer : MonoBehaviour {
     TransitionIn();
     // Freezes the intro at its first frame (or the reversed outro at its end) so the screen shows
     // its starting pose until played.
-    m_animGameObj[m_clipPlaying].speed = 0;
+    m_animGameObj[(m_introClip != null ? m_introClip : m_outroClip).name].speed = 0;
   }
 
   void Start() {

@@ -40,6 +40,8 @@ public class UIToggleAnimationButton3D : UIButton3D {
 
   public override void OnDisable() {
     base.OnDisable();
+    // Disabling stops the wait coroutine before it clears the flag.
+    m_isWaiting = false;
 
     UpdateToggleObjects();
   }

@@ -85,6 +85,13 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Stationary
 	}
 
 	public enum KeyCode

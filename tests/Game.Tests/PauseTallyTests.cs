@@ -60,6 +60,10 @@ public class PauseTallyTests
 		Boot.Click("PauseRestart");
 		Engine.Run(6);
 		Assert.Equal("Start this run over?", Find<PopUpPanelInGameYesNoManager>().m_descriptionText.Text);
+		// A finger held on over yes is no tap.
+		Vector3 yes = GuiAnchors.instance.GetComponent<Camera>().WorldToScreenPoint(Find<PopUpPanelInGameYesNoManager>().yesButton.transform.position);
+		Engine.Run(2, new InputState { touches = new[] { new Touch { position = yes, phase = TouchPhase.Stationary } } });
+		Assert.NotNull(Find<PopUpPanelInGameYesNoManager>());
 		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
 		Engine.Run(1);
 		Assert.Null(Find<PopUpPanelInGameYesNoManager>());

@@ -215,7 +215,10 @@ public class ShopTests
 		OpenShop();
 		string log = Boot.Log(() => Boot.Click("CoinButton"));
 		Assert.Contains("shows the purchase gate", log);
-		Assert.Null(UnityEngine.Object.FindObjectOfType<PopUpSwipePresenter>());
+		PopUpSwipePresenter gate = UnityEngine.Object.FindObjectOfType<PopUpSwipePresenter>();
+		KeyCode side = gate.View.descriptionText.text == "store_gate_right" ? KeyCode.RightArrow : KeyCode.LeftArrow;
+		for (int i = 0; i < 10; i++)
+			Engine.Run(1, new InputState { keys = { side } });
 		Engine.Run(3);
 		Assert.Equal("$1.99", Price);
 		log = Boot.Log(() => Boot.Click("ShopBuyButton"));
@@ -286,7 +289,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void SwipeGatePassesWhenShownAndFailsWhenPushedToTheOtherSide()
+	public void SwipeGateWaitsAndFailsWhenPushedToTheOtherSideOrOnBack()
 	{
 		Boot.Scene(0);
 		OpenTitle();
@@ -296,13 +299,19 @@ public class ShopTests
 		model.SwipeSucceeded += () => passed++;
 		model.SwipeFailed += () => failed++;
 		gate.GoWith(model);
-		Assert.Equal(1, passed);
+		Assert.Equal(0, passed);
 		bool right = gate.View.descriptionText.text == "store_gate_right";
 		Assert.Equal(right ? "Ask a grown-up to slide to the right." : "Ask a grown-up to slide to the left.", gate.View.m_descriptionText.GetComponent<SpriteText>().Text);
 		for (int i = 0; i < 10; i++)
 			Engine.Run(1, new InputState { keys = { right ? KeyCode.LeftArrow : KeyCode.RightArrow } });
 		Assert.Equal(1, failed);
 		Assert.False(gate.enabled);
+
+		// Back fails a gate too.
+		UnityEngine.Object.DestroyImmediate(gate.gameObject);
+		UnityEngine.Object.Instantiate(Resources.Load<PopUpSwipePresenter>("PopUpSwipe")).GoWith(model);
+		Engine.Run(1, new InputState { keys = { KeyCode.Escape } });
+		Assert.Equal(2, failed);
 	}
 
 	[Fact]

@@ -48,7 +48,7 @@ public class TitleTests
 		ShowTitle();
 		Assert.False(ButtonsEnabled());
 		Assert.Equal("1", GameObject.Find("m_newBadgeText").GetComponent<SpriteText>().Text);
-		Assert.NotNull(GameObject.Find("ThanksPopUp"));
+		Assert.StartsWith("Thanks for installing!", GameObject.Find("ThanksPopUp").GetComponent<PopUpPanelThanks>().m_descriptionText.Text);
 		Assert.Equal(3, inventory.GetUtilityDataByType("Boost3").quantity);
 		Assert.Equal(3, inventory.GetUtilityDataByType("Revive").quantity);
 		Boot.RunUntil(ButtonsEnabled);
