@@ -19,7 +19,8 @@ public class RunTests
 		Vector3 start = pug.transform.position;
 		// With follow already on, as the inspector can leave it, the camera's first use puts the pug inside the dead zone.
 		UnityEngine.Object.FindObjectOfType<PugCamera>().m_followTargetEnabled = true;
-		Assert.InRange((pug.transform.position.x - PugCamera.instance.transform.position.x + PugCamera.width / 2) / PugCamera.width, 0.25f, 0.55f);
+		PugCamera.instance.FrameUpdate();
+		Assert.InRange((pug.transform.position.x - PugCamera.leftEdge) / PugCamera.width, 0.25f, 0.55f);
 		// The pencil-in reveal draws the pug from its sketch to its colours.
 		Engine.Run(5);
 		Func<float> lineDraw = () => pug.pugAnimations.pugAnim.gameObject.GetComponent<Renderer>().sharedMaterial.GetFloat("_lineDraw");
