@@ -188,9 +188,8 @@ public class Pug : MonoBehaviour, HierarchyFrameUpdate
 
 	public void BoostUtilityUsed()
 	{
-		// The same distance as BOOSTDISTANCE. A boost already running is replaced without its Exit
-		// being called.
-		m_boost = new BoostController(this, 800);
+		// A boost already running is replaced without its Exit being called.
+		m_boost = new BoostController(this, BOOSTDISTANCE);
 	}
 
 	public void Trip()
