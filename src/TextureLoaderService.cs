@@ -40,7 +40,7 @@ public class TextureLoaderService : MonoBehaviour {
     }
 
     // This function provides a texture array given a string array.
-    private Texture[] GetTexturesFromString( string[] textureLocations, int useCompressedForQualitySettingsLowerThanThis ) {
+    private Texture[] GetTexturesFromString( string[] textureLocations, int useCompressedForQualitySettingsUpToThis ) {
         // Only one base name or four explicit slot names are accepted; any other count returns
         // four empty slots with nothing loaded.
         if ( textureLocations.Length != 1 && textureLocations.Length != 4 ) {
@@ -49,9 +49,9 @@ public class TextureLoaderService : MonoBehaviour {
 
         string textureFolder = "Default";
 
-        // The threshold is inclusive despite the parameter name: with a value of 2, quality level
-        // 2 also loads from the Compressed folder.
-        if ( (useCompressed || QualitySettings.GetQualityLevel() <= useCompressedForQualitySettingsLowerThanThis ) ){
+        // The threshold is inclusive: with a value of 2, quality level 2 also loads from the
+        // Compressed folder.
+        if ( (useCompressed || QualitySettings.GetQualityLevel() <= useCompressedForQualitySettingsUpToThis ) ){
             textureFolder = "Compressed";
         }
 
