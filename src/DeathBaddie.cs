@@ -155,17 +155,17 @@ public class DeathBaddie : Baddie
 		targetPosition.x = Interpolate.Linear(m_jumpStartPosition.x, (m_pug.transform.position.x - m_jumpStartPosition.x),
 		                                           timeAlive, timeToEndGame);
 
-		float jumpStulas = 400f;
+		float jumpHeight = 400f;
 
 		// y rises 400 units with ease-out over the first half, then falls back with ease-in over
 		// the second half, ending at the start height.
 		if (timeAlive < (timeToEndGame / 2f))
 		{
-			targetPosition.y = Interpolate.EaseOutQuad(m_jumpStartPosition.y, jumpStulas, timeAlive, timeToEndGame / 2f);
+			targetPosition.y = Interpolate.EaseOutQuad(m_jumpStartPosition.y, jumpHeight, timeAlive, timeToEndGame / 2f);
 		}
 		else
 		{
-			targetPosition.y = Interpolate.EaseInQuad((m_jumpStartPosition.y + jumpStulas), -jumpStulas, timeAlive - (timeToEndGame / 2f), timeToEndGame / 2f);
+			targetPosition.y = Interpolate.EaseInQuad((m_jumpStartPosition.y + jumpHeight), -jumpHeight, timeAlive - (timeToEndGame / 2f), timeToEndGame / 2f);
 		}
 
         catAnim.transform.position = targetPosition;
