@@ -523,7 +523,7 @@ public class MainMenuManager : Manager
         yield return new WaitForSeconds(0.25f);
         yield return new WaitForEndOfFrame();
 
-        TitlePug myCode = m_titlePugInstance.GetComponent<TitlePug>() as TitlePug;
+        TitlePug myCode = m_titlePugInstance.GetComponent<TitlePug>();
 
         Vector3 newPosition = m_titlePugInstance.transform.localPosition;
         newPosition.x = 0F;

@@ -36,7 +36,7 @@ public class ScrollPanel : MonoBehaviour
 			m_isHidden = value;
 			
 			// Hides by disabling renderers, so the object and its scripts stay active.
-			Renderer[] renderers = (Renderer[])GetComponentsInChildren<Renderer>();
+			Renderer[] renderers = GetComponentsInChildren<Renderer>();
 			
 			for (int i = 0; i < renderers.Length; ++i)
 			{
