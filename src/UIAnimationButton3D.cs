@@ -68,10 +68,10 @@ public class UIAnimationButton3D : UIButton3D {
   /// delegate.
   /// </summary>
   IEnumerator WaitForAnimDone() {
-    float temp = Time.realtimeSinceStartup;
+    float startTime = Time.realtimeSinceStartup;
     do {
       yield return new WaitForEndOfFrame();
-    } while ((Time.realtimeSinceStartup - temp) < 0.1f);
+    } while ((Time.realtimeSinceStartup - startTime) < 0.1f);
 
     if (m_myNewchangeDelegate != null) {
       m_myNewchangeDelegate(this);

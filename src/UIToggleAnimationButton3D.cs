@@ -108,10 +108,10 @@ public class UIToggleAnimationButton3D : UIButton3D {
   /// wait.
   /// </summary>
   IEnumerator WaitForAnimDone() {
-    float temp = Time.realtimeSinceStartup;
+    float startTime = Time.realtimeSinceStartup;
     do {
       yield return new WaitForEndOfFrame();
-    } while ((Time.realtimeSinceStartup - temp) < m_animClip.length);
+    } while ((Time.realtimeSinceStartup - startTime) < m_animClip.length);
 
     m_isWaiting = false;
   }
