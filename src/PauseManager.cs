@@ -85,7 +85,7 @@ public class PauseManager : Manager
 		ServiceLocator.Get.GetService<InventoryService>().SaveState();
 		GameplayManager.instance.Pause( false, true );
 		GameplayManager.instance.Exit();
-		SceneChangeManager.ChangeSceneNoLoading(1, true);
+		SceneChangeManager.ChangeSceneNoLoading(SceneEnum.TITLE, true);
 		Destroy(gameObject);
 	}
 

@@ -427,7 +427,7 @@ public class TallyManager : Manager {
         buttonClicked = false;
         // Here the ad call's result is not waited on. The menu scene loads right away.
         ServiceLocator.Get.GetService<PugAdManager>().ShowAd_ExitTally();
-        SceneChangeManager.ChangeSceneNoLoading(1, true);
+        SceneChangeManager.ChangeSceneNoLoading(SceneEnum.TITLE, true);
 	}
 
 	
