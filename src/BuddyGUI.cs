@@ -210,14 +210,14 @@ public class BuddyGUI : MonoBehaviour
             tutorialTrigger.DisplayTutorial();
     }
 
-    private void TurnIconOffByType(string TypeToTurnOn)
+    private void TurnIconOffByType(string TypeToTurnOff)
     {
         // The disabled sound plays before the search, so it plays even when no icon matches.
         ServiceLocator.Get.GetService<AudioService>().PlaySound( AudioSingletonEnum.POWERUP_DISABLED );
 
         foreach(BuddyGUIIcon icon in m_buddyIconInstanceList)
         {
-            if(icon.Type == TypeToTurnOn)
+            if(icon.Type == TypeToTurnOff)
             {
                 icon.TurnOff();
                 break;
