@@ -27,7 +27,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
     UIAnimatorSequencerController m_animSeqController;
     GameObject m_activePopup;
 
-    Vector3 m_coinIconNormal;
+    Vector3 m_priceTextNormal;
 
     bool    m_bound;
 
@@ -97,7 +97,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
 
     private void DoInit( HierarchyFrameUpdate parentMaster, bool DoTransitionIn )
     {
-        m_coinIconNormal = View.priceText.transform.localPosition;
+        m_priceTextNormal = View.priceText.transform.localPosition;
         m_parent = parentMaster as ShopManager;
 
         View.backButton.SetValueChangedDelegate(OnBackClicked);
@@ -490,12 +490,12 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
             {
                 if (m_displayedItem.CoinCost == 0)
                 {
-                    View.priceText.transform.localPosition = m_coinIconNormal;
+                    View.priceText.transform.localPosition = m_priceTextNormal;
                     View.coinIcon.enabled = false;
 
                     if( m_displayedItem.Category() == StoreCategory.Costume )
                     {
-                        View.priceText.transform.localPosition = m_coinIconNormal + View.costumePriceOffset;
+                        View.priceText.transform.localPosition = m_priceTextNormal + View.costumePriceOffset;
                         CostumeItem costumeItem = m_displayedItem as CostumeItem;
                         if (costumeItem.id == ServiceLocator.Get.GetService<InventoryService>().GetCurrentCostume())
                         {
@@ -508,7 +508,7 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
                     }
                     else if (m_displayedItem.Category() == StoreCategory.Accessories)
                     {
-                        View.priceText.transform.localPosition = m_coinIconNormal + View.costumePriceOffset;
+                        View.priceText.transform.localPosition = m_priceTextNormal + View.costumePriceOffset;
                         AccessoryItem accItem = m_displayedItem as AccessoryItem;
                         string accId = accItem.id;
 
@@ -532,11 +532,11 @@ public class ShopItemScrollerPresenter : MBGenericViewComponentPresenter<ShopIte
                 {
                     if ((m_displayedItem.Category() == StoreCategory.Costume) || (m_displayedItem.Category() == StoreCategory.Accessories))
                     {
-                        View.priceText.transform.localPosition = m_coinIconNormal + View.costumePriceOffset + (Vector3.right * View.coinIcon.bounds.extents.x);
+                        View.priceText.transform.localPosition = m_priceTextNormal + View.costumePriceOffset + (Vector3.right * View.coinIcon.bounds.extents.x);
                     }
                     else
                     {
-                        View.priceText.transform.localPosition = m_coinIconNormal;
+                        View.priceText.transform.localPosition = m_priceTextNormal;
                     }
                     View.coinIcon.enabled = true;
                     View.priceText.Text = m_displayedItem.CoinCost.ToString("N0");
