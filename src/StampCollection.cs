@@ -75,12 +75,12 @@ public class StampCollection : MonoBehaviour {
 
 	void DrawIncomingStamps() {
 
-		// Draws up to one camera width past the right edge. A stamp of an undefined type, or one
-		// the factory has none of, is skipped.
+		// Draws up to one camera width past the right edge. A stamp the factory has none of, such
+		// as one of an undefined type, is skipped.
 		while ( m_stampDrawingIndex < stampMetadatas.Length
 			    &&	transform.position.x + stampMetadatas[ m_stampDrawingIndex ].localPosition.x < PugCamera.rightEdge + PugCamera.width ) {
 			
-			Stamp newStamp = System.Enum.IsDefined(typeof(StampType),stampMetadatas[m_stampDrawingIndex].type) ? StampFactory.instance.GetStamp( stampMetadatas[ m_stampDrawingIndex ].type ) : null;
+			Stamp newStamp = StampFactory.instance.GetStamp( stampMetadatas[ m_stampDrawingIndex ].type );
 			if ( newStamp == null ) {
 				m_stampDrawingIndex++;
 				continue;
